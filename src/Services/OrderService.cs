@@ -7,6 +7,7 @@ using SolraFen.Shared;
 using SolraFen.Utilities;
 using SolraFen.ViewModels.API;
 using Newtonsoft.Json;
+using HttpMethod = SolraFen.Utilities.HttpMethod;
 
 namespace SolraFen.Services
 {
