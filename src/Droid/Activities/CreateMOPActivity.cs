@@ -202,7 +202,7 @@ namespace SolraFen.Droid.Activities
         private void ShowSuccess()
         {
             MainApplication.DisplayOKDialog("Success!", "Payment method added.", this,
-                nextAction: () =>
+                okAction: () =>
                 {
                     // The dialog has no cancel button, but both actions close the screen so it
                     // ends however the dialog is dismissed.
@@ -212,8 +212,8 @@ namespace SolraFen.Droid.Activities
                 {
                     this.Finish();
                 },
-                hasCancelButton: false,
-                hideClose: true);
+                showCancel: false,
+                cancelOnOutside: false);
         }
 
         private void CreateCC()
@@ -410,7 +410,7 @@ namespace SolraFen.Droid.Activities
         private void BtnCancel_Click(object sender, EventArgs e)
         {
             MainApplication.DisplayOKDialog("Confirm", "Are you sure you want to cancel?", this,
-                nextAction: () =>
+                okAction: () =>
                 {
                     // ClearTop with SingleTop returns to the existing dashboard and drops the
                     // screens above it, this one included.
@@ -421,8 +421,8 @@ namespace SolraFen.Droid.Activities
                     StartActivity(intent);
                 },
                 cancelAction: null,
-                hasCancelButton: true,
-                hideClose: true);
+                showCancel: true,
+                cancelOnOutside: false);
         }
 
         private void BtnAdd_Click(object sender, EventArgs e)

@@ -258,7 +258,7 @@ namespace SolraFen.Droid.Activities
 		public void btnSignOut_Click(object sender, EventArgs args)
 		{
 			SetBlueToolbar();
-			MainApplication.HandleLogOut();
+			MainApplication.HandleLogOut(null, null);
 			//H3-105 clearing back button
 			Intent intent = new Intent(this, typeof(LoginActivity));
 			// ClearTop with SingleTop reuses an existing LoginActivity and drops the activities

@@ -51,11 +51,11 @@ namespace SolraFen.Droid.Activities
         public ConstraintLayout DataUsageButton { get; set; }
         private ConstraintLayout SecurePlusOrderButton { get; set; }
 
-        public GetEquipmentResult Equipment { get; set; } = new GetEquipmentResult();
-        public List<RateGroups_GetInternetRates_Data> AllSpeedRates { get; set; } = new List<RateGroups_GetInternetRates_Data>();
-        public List<RateGroups_GetInternetRates_Data> FilteredSpeedRates { get; set; } = new List<RateGroups_GetInternetRates_Data>();
-        public List<GetSpeedChangeResultRecord> UpgradeSpeeds { get; set; } = new List<GetSpeedChangeResultRecord>();
-        public Dictionary<GetEquipmentResultRecord, GetSpeedChangeResult> ModemUpgrades = new Dictionary<GetEquipmentResultRecord, GetSpeedChangeResult>();
+        public GetEquipmentResult_1 Equipment { get; set; } = new GetEquipmentResult_1();
+        public List<RateGroups_GetInternetRates_Data_1> AllSpeedRates { get; set; } = new List<RateGroups_GetInternetRates_Data_1>();
+        public List<RateGroups_GetInternetRates_Data_1> FilteredSpeedRates { get; set; } = new List<RateGroups_GetInternetRates_Data_1>();
+        public List<GetSpeedChangeResultRecord_1> UpgradeSpeeds { get; set; } = new List<GetSpeedChangeResultRecord_1>();
+        public Dictionary<GetEquipmentResultRecord_1, GetSpeedChangeResult_1> ModemUpgrades = new Dictionary<GetEquipmentResultRecord_1, GetSpeedChangeResult_1>();
         private string CantUpgradeMessage { get; set; } = "";
         private string FSecureKey { get; set; } = "";
         private string MacAddress { get; set; } = "";
@@ -127,11 +127,11 @@ namespace SolraFen.Droid.Activities
         /// </summary>
         private void Clear()
         {
-            Equipment = new GetEquipmentResult();
-            AllSpeedRates = new List<RateGroups_GetInternetRates_Data>();
-            FilteredSpeedRates = new List<RateGroups_GetInternetRates_Data>();
-            UpgradeSpeeds = new List<GetSpeedChangeResultRecord>();
-            ModemUpgrades = new Dictionary<GetEquipmentResultRecord, GetSpeedChangeResult>();
+            Equipment = new GetEquipmentResult_1();
+            AllSpeedRates = new List<RateGroups_GetInternetRates_Data_1>();
+            FilteredSpeedRates = new List<RateGroups_GetInternetRates_Data_1>();
+            UpgradeSpeeds = new List<GetSpeedChangeResultRecord_1>();
+            ModemUpgrades = new Dictionary<GetEquipmentResultRecord_1, GetSpeedChangeResult_1>();
             Balance = 0;
             ModemVersion = 0;
             FSecureKey = "";
@@ -220,7 +220,7 @@ namespace SolraFen.Droid.Activities
             // The callbacks run off the UI thread, so view changes are posted with RunOnUiThread.
             Task.Factory.StartNew(() =>
             {
-                EquipmentService.Account_GetEquipment(new ApiRequest<BaseRequestViewModel>()
+                EquipmentService.Account_GetEquipment_1(new ApiRequest<BaseRequestViewModel>()
                 {
                     input =
                     {
@@ -314,7 +314,7 @@ namespace SolraFen.Droid.Activities
         {
             Task.Factory.StartNew(() =>
             {
-                AccountService.Account_CanOrderSecurePlus(MainApplication.CurrentUserInfo.AccountNumber, ignoreCache,
+                AccountService.Account_CanOrderSecurePlus_1(MainApplication.CurrentUserInfo.AccountNumber, ignoreCache,
                 response =>
                 {
                     // Being allowed to order is not enough to show the offer with a price.
@@ -351,7 +351,7 @@ namespace SolraFen.Droid.Activities
             {
                 Task.Factory.StartNew(() =>
                 {
-                    OrderService.Order_CreateOrder(new ApiDataRequest<CreateOrderRequest>()
+                    OrderService.Order_CreateOrder_1(new ApiDataRequest<CreateOrderRequest>()
                     {
                         data =
                         {
@@ -392,7 +392,7 @@ namespace SolraFen.Droid.Activities
             {
                 Task.Factory.StartNew(() =>
                 {
-                    OrderService.Order_GetOccurances(MainApplication.ActiveOrderId, "data",
+                    OrderService.Order_GetOccurances_1(MainApplication.ActiveOrderId, "data",
                     response =>
                     {
                         if (response != null)
@@ -439,12 +439,12 @@ namespace SolraFen.Droid.Activities
             {
                 Task.Factory.StartNew(() =>
                 {
-                    InternetSpeedService.RateGroups_GetInternetRates(Config.CurrentUserRateGroup, "R",
+                    InternetSpeedService.RateGroups_GetInternetRates_1(Config.CurrentUserRateGroup, "R",
                     response =>
                     {
                         RunOnUiThread(() =>
                         {
-                            FilteredSpeedRates = new List<RateGroups_GetInternetRates_Data>();
+                            FilteredSpeedRates = new List<RateGroups_GetInternetRates_Data_1>();
                             if (response != null && response.Data.Count > 0)
                             {
                                 AllSpeedRates = response.Data;
@@ -479,11 +479,11 @@ namespace SolraFen.Droid.Activities
                 });
             }
         }
-        public void GetUpgradeSpeeds(GetEquipmentResultRecord equipment)
+        public void GetUpgradeSpeeds(GetEquipmentResultRecord_1 equipment)
         {
             Task.Factory.StartNew(() =>
             {
-                InternetSpeedService.Account_GetSpeedChange(new ApiRequest<GetSpeedChangeRequest>()
+                InternetSpeedService.Account_GetSpeedChange_1(new ApiRequest<GetSpeedChangeRequest_1>()
                 {
                     input =
                     {

@@ -258,14 +258,14 @@ namespace SolraFen.Droid.Activities
             // The request is built from the current selection before work leaves the UI thread.
             string accountNumber = MainApplication.CurrentUserInfo.AccountNumber;
 
-            var request = new PPV_Order();
+            var request = new PPV_Order_1();
             request.Data.Id = SelectedPPVIncluded.Id;
             request.Data.Attributes.TitleCode = SelectedPPVIncluded.Attributes.TitleCode;
             request.Data.Attributes.ShowNumber = SelectedPPVIncluded.Attributes.ShowNumber;
 
             Task.Factory.StartNew(() =>
             {
-                PPVService.Order_PPVEvent(accountNumber, request, response =>
+                PPVService.Order_PPVEvent_1(accountNumber, request, response =>
                 {
                     RunOnUiThread(() => {
                         // Only a reply of "OK", in any letter case, counts as success. ReloadPPV

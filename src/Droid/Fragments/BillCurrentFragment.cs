@@ -193,7 +193,7 @@ namespace SolraFen.Droid.Fragments
                 BillingInfoService.Payment_GetBillingInfo_1(
                     request: new ApiRequest<BaseRequestViewModel> { input = { AccountNumber = MainApplication.CurrentUserInfo.AccountNumber } },
 
-                    success: (response) =>
+                    callback: (response) =>
                     {
                         if (response != null)
                         {
@@ -246,7 +246,7 @@ namespace SolraFen.Droid.Fragments
                         }
                     },
 
-                    failure: (error) =>
+                    errors: (error) =>
                     {
                         //on failure, do nothing
                     }).Wait();
@@ -261,7 +261,7 @@ namespace SolraFen.Droid.Fragments
                 PaymentService.Payment_GetScheduledPayment_1(
                     request: new ApiRequest<BaseRequestViewModel> { input = { AccountNumber = MainApplication.CurrentUserInfo.AccountNumber } },
 
-                    success: (response) =>
+                    callback: (response) =>
                     {
                         if (response != null)
                         {
@@ -304,7 +304,7 @@ namespace SolraFen.Droid.Fragments
                         }
                     },
 
-                    failure: (error) =>
+                    errors: (error) =>
                     {
                         //on failure, do nothing
                     }).Wait();
@@ -319,7 +319,7 @@ namespace SolraFen.Droid.Fragments
                 TransactionsService.Account_GetTransactions_1(
                     request: new ApiRequest<BaseRequestViewModel> { input = { AccountNumber = MainApplication.CurrentUserInfo.AccountNumber } },
 
-                    success: (response) =>
+                    callback: (response) =>
                     {
                         if (response != null)
                         {
@@ -349,7 +349,7 @@ namespace SolraFen.Droid.Fragments
                         }
                     },
 
-                    failure: (error) =>
+                    errors: (error) =>
                     {
                         //on failure, do nothing
                     }).Wait();
@@ -368,7 +368,7 @@ namespace SolraFen.Droid.Fragments
                             AccountNumber = MainApplication.CurrentUserInfo.AccountNumber
                         } },
 
-                    success: (response) =>
+                    callback: (response) =>
                     {
                         if (response != null)
                         {
@@ -416,7 +416,7 @@ namespace SolraFen.Droid.Fragments
                         }
                     },
 
-                    failure: (error) =>
+                    errors: (error) =>
                     {
                         //on failure, do nothing
                     }).Wait();
@@ -453,7 +453,7 @@ namespace SolraFen.Droid.Fragments
                         PaymentService.Payment_DownloadBillAsPDF(
                         request: request,
 
-                        success: (response) =>
+                        callback: (response) =>
                         {
                             Activity.RunOnUiThread(() =>
                             {
@@ -527,7 +527,7 @@ namespace SolraFen.Droid.Fragments
                             });
                         },
 
-                        failure: (error) =>
+                        errors: (error) =>
                         {
                             // A failed request shows a toast. It is the only load in this file
                             // whose failure callback reports anything to the user.

@@ -30,10 +30,10 @@ namespace SolraFen.Droid.Fragments
         private ImageView EditAccountButton { get; set; }
         private RecyclerView SubAccountsRecycler { get; set; }
         private RecyclerView NavigationRecycler { get; set; }
-        public Identity_GetUser_Attributes ParentAccount { get; set; } = new Identity_GetUser_Attributes();
-        public Identity_GetUser_Included ParentAccountParentalControls { get; set; } = new Identity_GetUser_Included();
-        public GetAccountInfoResult ParentAccountDetails { get; set; } = new GetAccountInfoResult();
-        public List<KeyValuePair<Identity_GetUserChildren_Data, Identity_GetUserChildren_Included>> SubAccounts { get; set; } = new List<KeyValuePair<Identity_GetUserChildren_Data, Identity_GetUserChildren_Included>>();
+        public Identity_GetUser_Attributes_1 ParentAccount { get; set; } = new Identity_GetUser_Attributes_1();
+        public Identity_GetUser_Included_1 ParentAccountParentalControls { get; set; } = new Identity_GetUser_Included_1();
+        public GetAccountInfoResult_1 ParentAccountDetails { get; set; } = new GetAccountInfoResult_1();
+        public List<KeyValuePair<Identity_GetUserChildren_Data_1, Identity_GetUserChildren_Included_1>> SubAccounts { get; set; } = new List<KeyValuePair<Identity_GetUserChildren_Data_1, Identity_GetUserChildren_Included_1>>();
         public List<ProfileNavigationItem<Intent>> ProfileNavigationLinks { get; set; } = new List<ProfileNavigationItem<Intent>>();
 
         public override void OnCreate(Bundle savedInstanceState)
@@ -125,7 +125,7 @@ namespace SolraFen.Droid.Fragments
             // with RunOnUiThread.
             System.Threading.Tasks.Task.Factory.StartNew(() =>
             {
-                IdentityService.Identity_GetUser(MainApplication.CurrentUserInfo.Username, "parentalControls", (response) =>
+                IdentityService.Identity_GetUser_1(MainApplication.CurrentUserInfo.Username, "parentalControls", (response) =>
                 {
                     if (response != null && response.Data != null)
                     {
@@ -171,7 +171,7 @@ namespace SolraFen.Droid.Fragments
         {
             System.Threading.Tasks.Task.Factory.StartNew(() =>
             {
-                AccountService.Account_GetAccountInfo(new ApiRequest<BaseRequestViewModel> { input = { AccountNumber = MainApplication.CurrentUserInfo.AccountNumber } },
+                AccountService.Account_GetAccountInfo_1(new ApiRequest<BaseRequestViewModel> { input = { AccountNumber = MainApplication.CurrentUserInfo.AccountNumber } },
                 (response) =>
                 {
                     // A ReturnStatus of "false", compared without case, keeps the previous
@@ -202,10 +202,10 @@ namespace SolraFen.Droid.Fragments
             // The list is replaced before the background call starts, so ToggleView during
             // InitView sees zero sub-accounts and keeps the container hidden until the response
             // fills this list.
-            SubAccounts = new List<KeyValuePair<Identity_GetUserChildren_Data, Identity_GetUserChildren_Included>>();
+            SubAccounts = new List<KeyValuePair<Identity_GetUserChildren_Data_1, Identity_GetUserChildren_Included_1>>();
             System.Threading.Tasks.Task.Factory.StartNew(() =>
             {
-                IdentityService.Identity_GetUserChildren(MainApplication.CurrentUserInfo.Username, "parentalControls", 
+                IdentityService.Identity_GetUserChildren_1(MainApplication.CurrentUserInfo.Username, "parentalControls", 
                 (response) =>
                 {
                     // An empty or null Data list leaves the adapter untouched, and only ToggleView
@@ -214,7 +214,7 @@ namespace SolraFen.Droid.Fragments
                     {
                         foreach (var user in response.Data)
                         {
-                            var include = new Identity_GetUserChildren_Included();
+                            var include = new Identity_GetUserChildren_Included_1();
                             if (response.Included != null)
                             {
                                 // Included entries are matched to a child by Id and by the
@@ -222,9 +222,9 @@ namespace SolraFen.Droid.Fragments
                                 // empty Included object stands in, so the adapter never receives a
                                 // null value in the pair.
                                 include = response.Included.Where(x => x.Id == user.Id && x.Type.Equals("parentalControls", StringComparison.OrdinalIgnoreCase)).FirstOrDefault();
-                                if (include == null) { include = new Identity_GetUserChildren_Included(); }
+                                if (include == null) { include = new Identity_GetUserChildren_Included_1(); }
                             }
-                            SubAccounts.Add(new KeyValuePair<Identity_GetUserChildren_Data, Identity_GetUserChildren_Included>(user, include));
+                            SubAccounts.Add(new KeyValuePair<Identity_GetUserChildren_Data_1, Identity_GetUserChildren_Included_1>(user, include));
                         }
                         Activity.RunOnUiThread(() =>
                         {
@@ -263,7 +263,7 @@ namespace SolraFen.Droid.Fragments
             {
                 AccountEditContainer.Visibility = ViewStates.Gone;
                 // AccountNumber is read without a null check, so this relies on the default
-                // Identity_GetUser_Attributes, or the one returned by the service, carrying a
+                // Identity_GetUser_Attributes_1, or the one returned by the service, carrying a
                 // non-null account number.
                 if (ParentAccount.AccountNumber.Length > 0)
                 {

@@ -27,11 +27,11 @@ namespace SolraFen.Droid.Helpers
     public class InternetRatesAdapter : RecyclerView.Adapter
     {
 
-        private List<RateGroups_GetInternetRates_Data> AllSpeedRates { get; set; } = new List<RateGroups_GetInternetRates_Data>();
-        private List<RateGroups_GetInternetRates_Data> FilteredSpeedRates { get; set; } = new List<RateGroups_GetInternetRates_Data>();
+        private List<RateGroups_GetInternetRates_Data_1> AllSpeedRates { get; set; } = new List<RateGroups_GetInternetRates_Data_1>();
+        private List<RateGroups_GetInternetRates_Data_1> FilteredSpeedRates { get; set; } = new List<RateGroups_GetInternetRates_Data_1>();
         OnItemClickListener ClickListener;
 
-        public InternetRatesAdapter(List<RateGroups_GetInternetRates_Data> filteredSpeedRates, List<RateGroups_GetInternetRates_Data> allSpeedRates, OnItemClickListener listener)
+        public InternetRatesAdapter(List<RateGroups_GetInternetRates_Data_1> filteredSpeedRates, List<RateGroups_GetInternetRates_Data_1> allSpeedRates, OnItemClickListener listener)
         {
             FilteredSpeedRates = filteredSpeedRates;
             AllSpeedRates = allSpeedRates;
@@ -99,8 +99,8 @@ namespace SolraFen.Droid.Helpers
 
         public class ViewHolder : RecyclerView.ViewHolder
         {
-            public RateGroups_GetInternetRates_Data Rate { get; set; }
-            public List<RateGroups_GetInternetRates_Data> AllRates { get; set; } = new List<RateGroups_GetInternetRates_Data>();
+            public RateGroups_GetInternetRates_Data_1 Rate { get; set; }
+            public List<RateGroups_GetInternetRates_Data_1> AllRates { get; set; } = new List<RateGroups_GetInternetRates_Data_1>();
             public TextView ServiceDescription { get; set; }
             public TextView WithBasicPlus { get; set; }
             public TextView WithBroadcastBasic { get; set; }

@@ -27,10 +27,10 @@ namespace SolraFen.Droid.Helpers
     public class InternetUpgradeAdapter : RecyclerView.Adapter
     {
 
-        private List<GetSpeedChangeResultRecord> DataSet { get; set; } = new List<GetSpeedChangeResultRecord>();
+        private List<GetSpeedChangeResultRecord_1> DataSet { get; set; } = new List<GetSpeedChangeResultRecord_1>();
         OnItemClickListener ClickListener;
 
-        public InternetUpgradeAdapter(List<GetSpeedChangeResultRecord> myDataSet, OnItemClickListener listener)
+        public InternetUpgradeAdapter(List<GetSpeedChangeResultRecord_1> myDataSet, OnItemClickListener listener)
         {
             DataSet = myDataSet;
             ClickListener = listener;
@@ -155,7 +155,7 @@ namespace SolraFen.Droid.Helpers
 
         public class ViewHolder : RecyclerView.ViewHolder
         {
-            public GetSpeedChangeResultRecord Speed { get; set; }
+            public GetSpeedChangeResultRecord_1 Speed { get; set; }
             public TextView DownloadSpeedValue { get; set; }
             public TextView DownloadDescription { get; set; }
             public TextView UploadDescription { get; set; }

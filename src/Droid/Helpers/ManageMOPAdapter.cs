@@ -26,10 +26,10 @@ namespace SolraFen.Droid.Helpers
     public class ManageMOPAdapter : RecyclerView.Adapter
     {
 
-        GetMOPResult DataSet;
+        GetMOPResult_1 DataSet;
         OnItemClickListener ClickListener;
 
-        public ManageMOPAdapter(GetMOPResult myDataSet, OnItemClickListener listener)
+        public ManageMOPAdapter(GetMOPResult_1 myDataSet, OnItemClickListener listener)
         {
             DataSet = myDataSet;
             ClickListener = listener;
@@ -145,7 +145,7 @@ namespace SolraFen.Droid.Helpers
 
         public class ViewHolder : RecyclerView.ViewHolder
         {
-            public GetMOPResultRecord MOP { get; set; }
+            public GetMOPResultRecord_1 MOP { get; set; }
             public TextView PaymentMethod { get; set; }
             public AndroidX.ConstraintLayout.Widget.ConstraintLayout RemoveView { get; set; }
             public AndroidX.ConstraintLayout.Widget.ConstraintLayout RemoveButton { get; set; }
@@ -220,7 +220,7 @@ namespace SolraFen.Droid.Helpers
             /// </summary>
             private void UpdateMOP(string expDate)
             {
-                var request = new ApiRequest<ChangeCCRequest>();
+                var request = new ApiRequest<ChangeCCRequest_2>();
                 request.input.AccountNumber = MainApplication.CurrentUserInfo.AccountNumber;
                 request.input.MOPCode = MOP.MOP_1T;
                 request.input.MOPSeq = MOP.SEQ_1T;
@@ -229,7 +229,7 @@ namespace SolraFen.Droid.Helpers
 
                 Task.Factory.StartNew(() =>
                 {
-                    PaymentService.Payment_ChangeCC(request, new Action<ApiResponse<BaseResultViewModel>>((response) =>
+                    PaymentService.Payment_ChangeCC_2(request, new Action<ApiResponse<BaseResultViewModel>>((response) =>
                     {
                         ((Activity)ItemView.Context).RunOnUiThread(() =>
                         {
@@ -253,7 +253,7 @@ namespace SolraFen.Droid.Helpers
             /// </summary>
             private void RemoveMOP()
                         {
-                            var req = new ApiRequest<SetMOPStatusRequest>();
+                            var req = new ApiRequest<SetMOPStatusRequest_1>();
                             req.input.AccountNumber = MainApplication.CurrentUserInfo.AccountNumber;
                             req.input.MOPNumber = MOP.MOPNUMBER;
                             req.input.Status = "I";
@@ -263,7 +263,7 @@ namespace SolraFen.Droid.Helpers
                             {
 								System.Threading.Tasks.Task.Factory.StartNew(() =>
 				{
-					MOPService.Payment_SetMOPStatus(req, new Action<ApiResponse<BaseResultViewModel>>((response) =>
+					MOPService.Payment_SetMOPStatus_1(req, new Action<ApiResponse<BaseResultViewModel>>((response) =>
 					{
 						((Activity)ItemView.Context).RunOnUiThread(() =>
 						{

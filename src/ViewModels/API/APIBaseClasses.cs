@@ -11,7 +11,7 @@ namespace SolraFen.ViewModels.API
     /// Shape of one stored payment method as the server returns it. Every field is a string that
     /// starts as "", so a key missing from the reply leaves "" rather than null.
     /// </summary>
-    public class GetMOPResultRecord1
+    public class GetMOPResultRecord_1
     {
         [JsonProperty ("ID")]
         public string ID { get; set; } = "";

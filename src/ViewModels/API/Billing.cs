@@ -243,7 +243,7 @@ namespace SolraFen.ViewModels.API
         public string AutoPayMOPNumber { get; set; } = "";
 
         [JsonProperty ("RecordIdSequence")]
-        public List<GetMOPResultRecord1> RecordIdSequence { get; set; } = new List<GetMOPResultRecord1>();
+        public List<GetMOPResultRecord_1> RecordIdSequence { get; set; } = new List<GetMOPResultRecord_1>();
     }
 
     /// <summary>
