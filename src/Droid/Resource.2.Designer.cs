@@ -403,6 +403,100 @@ namespace SolraFen.Droid
 			
 			public const int toolbar_personalized_login = 2131558550;
 			
+			public const int activity_addpayment = 2131558700;
+			
+			public const int activity_appointmentreschedule = 2131558701;
+			
+			public const int activity_create_sub_account = 2131558702;
+			
+			public const int activity_internetdatausage = 2131558703;
+			
+			public const int activity_my_equipment = 2131558704;
+			
+			public const int activity_payment_manage_autopay = 2131558705;
+			
+			public const int activity_scheduledpayments = 2131558706;
+			
+			public const int activity_supportchat = 2131558707;
+			
+			public const int activity_vmsettings = 2131558708;
+			
+			public const int activity_voicemailindex = 2131558709;
+			
+			public const int activity_voicemailmessages = 2131558710;
+			
+			public const int activitydashboard = 2131558711;
+			
+			public const int activitynotification = 2131558712;
+			
+			public const int adapter_appointments_details = 2131558713;
+			
+			public const int adapter_managetextalerts = 2131558714;
+			
+			public const int adapter_servicelocation = 2131558715;
+			
+			public const int adapter_subaccount = 2131558716;
+			
+			public const int bill_fragment_bill_overview = 2131558717;
+			
+			public const int BillCurrentFragment = 2131558718;
+			
+			public const int dashboard_home = 2131558719;
+			
+			public const int defaultspinner_item = 2131558720;
+			
+			public const int fragment_manage_text_alerts = 2131558721;
+			
+			public const int fragment_my_account = 2131558722;
+			
+			public const int internet_rates_item = 2131558723;
+			
+			public const int internet_up_down_upgrade_item = 2131558724;
+			
+			public const int InternetSecurePlus = 2131558725;
+			
+			public const int manage_mop_layout = 2131558726;
+			
+			public const int PaymentEntry = 2131558727;
+			
+			public const int profile_navigation_item = 2131558728;
+			
+			public const int ScheduledPaymentsTableRow = 2131558729;
+			
+			public const int SideMenu_row = 2131558730;
+			
+			public const int simple_spinner_default_item = 2131558731;
+			
+			public const int spinner_custom_layout = 2131558732;
+			
+			public const int spinner_dropdown_item = 2131558733;
+			
+			public const int spinner_item = 2131558734;
+			
+			public const int spinner_item_layout = 2131558735;
+			
+			public const int SpinnerItem = 2131558736;
+			
+			public const int SpinnerItemDropdown = 2131558737;
+			
+			public const int ThreeColRVAdapterViewHolder = 2131558738;
+			
+			public const int UpcomingPPVEventRowView = 2131558739;
+			
+			public const int view_sorting_spinner_item = 2131558740;
+			
+			public const int VoiceMailIndexItem = 2131558741;
+			
+			public const int VoiceMailMessageItem = 2131558742;
+			
+			public const int welcome_screen = 2131558743;
+			
+			public const int welcome_screen_1 = 2131558744;
+			
+			public const int welcome_screen_2 = 2131558745;
+			
+			public const int welcome_screen_3 = 2131558746;
+			
 			static Layout()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -419,6 +513,8 @@ namespace SolraFen.Droid
 			public const int dashboard_bottom_menu = 2131623936;
 			
 			public const int dashboard_top_menu = 2131623937;
+			
+			public const int dashboardmenu = 2131623950;
 			
 			static Menu()
 			{
@@ -772,12 +868,181 @@ namespace SolraFen.Droid
 			
 			public const int welcometitle4 = 2131755168;
 			
+			public const int close_drawer = 2131755300;
+			
+			public const int open_drawer = 2131755301;
+			
 			static String()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
 			
 			private String()
+			{
+			}
+		}
+		
+		public partial class Animation
+		{
+			
+			public const int slide_in = 2130771968;
+			
+			public const int slide_out = 2130771969;
+			
+			static Animation()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Animation()
+			{
+			}
+		}
+		
+		public partial class Array
+		{
+			
+			public const int accountTypes = 2130903040;
+			
+			public const int BillTabs = 2130903041;
+			
+			public const int cCMonths = 2130903042;
+			
+			public const int expMonths = 2130903043;
+			
+			public const int paymentMethods = 2130903044;
+			
+			public const int side_menu_items = 2130903045;
+			
+			static Array()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Array()
+			{
+			}
+		}
+		
+		public partial class Color
+		{
+			
+			public const int brcolor_grayBackground = 2131034112;
+			
+			public const int homefiblue = 2131034113;
+			
+			public const int pagebackgroundfill = 2131034114;
+			
+			public const int white_background_color = 2131034115;
+			
+			static Color()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Color()
+			{
+			}
+		}
+		
+		public partial class Dimension
+		{
+			
+			public const int margin_left_and_right = 2131099648;
+			
+			static Dimension()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Dimension()
+			{
+			}
+		}
+		
+		public partial class Drawable
+		{
+			
+			public const int bureau_table_row_even = 2131230720;
+			
+			public const int bureau_table_row_odd = 2131230721;
+			
+			public const int createaccount_card_security_code = 2131230722;
+			
+			public const int HamburgerMenu = 2131230723;
+			
+			public const int HamburgerMenuDark = 2131230724;
+			
+			public const int HomeFiLogoMobile = 2131230725;
+			
+			public const int HomeFiLogoMobile_PageBackground = 2131230726;
+			
+			public const int icon_my_account_account = 2131230727;
+			
+			public const int icon_my_account_change_password = 2131230728;
+			
+			public const int icon_my_account_text_alert = 2131230729;
+			
+			public const int Notification = 2131230730;
+			
+			public const int NotificationDark = 2131230731;
+			
+			public const int NotificationDarkFilled = 2131230732;
+			
+			public const int NotificationFilled = 2131230733;
+			
+			public const int pause = 2131230734;
+			
+			public const int play = 2131230735;
+			
+			public const int round_bottom_border = 2131230736;
+			
+			public const int voicemailitem_active = 2131230737;
+			
+			static Drawable()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Drawable()
+			{
+			}
+		}
+		
+		public partial class Font
+		{
+			
+			public const int bacondogs = 2131296256;
+			
+			public const int bacondogs_bold = 2131296257;
+			
+			static Font()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Font()
+			{
+			}
+		}
+		
+		public partial class Style
+		{
+			
+			public const int DialogTheme = 2131886080;
+			
+			public const int MasterDetailTheme = 2131886081;
+			
+			public const int SplashTheme = 2131886082;
+			
+			public const int WelcomeScreenTheme = 2131886083;
+			
+			static Style()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Style()
 			{
 			}
 		}

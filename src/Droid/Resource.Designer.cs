@@ -2427,6 +2427,674 @@ namespace SolraFen.Droid
 			public const int wrap = 2131363001;
 			
 			public const int wrap_content = 2131363002;
+			
+			public const int account_edit_container = 2131363100;
+			
+			public const int AccountLabel = 2131363101;
+			
+			public const int accountName = 2131363102;
+			
+			public const int AccountNumber = 2131363103;
+			
+			public const int AccountNumberConfirm = 2131363104;
+			
+			public const int AccountTypeSpinner = 2131363105;
+			
+			public const int action_bills = 2131363106;
+			
+			public const int action_home = 2131363107;
+			
+			public const int action_myaccount = 2131363108;
+			
+			public const int action_overview = 2131363109;
+			
+			public const int action_support = 2131363110;
+			
+			public const int ActionView = 2131363111;
+			
+			public const int activityAccountNumber = 2131363112;
+			
+			public const int agree_checkbox = 2131363113;
+			
+			public const int already_active_relativelayout = 2131363114;
+			
+			public const int alt_back_relativelayout = 2131363115;
+			
+			public const int autoPayInputContainer = 2131363116;
+			
+			public const int autoPayMessage = 2131363117;
+			
+			public const int autoPayPaymentDate = 2131363118;
+			
+			public const int back_relativelayout = 2131363119;
+			
+			public const int BalanceChange = 2131363120;
+			
+			public const int BillOverview_ViewPager = 2131363121;
+			
+			public const int bottom_navigation = 2131363122;
+			
+			public const int bottomview = 2131363123;
+			
+			public const int btn_appointment_cancel = 2131363124;
+			
+			public const int btn_appointment_reschedule = 2131363125;
+			
+			public const int btn_service_location_map_it = 2131363126;
+			
+			public const int btn_sign_out = 2131363127;
+			
+			public const int btn_subaccount_edit = 2131363128;
+			
+			public const int btn_subaccount_remove = 2131363129;
+			
+			public const int btn_support_center = 2131363130;
+			
+			public const int btn_support_chat = 2131363131;
+			
+			public const int btn_support_email = 2131363132;
+			
+			public const int btn_support_phone = 2131363133;
+			
+			public const int BtnAdd = 2131363134;
+			
+			public const int btnAdd = 2131363135;
+			
+			public const int btnAddEmail = 2131363136;
+			
+			public const int BtnCancel = 2131363137;
+			
+			public const int btnCancel = 2131363138;
+			
+			public const int btnCancelChanges = 2131363139;
+			
+			public const int btnChangePassword_Cancel = 2131363140;
+			
+			public const int btnChangePassword_Submit = 2131363141;
+			
+			public const int BtnContinue = 2131363142;
+			
+			public const int BtnContinue2 = 2131363143;
+			
+			public const int BtnCreditCardScan = 2131363144;
+			
+			public const int btnDelete = 2131363145;
+			
+			public const int BtnDownloadBill = 2131363146;
+			
+			public const int BtnEditSettings = 2131363147;
+			
+			public const int btnEnroll = 2131363148;
+			
+			public const int btnFowards = 2131363149;
+			
+			public const int BtnGetStarted = 2131363150;
+			
+			public const int btnGetStarted = 2131363151;
+			
+			public const int btnGoToSettings = 2131363152;
+			
+			public const int btnLoad = 2131363153;
+			
+			public const int btnLogIn = 2131363154;
+			
+			public const int BtnMakeAPayment = 2131363155;
+			
+			public const int btnNext = 2131363156;
+			
+			public const int BtnOrder = 2131363157;
+			
+			public const int btnOrderNow = 2131363158;
+			
+			public const int BtnOrderNow = 2131363159;
+			
+			public const int btnPlay = 2131363160;
+			
+			public const int btnReactivateBox = 2131363161;
+			
+			public const int btnRewind = 2131363162;
+			
+			public const int btnSaveChanges = 2131363163;
+			
+			public const int btnSchedeuleAPayment = 2131363164;
+			
+			public const int BtnSkip = 2131363165;
+			
+			public const int BtnSkip2 = 2131363166;
+			
+			public const int BtnSkip3 = 2131363167;
+			
+			public const int btnTOSCancel = 2131363168;
+			
+			public const int btnTOSEnroll = 2131363169;
+			
+			public const int BtnUpdate = 2131363170;
+			
+			public const int buttonConfirm = 2131363171;
+			
+			public const int CCView = 2131363172;
+			
+			public const int cmdContainer = 2131363173;
+			
+			public const int cmdRemove = 2131363174;
+			
+			public const int col1 = 2131363175;
+			
+			public const int col2 = 2131363176;
+			
+			public const int col3 = 2131363177;
+			
+			public const int constraintLayout11 = 2131363178;
+			
+			public const int ConstraintLayout11 = 2131363179;
+			
+			public const int control_relativelayout = 2131363180;
+			
+			public const int cost_textview = 2131363181;
+			
+			public const int create_sub_account_allow_nsfw_switch = 2131363182;
+			
+			public const int create_sub_account_allow_unrated_switch = 2131363183;
+			
+			public const int create_sub_account_email = 2131363184;
+			
+			public const int create_sub_account_first_name = 2131363185;
+			
+			public const int create_sub_account_last_name = 2131363186;
+			
+			public const int create_sub_account_movie_ratings_spinner = 2131363187;
+			
+			public const int create_sub_account_tv_ratings_spinner = 2131363188;
+			
+			public const int create_sub_account_username = 2131363189;
+			
+			public const int CreditCardNumber = 2131363190;
+			
+			public const int CurrentBalanceContainer = 2131363191;
+			
+			public const int currentBalanceInputContainer = 2131363192;
+			
+			public const int CurrentPlanDescription = 2131363193;
+			
+			public const int CurrentPlanPrice = 2131363194;
+			
+			public const int dashboard_menu_toolbar_notification = 2131363195;
+			
+			public const int dashboard_tabs = 2131363196;
+			
+			public const int DDView = 2131363197;
+			
+			public const int description_textview = 2131363198;
+			
+			public const int editAccount = 2131363199;
+			
+			public const int editTextDate = 2131363200;
+			
+			public const int enrollAutoPayCTA = 2131363201;
+			
+			public const int etAddEmail = 2131363202;
+			
+			public const int expMonth = 2131363203;
+			
+			public const int ExpMonthSpinner = 2131363204;
+			
+			public const int expYear = 2131363205;
+			
+			public const int ExpYearSpinner = 2131363206;
+			
+			public const int features_relativelayout = 2131363207;
+			
+			public const int getting_started_relativelayout = 2131363208;
+			
+			public const int guideline_vertical_50 = 2131363209;
+			
+			public const int Home_BtnBiometrics = 2131363210;
+			
+			public const int Home_BtnInternet = 2131363211;
+			
+			public const int Home_BtnMakeAPayment = 2131363212;
+			
+			public const int Home_BtnPhone = 2131363213;
+			
+			public const int Home_BtnTV = 2131363214;
+			
+			public const int Home_BtnViewBillDetails = 2131363215;
+			
+			public const int Home_DueDateContainer = 2131363216;
+			
+			public const int Home_ExpiringCardContainer = 2131363217;
+			
+			public const int Home_InProgContainer = 2131363218;
+			
+			public const int Home_InternetContainer = 2131363219;
+			
+			public const int Home_LblDueDate = 2131363220;
+			
+			public const int Home_LblExpiringCard = 2131363221;
+			
+			public const int Home_LblHomeBalanceDue = 2131363222;
+			
+			public const int Home_LblInProgPayment = 2131363223;
+			
+			public const int Home_PastDueBalance = 2131363224;
+			
+			public const int Home_PastDueContainer = 2131363225;
+			
+			public const int Home_PersonalizedLoginAccountNum = 2131363226;
+			
+			public const int Home_PersonalizedLoginWelcomeText = 2131363227;
+			
+			public const int Home_PhoneContainer = 2131363228;
+			
+			public const int Home_TVContainer = 2131363229;
+			
+			public const int homefi_drawer = 2131363230;
+			
+			public const int homefi_fragment_container = 2131363231;
+			
+			public const int homefi_side_menu = 2131363232;
+			
+			public const int homefi_side_menu_items = 2131363233;
+			
+			public const int imagePlay = 2131363234;
+			
+			public const int ImgEventImage = 2131363235;
+			
+			public const int includePhoneIcon = 2131363236;
+			
+			public const int includePhoneTitle = 2131363237;
+			
+			public const int info_relativelayout = 2131363238;
+			
+			public const int InProgPaymentContainer = 2131363239;
+			
+			public const int internet_rates_recycler = 2131363240;
+			
+			public const int internet_service_available_title_layout = 2131363241;
+			
+			public const int internet_service_balance_layout = 2131363242;
+			
+			public const int internet_service_contact_message = 2131363243;
+			
+			public const int internet_service_current_plan_text = 2131363244;
+			
+			public const int internet_service_data_usage_button = 2131363245;
+			
+			public const int internet_service_data_usage_button_text = 2131363246;
+			
+			public const int internet_service_fsecure_layout = 2131363247;
+			
+			public const int internet_service_fsecure_license_text = 2131363248;
+			
+			public const int internet_service_monthly_balance_text = 2131363249;
+			
+			public const int internet_service_order_message = 2131363250;
+			
+			public const int internet_service_rates_layout = 2131363251;
+			
+			public const int internet_service_recycler = 2131363252;
+			
+			public const int internet_service_service_error_layout = 2131363253;
+			
+			public const int internet_service_service_error_message = 2131363254;
+			
+			public const int internet_service_upgrade_layout = 2131363255;
+			
+			public const int intro_relativelayout = 2131363256;
+			
+			public const int LastPaymentContainer = 2131363257;
+			
+			public const int layout_appointment_actions = 2131363258;
+			
+			public const int layout_subaccount_container = 2131363259;
+			
+			public const int layoutOrderNow = 2131363260;
+			
+			public const int LblBillPeriod = 2131363261;
+			
+			public const int LblBillTotal = 2131363262;
+			
+			public const int LblChannelDetails = 2131363263;
+			
+			public const int LblCurrentBalanceDue = 2131363264;
+			
+			public const int lblCurrentTime = 2131363265;
+			
+			public const int LblEventDesc = 2131363266;
+			
+			public const int LblEventTitle = 2131363267;
+			
+			public const int LblLastPaymentApplied = 2131363268;
+			
+			public const int lblNoMsgs = 2131363269;
+			
+			public const int lblOrderNow = 2131363270;
+			
+			public const int LblPastDueBalance = 2131363271;
+			
+			public const int lblPhoneNumber = 2131363272;
+			
+			public const int lblPhoneNumberTitle = 2131363273;
+			
+			public const int lblRemoveAutoPay = 2131363274;
+			
+			public const int lblScheduledPayments = 2131363275;
+			
+			public const int lblTimerDivier = 2131363276;
+			
+			public const int LblTopPPVMessage = 2131363277;
+			
+			public const int LblTotalBalance = 2131363278;
+			
+			public const int lblTotalTime = 2131363279;
+			
+			public const int listItemContent = 2131363280;
+			
+			public const int manage_method_active_card_label = 2131363281;
+			
+			public const int manage_method_cancel_button = 2131363282;
+			
+			public const int manage_method_enroll_button = 2131363283;
+			
+			public const int manage_method_layout_actions = 2131363284;
+			
+			public const int manage_method_layout_enrolled = 2131363285;
+			
+			public const int manage_method_layout_notenrolled = 2131363286;
+			
+			public const int manage_method_layout_paybalance = 2131363287;
+			
+			public const int manage_method_layout_selectmethod = 2131363288;
+			
+			public const int manage_method_makepayment_button = 2131363289;
+			
+			public const int manage_method_managemethods_button = 2131363290;
+			
+			public const int manage_method_pay_balance_label = 2131363291;
+			
+			public const int manage_method_payment_method_label = 2131363292;
+			
+			public const int manage_method_remove_button = 2131363293;
+			
+			public const int manage_method_selectmethod_spinner = 2131363294;
+			
+			public const int MobilePhone = 2131363295;
+			
+			public const int navigation_myaccount = 2131363296;
+			
+			public const int navigationMenu = 2131363297;
+			
+			public const int NewPlanDescription = 2131363298;
+			
+			public const int NewPlanPrice = 2131363299;
+			
+			public const int order_button = 2131363300;
+			
+			public const int PastDueBalanceContainer = 2131363301;
+			
+			public const int pastDueDate = 2131363302;
+			
+			public const int pastDueInputContainer = 2131363303;
+			
+			public const int payment_method_nickname = 2131363304;
+			
+			public const int payment_review_authorization_terms_textview = 2131363305;
+			
+			public const int paymentAmount = 2131363306;
+			
+			public const int paymentDate = 2131363307;
+			
+			public const int paymentEntry_eyebrow = 2131363308;
+			
+			public const int paymentMethods = 2131363309;
+			
+			public const int PaymentMethodSpinner = 2131363310;
+			
+			public const int pendingPaymentDate = 2131363311;
+			
+			public const int pendingPaymentInputContainer = 2131363312;
+			
+			public const int personalized_login_account_num = 2131363313;
+			
+			public const int personalized_login_acct_num = 2131363314;
+			
+			public const int ppv_up_channel = 2131363315;
+			
+			public const int ppv_up_date = 2131363316;
+			
+			public const int ppv_up_img = 2131363317;
+			
+			public const int ppv_up_title = 2131363318;
+			
+			public const int price_relativelayout = 2131363319;
+			
+			public const int price_textview = 2131363320;
+			
+			public const int review_amount = 2131363321;
+			
+			public const int review_date = 2131363322;
+			
+			public const int rlExpDateView = 2131363323;
+			
+			public const int RoutingNumber = 2131363324;
+			
+			public const int RoutingNumberConfirm = 2131363325;
+			
+			public const int rowForDataPoints = 2131363326;
+			
+			public const int RVAvailablePPV = 2131363327;
+			
+			public const int RVAvailablePPVUnderline = 2131363328;
+			
+			public const int rvEmail = 2131363329;
+			
+			public const int rvMyEquipment = 2131363330;
+			
+			public const int RVScheduledPayments = 2131363331;
+			
+			public const int RVUpcomingPPV = 2131363332;
+			
+			public const int RVUpcomingPPVUnderline = 2131363333;
+			
+			public const int RVVmIndex = 2131363334;
+			
+			public const int RVVmMessages = 2131363335;
+			
+			public const int SchedPaymentContainer = 2131363336;
+			
+			public const int selectBar = 2131363337;
+			
+			public const int service_secure_plus_active_layout = 2131363338;
+			
+			public const int service_secure_plus_cta_button = 2131363339;
+			
+			public const int service_secure_plus_cta_label = 2131363340;
+			
+			public const int service_secure_plus_layout = 2131363341;
+			
+			public const int service_secure_plus_price_text = 2131363342;
+			
+			public const int setupAutoPayCTA = 2131363343;
+			
+			public const int spinnerMonth = 2131363344;
+			
+			public const int spinnerTime = 2131363345;
+			
+			public const int spnMovieRatingOptions = 2131363346;
+			
+			public const int spnSecurityQuestion1Options = 2131363347;
+			
+			public const int spnSecurityQuestion2Options = 2131363348;
+			
+			public const int spnTVRatingOptions = 2131363349;
+			
+			public const int subaccount_container = 2131363350;
+			
+			public const int subAccounts = 2131363351;
+			
+			public const int support_relativelayout = 2131363352;
+			
+			public const int swchAllowNsfw = 2131363353;
+			
+			public const int swchAllowUnrated = 2131363354;
+			
+			public const int switch_text_option = 2131363355;
+			
+			public const int Terms = 2131363356;
+			
+			public const int terms_webview = 2131363357;
+			
+			public const int text_appointment_date = 2131363358;
+			
+			public const int text_appointment_reason = 2131363359;
+			
+			public const int text_appointment_window = 2131363360;
+			
+			public const int text_service_location_address = 2131363361;
+			
+			public const int text_service_location_area = 2131363362;
+			
+			public const int text_setting_desc = 2131363363;
+			
+			public const int text_subaccount_name = 2131363364;
+			
+			public const int TextAlertsRecycler = 2131363365;
+			
+			public const int textViewCurrentDate = 2131363366;
+			
+			public const int textViewCurrentTimeValue = 2131363367;
+			
+			public const int textViewLimitData = 2131363368;
+			
+			public const int textViewMac = 2131363369;
+			
+			public const int textViewNoAppointments = 2131363370;
+			
+			public const int textViewRemainingData = 2131363371;
+			
+			public const int textViewUsedData = 2131363372;
+			
+			public const int thank_relativelayout = 2131363373;
+			
+			public const int thankmessage_textview = 2131363374;
+			
+			public const int toolbar = 2131363375;
+			
+			public const int toolbar_noicon = 2131363376;
+			
+			public const int totalBalanceText = 2131363377;
+			
+			public const int TransContainer = 2131363378;
+			
+			public const int tvBalanceChange = 2131363379;
+			
+			public const int tvChangePassword_ConfirmPassword = 2131363380;
+			
+			public const int tvChangePassword_NewPassword = 2131363381;
+			
+			public const int tvChangePassword_use_finger_print = 2131363382;
+			
+			public const int tvDownloadDescription = 2131363383;
+			
+			public const int tvDownloadSpeedValue = 2131363384;
+			
+			public const int tvMessage = 2131363385;
+			
+			public const int tvPaymentMethod = 2131363386;
+			
+			public const int tvServiceDescription = 2131363387;
+			
+			public const int tvStandAlone = 2131363388;
+			
+			public const int tvUploadDescription = 2131363389;
+			
+			public const int tvWithBasicPlus = 2131363390;
+			
+			public const int tvWithBroadcastBasic = 2131363391;
+			
+			public const int txtAccountBillingAddress = 2131363392;
+			
+			public const int txtAccountEmail = 2131363393;
+			
+			public const int txtAccountHomePhone = 2131363394;
+			
+			public const int txtAccountMobilePhone = 2131363395;
+			
+			public const int txtAccountNumber = 2131363396;
+			
+			public const int txtAccountOwnerName = 2131363397;
+			
+			public const int txtAccountServiceAddress = 2131363398;
+			
+			public const int txtAddEmailWarning = 2131363399;
+			
+			public const int txtAddLbl = 2131363400;
+			
+			public const int txtAddMsg = 2131363401;
+			
+			public const int TxtAvailablePPVEvents = 2131363402;
+			
+			public const int txtBillNoticeMsg = 2131363403;
+			
+			public const int txtBillsOverview = 2131363404;
+			
+			public const int txtDateTime = 2131363405;
+			
+			public const int txtEnrollMsg = 2131363406;
+			
+			public const int txtEnrollMsgAddy = 2131363407;
+			
+			public const int txtEnrollMsgPhone = 2131363408;
+			
+			public const int txtMsgLength = 2131363409;
+			
+			public const int txtNewEmailSuccessfulBox = 2131363410;
+			
+			public const int txtPaymentAmount = 2131363411;
+			
+			public const int txtPaymentMethod = 2131363412;
+			
+			public const int txtPhoneNumber = 2131363413;
+			
+			public const int txtReferenceNumber = 2131363414;
+			
+			public const int txtScheduledDate = 2131363415;
+			
+			public const int txtSecurityQuestion1Answer = 2131363416;
+			
+			public const int txtSecurityQuestion2Answer = 2131363417;
+			
+			public const int txtTOS = 2131363418;
+			
+			public const int TxtUpcomingPPVEvents = 2131363419;
+			
+			public const int txtWarning = 2131363420;
+			
+			public const int txtYouAreEnrolled = 2131363421;
+			
+			public const int view79 = 2131363422;
+			
+			public const int viewConfirm = 2131363423;
+			
+			public const int viewDataUsage = 2131363424;
+			
+			public const int viewLimitData = 2131363425;
+			
+			public const int viewMac = 2131363426;
+			
+			public const int viewMonthly = 2131363427;
+			
+			public const int viewplot = 2131363428;
+			
+			public const int viewRemainingData = 2131363429;
+			
+			public const int vmPlayerView = 2131363430;
+			
+			public const int vmSeekbar = 2131363431;
+			
+			public const int vwRVEmailsTopBar = 2131363432;
+			
+			public const int wbvSupportChat = 2131363433;
 		}
 	}
 }

@@ -93,3 +93,18 @@ namespace Xamarin.Essentials
         public static DevicePlatform Platform => DevicePlatform.Android;
     }
 }
+
+namespace Xamarin.Essentials
+{
+    /// <summary>The activity hooks Xamarin.Essentials asks for; it needs nothing from them here.</summary>
+    public static class Platform
+    {
+        public static void Init(Android.App.Activity activity, Android.OS.Bundle bundle)
+        {
+        }
+
+        public static void OnRequestPermissionsResult(int requestCode, string[] permissions, Android.Content.PM.Permission[] grantResults)
+        {
+        }
+    }
+}

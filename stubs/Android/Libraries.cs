@@ -1,0 +1,323 @@
+// Stand-in for the third-party Android libraries the app calls: Google.Android.Material
+// (bottom navigation, tabs), Plugin.CurrentActivity, Firebase.Analytics (records logged events),
+// FFImageLoading, Card.IO, Android.Gms and OxyPlot.Xamarin.Android's PlotView.
+using System;
+using System.Collections.Generic;
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+using AndroidX.AppCompat.View.Menu;
+
+namespace Google.Android.Material.BottomNavigation
+{
+    public static class LabelVisibilityMode
+    {
+        public const int LabelVisibilityAuto = -1;
+        public const int LabelVisibilitySelected = 0;
+        public const int LabelVisibilityLabeled = 1;
+        public const int LabelVisibilityUnlabeled = 2;
+    }
+
+    /// <summary>Tabs from a menu; selecting one (SelectedItemId or a tap on its item view) asks the listener.</summary>
+    public class BottomNavigationView : FrameLayout
+    {
+        IOnNavigationItemSelectedListener listener;
+
+        public BottomNavigationView(Context context) : base(context)
+        {
+            MenuView = new BottomNavigationMenuView(context);
+            AddView(MenuView);
+        }
+
+        public MenuBuilder Menu { get; } = new MenuBuilder();
+
+        public BottomNavigationMenuView MenuView { get; }
+
+        public int LabelVisibilityMode { get; set; }
+
+        public int SelectedItemId
+        {
+            get
+            {
+                for (var i = 0; i < Menu.Size(); i++)
+                {
+                    if (Menu.GetItem(i).IsChecked)
+                    {
+                        return Menu.GetItem(i).ItemId;
+                    }
+                }
+                return 0;
+            }
+            set
+            {
+                var item = Menu.FindItem(value);
+                if (item != null && (listener == null || listener.OnNavigationItemSelected(item)))
+                {
+                    for (var i = 0; i < Menu.Size(); i++)
+                    {
+                        Menu.GetItem(i).SetChecked(Menu.GetItem(i) == item);
+                    }
+                }
+            }
+        }
+
+        public void SetOnNavigationItemSelectedListener(IOnNavigationItemSelectedListener listener)
+        {
+            this.listener = listener;
+        }
+
+        public interface IOnNavigationItemSelectedListener
+        {
+            bool OnNavigationItemSelected(IMenuItem item);
+        }
+    }
+
+    public class BottomNavigationMenuView : ViewGroup
+    {
+        public BottomNavigationMenuView(Context context) : base(context)
+        {
+        }
+    }
+
+    /// <summary>The view of one tab; it carries the menu item's id and a tap selects the item.</summary>
+    public class BottomNavigationItemView : FrameLayout
+    {
+        public BottomNavigationItemView(Context context, MenuItemImpl itemData) : base(context)
+        {
+            ItemData = itemData;
+            Id = itemData.ItemId;
+            Click += (sender, e) =>
+            {
+                if ((Parent as View)?.Parent is BottomNavigationView navigation)
+                {
+                    navigation.SelectedItemId = Id;
+                }
+            };
+        }
+
+        public MenuItemImpl ItemData { get; }
+
+        public void SetChecked(bool isChecked)
+        {
+            ItemData.SetChecked(isChecked);
+        }
+    }
+}
+
+namespace Google.Android.Material.Tabs
+{
+    public class TabLayout : FrameLayout
+    {
+        readonly List<Tab> tabs = new List<Tab>();
+
+        public TabLayout(Context context) : base(context)
+        {
+        }
+
+        public Tab GetTabAt(int index) => index >= 0 && index < tabs.Count ? tabs[index] : null;
+
+        /// <summary>One tab per page of the pager's adapter, titled by it; selecting a tab turns the page.</summary>
+        public void SetupWithViewPager(AndroidX.ViewPager.Widget.ViewPager viewPager)
+        {
+            tabs.Clear();
+            var adapter = viewPager?.Adapter;
+            for (var i = 0; adapter != null && i < adapter.Count; i++)
+            {
+                tabs.Add(new Tab(viewPager, i, adapter.GetPageTitleFormatted(i)?.ToString() ?? ""));
+            }
+        }
+
+        public class Tab : Java.Lang.Object
+        {
+            readonly AndroidX.ViewPager.Widget.ViewPager pager;
+
+            internal Tab(AndroidX.ViewPager.Widget.ViewPager pager, int position, string text)
+            {
+                this.pager = pager;
+                Position = position;
+                Text = text;
+            }
+
+            public int Position { get; }
+
+            public string Text { get; }
+
+            public void Select()
+            {
+                pager.CurrentItem = Position;
+            }
+        }
+    }
+}
+
+namespace Plugin.CurrentActivity
+{
+    public interface ICurrentActivity
+    {
+        Activity Activity { get; set; }
+        Context AppContext { get; }
+        void Init(Application application);
+    }
+
+    /// <summary>Follows the foreground activity through the application's lifecycle callbacks.</summary>
+    public static class CrossCurrentActivity
+    {
+        public static ICurrentActivity Current { get; } = new CurrentActivityImplementation();
+
+        sealed class CurrentActivityImplementation : Java.Lang.Object, ICurrentActivity, Application.IActivityLifecycleCallbacks
+        {
+            public Activity Activity { get; set; }
+
+            public Context AppContext => Application.Context;
+
+            public void Init(Application application)
+            {
+                application.RegisterActivityLifecycleCallbacks(this);
+            }
+
+            public void OnActivityCreated(Activity activity, Bundle savedInstanceState)
+            {
+                Activity = activity;
+            }
+
+            public void OnActivityStarted(Activity activity)
+            {
+                Activity = activity;
+            }
+
+            public void OnActivityResumed(Activity activity)
+            {
+                Activity = activity;
+            }
+
+            public void OnActivityPaused(Activity activity)
+            {
+            }
+
+            public void OnActivityStopped(Activity activity)
+            {
+            }
+
+            public void OnActivitySaveInstanceState(Activity activity, Bundle outState)
+            {
+            }
+
+            public void OnActivityDestroyed(Activity activity)
+            {
+                if (Activity == activity)
+                {
+                    Activity = null;
+                }
+            }
+        }
+    }
+}
+
+namespace Firebase.Analytics
+{
+    /// <summary>Records each logged event with its parameters instead of sending it.</summary>
+    public sealed class FirebaseAnalytics : Java.Lang.Object
+    {
+        static readonly FirebaseAnalytics instance = new FirebaseAnalytics();
+
+        public static FirebaseAnalytics GetInstance(Context context) => instance;
+
+        public List<KeyValuePair<string, Bundle>> LoggedEvents { get; } = new List<KeyValuePair<string, Bundle>>();
+
+        public void LogEvent(string name, Bundle parameters)
+        {
+            lock (LoggedEvents)
+            {
+                LoggedEvents.Add(new KeyValuePair<string, Bundle>(name, parameters));
+            }
+        }
+    }
+}
+
+namespace FFImageLoading
+{
+    public sealed class ImageService
+    {
+        public static ImageService Instance { get; } = new ImageService();
+
+        public TaskParameter LoadUrl(string url) => new TaskParameter(url);
+    }
+
+    public sealed class TaskParameter
+    {
+        internal TaskParameter(string url)
+        {
+            Url = url;
+        }
+
+        public string Url { get; }
+    }
+
+    public static class TaskParameterExtensions
+    {
+        /// <summary>Shows the image in the view: the view keeps its address.</summary>
+        public static void Into(this TaskParameter parameters, ImageView imageView)
+        {
+            if (imageView != null)
+            {
+                imageView.ImageUrl = parameters.Url;
+            }
+        }
+    }
+}
+
+namespace Card.IO
+{
+    /// <summary>The card-scan screen; it returns a CreditCard under ExtraScanResult.</summary>
+    public class CardIOActivity : Activity
+    {
+        public const string ExtraRequireExpiry = "io.card.payment.requireExpiry";
+        public const string ExtraScanExpiry = "io.card.payment.scanExpiry";
+        public const string ExtraRequireCvv = "io.card.payment.requireCVV";
+        public const string ExtraKeepApplicationTheme = "io.card.payment.keepApplicationTheme";
+        public const string ExtraUseCardioLogo = "io.card.payment.useCardIOLogo";
+        public const string ExtraCapturedCardImage = "io.card.payment.capturedCardImage";
+        public const string ExtraReturnCardImage = "io.card.payment.returnCardImage";
+        public const string ExtraScanResult = "io.card.payment.scanResult";
+    }
+
+    public class CreditCard : Java.Lang.Object
+    {
+        public string CardNumber { get; set; } = "";
+
+        public int ExpiryMonth { get; set; }
+
+        public int ExpiryYear { get; set; }
+    }
+}
+
+namespace Android.Gms.Common
+{
+    /// <summary>Google Play services' availability check (the app only imports the namespace).</summary>
+    public class GoogleApiAvailability : Java.Lang.Object
+    {
+    }
+}
+
+namespace Android.Gms.Tasks
+{
+    /// <summary>Google Play services' task listener (the app only imports the namespace).</summary>
+    public interface IOnCompleteListener
+    {
+    }
+}
+
+namespace OxyPlot.Xamarin.Android
+{
+    /// <summary>Shows an OxyPlot model; the view keeps the model it is given.</summary>
+    public class PlotView : global::Android.Views.View
+    {
+        public PlotView(Context context) : base(context)
+        {
+        }
+
+        public OxyPlot.PlotModel Model { get; set; }
+    }
+}
