@@ -320,7 +320,7 @@ namespace SolraFen.Services
 
                 // The current user's access token is sent even on this recovery call, so
                 // Config.CurrentUser has to be non-null.
-                var response = await Http.SendRequest(HttpMethod.POST, endpoint, requestJson, HttpHeaderAuthType.Bearer, Config.CurrentUser.AccessToken);
+                var response = await Http.SendRequest(HttpMethod.POST, endpoint, requestJson, HttpHeaderAuthType.Bearer, Config.CurrentUser?.AccessToken);
 
                 callback(response);
             }
@@ -353,7 +353,7 @@ namespace SolraFen.Services
             {
                 var endpoint = Config.ServiceAPIURL + $"/envoy/v1/identity/resendConfirmation";
 
-                var response = await Http.SendRequest(HttpMethod.POST, endpoint, requestJson, HttpHeaderAuthType.Bearer, Config.CurrentUser.AccessToken);
+                var response = await Http.SendRequest(HttpMethod.POST, endpoint, requestJson, HttpHeaderAuthType.Bearer, Config.CurrentUser?.AccessToken);
 
                 callback(response);
             }
