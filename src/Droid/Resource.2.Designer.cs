@@ -872,6 +872,18 @@ namespace SolraFen.Droid
 			
 			public const int open_drawer = 2131755301;
 			
+			public const int welcome_continue = 2131755302;
+			
+			public const int welcome_get_started = 2131755303;
+			
+			public const int login_username_hint = 2131755304;
+			
+			public const int login_password_hint = 2131755305;
+			
+			public const int login_remember_username = 2131755306;
+			
+			public const int login_fingerprint = 2131755307;
+			
 			static String()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();

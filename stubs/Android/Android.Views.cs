@@ -182,6 +182,11 @@ namespace Android.Views
             }
         }
 
+        public void RemoveAllViews()
+        {
+            new List<View>(children).ForEach(RemoveView);
+        }
+
         public override View FindViewById(int id)
         {
             if (Id == id)

@@ -205,6 +205,13 @@ namespace Android.Widget
         }
     }
 
+    public class ProgressBar : View
+    {
+        public ProgressBar(Context context) : base(context)
+        {
+        }
+    }
+
     public class ImageView : View
     {
         public ImageView(Context context) : base(context)

@@ -732,6 +732,25 @@ namespace AndroidX.Core.Hardware.Fingerprint
             }
         }
 
+        /// <summary>A finger on the sensor: an enrolled one succeeds, another fails. False when nothing listens.</summary>
+        public bool Touch(bool enrolledFinger)
+        {
+            var callback = Listening;
+            if (callback == null)
+            {
+                return false;
+            }
+            if (enrolledFinger)
+            {
+                callback.OnAuthenticationSucceeded(new AuthenticationResult(null));
+            }
+            else
+            {
+                callback.OnAuthenticationFailed();
+            }
+            return true;
+        }
+
         public class CryptoObject : Java.Lang.Object
         {
         }
