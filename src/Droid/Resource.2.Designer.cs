@@ -614,6 +614,20 @@ namespace SolraFen.Droid
 			
 			public const int change_password_requirements = 2131755041;
 			
+			public const int account_cancel = 2131756400;
+			
+			public const int account_update = 2131756401;
+			
+			public const int account_add = 2131756402;
+			
+			public const int account_allow_unrated = 2131756403;
+			
+			public const int account_allow_nsfw = 2131756404;
+			
+			public const int account_use_fingerprint = 2131756405;
+			
+			public const int my_equipment_restart = 2131756406;
+			
 			public const int character_counter_content_description = 2131755042;
 			
 			public const int character_counter_pattern = 2131755043;

@@ -247,6 +247,10 @@ namespace SolraFen.ProviderApi
             {
                 throw Server.Problem(400, "Invalid password", "New Password entered does not match.");
             }
+            if (r.Password1 != null && (r.Password1.Length < 8 || !r.Password1.Any(char.IsLetter) || !r.Password1.Any(char.IsDigit)))
+            {
+                throw Server.Problem(400, "Invalid password", "Passwords need at least 8 characters, with a letter and a number.");
+            }
             u.Email = r.Email ?? u.Email;
             u.Password = r.Password1 ?? u.Password;
             return u;
