@@ -412,6 +412,11 @@ namespace Android.Widget
         /// <summary>Selects an entry; ItemSelected fires when it differs from the last one reported.</summary>
         public void SetSelection(int position)
         {
+            // A spinner keeps its selection when asked for a position before the first.
+            if (position < 0 && this is Spinner)
+            {
+                return;
+            }
             SelectedItemPosition = position;
             if (position != notifiedPosition && RawAdapter != null && position >= 0 && position < RawAdapter.Count)
             {

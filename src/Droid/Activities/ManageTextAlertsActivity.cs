@@ -213,8 +213,7 @@ namespace SolraFen.Droid.Activities
             request.input.SeqNumber = num;
             request.input.Status = status;
 
-            // The counter is raised only after the task is started, so a very fast reply can bring
-            // it to -1 and the screen then never closes.
+            SettingUpdateCount++;
             Task.Factory.StartNew(() => {
                 TextSettingsService.Account_SetTextSetting_1(request, response =>
                 {
@@ -240,7 +239,6 @@ namespace SolraFen.Droid.Activities
                     }
                 }).Wait();
             });
-            SettingUpdateCount++;
         }
         private void BtnCancel_Click(object sender, EventArgs e)
         {
