@@ -35,6 +35,9 @@ namespace SolraFen.Models
     {
         [JsonProperty ("errors")]
         public List<ApiErrorDetails> Errors { get; set; } = new List<ApiErrorDetails>();
+
+        /// <summary>The details, as the screens show an error.</summary>
+        public override string ToString() => string.Join(" ", Errors.ConvertAll(e => e.Detail));
     }
 
     public class ApiErrorDetails
