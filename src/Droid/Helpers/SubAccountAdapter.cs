@@ -158,7 +158,7 @@ namespace SolraFen.Droid.Helpers
                                     {
                                         MainApplication.DisplayOKDialog("Success!", "Sub-Account deletion in progress. This may not be removed immediately.", MainApplication.CurrentActivity, () =>
                                         {
-                                            ((Activities.DashboardActivity)MainApplication.CurrentActivity).SelectBottomNavigationItem(Resource.Id.navigation_myaccount);
+                                            ((Activities.DashboardActivity)MainApplication.CurrentActivity).SelectBottomNavigationItem(Resource.Id.action_myaccount);
                                         });
                                     }
                                 }
