@@ -79,6 +79,8 @@ namespace Android.Views
             {
                 return false;
             }
+            // A click on a switch or check box turns it over first, as on Android.
+            (this as Android.Widget.CompoundButton)?.Toggle();
             Click?.Invoke(this, EventArgs.Empty);
             clickListener?.OnClick(this);
             return Click != null || clickListener != null;

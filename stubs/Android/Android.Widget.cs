@@ -178,6 +178,11 @@ namespace Android.Widget
             }
         }
 
+        public void Toggle()
+        {
+            Checked = !Checked;
+        }
+
         public event EventHandler<CheckedChangeEventArgs> CheckedChange;
 
         public class CheckedChangeEventArgs : EventArgs
