@@ -884,6 +884,30 @@ namespace SolraFen.Droid
 			
 			public const int login_fingerprint = 2131755307;
 			
+			public const int sign_out = 2131755900;
+			
+			public const int tab_home = 2131755901;
+			
+			public const int tab_bills = 2131755902;
+			
+			public const int tab_my_account = 2131755903;
+			
+			public const int tab_support = 2131755904;
+			
+			public const int notifications_title = 2131755905;
+			
+			public const int home_view_bill = 2131755906;
+			
+			public const int home_make_payment = 2131755907;
+			
+			public const int home_biometrics = 2131755908;
+			
+			public const int home_internet = 2131755909;
+			
+			public const int home_phone = 2131755910;
+			
+			public const int home_tv = 2131755911;
+			
 			static String()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();

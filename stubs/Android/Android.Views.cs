@@ -167,7 +167,7 @@ namespace Android.Views
 
         public View GetChildAt(int index) => index >= 0 && index < children.Count ? children[index] : null;
 
-        public void AddView(View child)
+        public virtual void AddView(View child)
         {
             (child.Parent as ViewGroup)?.RemoveView(child);
             children.Add(child);

@@ -295,6 +295,13 @@ namespace AndroidX.AppCompat.Widget
             NavigationIcon = resId;
         }
 
+        /// <summary>A tap on the navigation button: its click listener when the app set one.</summary>
+        public bool PerformNavigationClick()
+        {
+            NavigationClick?.Invoke(this, new NavigationClickEventArgs());
+            return NavigationClick != null;
+        }
+
         public class NavigationClickEventArgs : EventArgs
         {
         }
@@ -597,6 +604,21 @@ namespace AndroidX.DrawerLayout.Widget
 
         public bool IsOpen { get; private set; }
 
+        // The drawers (the children after the content) show only while open.
+        public override void AddView(View child)
+        {
+            base.AddView(child);
+            ShowDrawers();
+        }
+
+        void ShowDrawers()
+        {
+            for (var i = 1; i < ChildCount; i++)
+            {
+                GetChildAt(i).Visibility = IsOpen ? ViewStates.Visible : ViewStates.Gone;
+            }
+        }
+
         public int DrawerLockMode { get; private set; }
 
         public void AddDrawerListener(IDrawerListener listener)
@@ -618,6 +640,7 @@ namespace AndroidX.DrawerLayout.Widget
             if (!IsOpen)
             {
                 IsOpen = true;
+                ShowDrawers();
                 listeners.ForEach(l => l.OnDrawerOpened(this));
             }
         }
@@ -627,6 +650,7 @@ namespace AndroidX.DrawerLayout.Widget
             if (IsOpen)
             {
                 IsOpen = false;
+                ShowDrawers();
                 listeners.ForEach(l => l.OnDrawerClosed(this));
             }
         }

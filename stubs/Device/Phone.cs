@@ -68,6 +68,8 @@ namespace Device
         public static Phone Boot(string dataFolder, string appAssembly = "SolraFen.Droid")
         {
             Directory.CreateDirectory(dataFolder);
+            // The phone's locale: a US provider's customer (dates and amounts as en-US).
+            System.Globalization.CultureInfo.DefaultThreadCurrentCulture = System.Globalization.CultureInfo.GetCultureInfo("en-US");
             // The app's own files (System.Environment's special folders) live in the data folder too.
             foreach (var name in new[] { "SOLRAFEN_DATA_DIR", "XDG_CONFIG_HOME", "XDG_DATA_HOME" })
             {
@@ -196,6 +198,10 @@ namespace Device
                     if (navigation != null)
                     {
                         navigation.SelectedItemId = id;
+                        return null;
+                    }
+                    if (id == Android.Resource.Id.Home && (activity as AndroidX.AppCompat.App.AppCompatActivity)?.SupportActionBar?.Toolbar?.PerformNavigationClick() == true)
+                    {
                         return null;
                     }
                     var menuItem = id == Android.Resource.Id.Home ? new MenuItemImpl(id, "") : OptionsMenu(activity)?.FindItem(id);

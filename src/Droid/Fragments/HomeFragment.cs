@@ -124,7 +124,7 @@ namespace SolraFen.Droid.Fragments
                 BtnTV = view.FindViewById<Button>(Resource.Id.Home_BtnTV);
                 BtnTV.Click += BtnTV_Click;
 
-                BottomNavigation = this.Activity.FindViewById<BottomNavigationView>(Resource.Id.bottomview);
+                BottomNavigation = this.Activity.FindViewById<BottomNavigationView>(Resource.Id.bottom_navigation);
 
                 InitView();
             }
@@ -711,10 +711,10 @@ namespace SolraFen.Droid.Fragments
             else
             {
                 // Mark bills navigation view as selected
-                this.BottomNavigation.FindViewById(Resource.Id.action_bills).PerformClick();
+                this.BottomNavigation.FindViewById(Resource.Id.action_overview).PerformClick();
 
                 AndroidX.Fragment.App.FragmentTransaction transaction = this.Activity.SupportFragmentManager.BeginTransaction();
-                transaction.Replace(Resource.Id.content_frame, new BillOverviewFragment());
+                transaction.Replace(Resource.Id.homefi_fragment_container, new BillOverviewFragment());
                 transaction.Commit();
             }
         }
