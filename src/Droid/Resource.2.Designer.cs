@@ -908,6 +908,8 @@ namespace SolraFen.Droid
 			
 			public const int home_tv = 2131755911;
 			
+			public const int fingerprint_cancel = 2131755912;
+			
 			static String()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();

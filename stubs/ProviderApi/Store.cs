@@ -245,7 +245,7 @@ namespace SolraFen.ProviderApi
 
         public AuthenticationPayload Issue(Account a)
         {
-            var payload = new AuthenticationPayload { AccessToken = Guid.NewGuid().ToString("N"), RefreshToken = Guid.NewGuid().ToString("N"), TokenType = "Bearer", ExpiresIn = 3600 };
+            var payload = new AuthenticationPayload { AccessToken = Guid.NewGuid().ToString("N"), RefreshToken = Guid.NewGuid().ToString("N"), TokenType = "Bearer", ExpiresIn = int.TryParse(Environment.GetEnvironmentVariable("SOLRAFEN_API_TOKEN_SECONDS"), out var seconds) ? seconds : 3600 };
             tokens[payload.AccessToken] = (a.Username, DateTime.UtcNow.AddSeconds(payload.ExpiresIn));
             refreshTokens[payload.RefreshToken] = a.Username;
             return payload;
