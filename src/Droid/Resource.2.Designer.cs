@@ -770,6 +770,38 @@ namespace SolraFen.Droid
 			
 			public const int manage_autopay_not_enrolled = 2131755119;
 			
+			public const int bill_make_payment = 2131756000;
+			
+			public const int bill_download = 2131756001;
+			
+			public const int bill_details = 2131756002;
+			
+			public const int payment_eyebrow = 2131756003;
+			
+			public const int payment_autopay_on = 2131756004;
+			
+			public const int payment_setup_autopay = 2131756005;
+			
+			public const int payment_amount_hint = 2131756006;
+			
+			public const int payment_next = 2131756007;
+			
+			public const int payment_cancel = 2131756008;
+			
+			public const int payment_terms = 2131756009;
+			
+			public const int payment_submit = 2131756010;
+			
+			public const int payment_dashboard = 2131756011;
+			
+			public const int scheduled_new = 2131756012;
+			
+			public const int scheduled_remove = 2131756013;
+			
+			public const int autopay_make_payment = 2131756014;
+			
+			public const int autopay_remove = 2131756015;
+			
 			public const int messenger_send_button_text = 2131755120;
 			
 			public const int missing_fingerprint_permissions = 2131755121;

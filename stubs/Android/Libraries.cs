@@ -127,6 +127,14 @@ namespace Google.Android.Material.Tabs
             {
                 tabs.Add(new Tab(viewPager, i, adapter.GetPageTitleFormatted(i)?.ToString() ?? ""));
             }
+            // Each tab is a text view on screen; tapping it selects the tab.
+            RemoveAllViews();
+            tabs.ForEach(tab =>
+            {
+                var view = new global::Android.Widget.TextView(Context) { Text = tab.Text };
+                view.Click += (sender, e) => tab.Select();
+                AddView(view);
+            });
         }
 
         public class Tab : Java.Lang.Object

@@ -194,6 +194,10 @@ namespace Android.Content.Res
                 }
             }
             parent?.AddView(view);
+            if (parent is RelativeLayout)
+            {
+                view.LayoutParameters = new RelativeLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
+            }
             foreach (var child in element.Elements())
             {
                 Build(context, child, view as ViewGroup ?? throw new InvalidOperationException("<" + tag + "> cannot hold views."));

@@ -325,7 +325,7 @@ namespace Device
             {
                 text.AppendLine(indent + (name == null ? "" : name + "  ") + view.GetType().Name + Describe(view) + (view.Enabled ? "" : "  disabled"));
             }
-            var list = view is AdapterView && !(view is Spinner) || view is AndroidX.RecyclerView.Widget.RecyclerView;
+            var list = view is AdapterView && !(view is Spinner) || view is AndroidX.RecyclerView.Widget.RecyclerView || view is Google.Android.Material.Tabs.TabLayout;
             for (var i = 0; view is ViewGroup group && i < group.ChildCount; i++)
             {
                 if (list)
