@@ -359,7 +359,7 @@ namespace Android.Content
             ? Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData)
             : Environment.GetEnvironmentVariable("SOLRAFEN_DATA_DIR");
 
-        public virtual Java.IO.File CacheDir => new Java.IO.File(System.IO.Path.Combine(DataDirectory, "cache"));
+        public virtual Java.IO.File CacheDir => new Java.IO.File(System.IO.Directory.CreateDirectory(System.IO.Path.Combine(DataDirectory, "cache")).FullName);
 
         public string GetString(int resId) => Resources.GetString(resId);
 
