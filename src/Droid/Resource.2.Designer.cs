@@ -16,6 +16,12 @@ namespace SolraFen.Droid
 			private Id()
 			{
 			}
+			
+			public const int cardio_number = 2131378000;
+			
+			public const int cardio_expiry = 2131378001;
+			
+			public const int cardio_scan = 2131378002;
 		}
 		
 		public class Integer
@@ -545,6 +551,48 @@ namespace SolraFen.Droid
 		
 		public class String
 		{
+			
+			public const int mop_add = 2131756800;
+			
+			public const int mop_remove = 2131756801;
+			
+			public const int mop_autopay = 2131756802;
+			
+			public const int mop_card_hint = 2131756803;
+			
+			public const int mop_nickname_hint = 2131756804;
+			
+			public const int mop_routing_hint = 2131756805;
+			
+			public const int mop_routing_confirm_hint = 2131756806;
+			
+			public const int mop_account_hint = 2131756807;
+			
+			public const int mop_account_confirm_hint = 2131756808;
+			
+			public const int mop_cancel = 2131756809;
+			
+			public const int paperless_unenroll = 2131756810;
+			
+			public const int paperless_new_email = 2131756811;
+			
+			public const int paperless_enroll = 2131756812;
+			
+			public const int paperless_phone = 2131756813;
+			
+			public const int paperless_add_msg = 2131756814;
+			
+			public const int paperless_add_lbl = 2131756815;
+			
+			public const int paperless_add_email = 2131756816;
+			
+			public const int paperless_notice = 2131756817;
+			
+			public const int paperless_tos = 2131756818;
+			
+			public const int paperless_tos_enroll = 2131756819;
+			
+			public const int paperless_pending = 2131756820;
 			
 			public const int abc_action_bar_home_description = 2131755008;
 			

@@ -385,7 +385,8 @@ namespace Android.Widget
 
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
-            var view = convertView as TextView ?? LayoutInflater.From(context).Inflate(Resource, parent, false) as TextView ?? new TextView(context);
+            // The platform's own item layouts (android.R.layout.*) are a plain text view.
+            var view = convertView as TextView ?? (Resource < 0x7f000000 ? null : LayoutInflater.From(context).Inflate(Resource, parent, false) as TextView) ?? new TextView(context);
             view.Text = Items[position];
             return view;
         }
@@ -416,7 +417,7 @@ namespace Android.Widget
             if (position != notifiedPosition && RawAdapter != null && position >= 0 && position < RawAdapter.Count)
             {
                 notifiedPosition = position;
-                ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, null, position, position));
+                ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, RawAdapter.GetView(position, null, this), position, position));
             }
         }
 

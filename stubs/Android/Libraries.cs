@@ -271,6 +271,7 @@ namespace FFImageLoading
 namespace Card.IO
 {
     /// <summary>The card-scan screen; it returns a CreditCard under ExtraScanResult.</summary>
+    [Activity(Label = "Scan card")]
     public class CardIOActivity : Activity
     {
         public const string ExtraRequireExpiry = "io.card.payment.requireExpiry";
@@ -281,6 +282,32 @@ namespace Card.IO
         public const string ExtraCapturedCardImage = "io.card.payment.capturedCardImage";
         public const string ExtraReturnCardImage = "io.card.payment.returnCardImage";
         public const string ExtraScanResult = "io.card.payment.scanResult";
+
+        // The device's card-scan screen: the person types the number and expiry (MM/YY) that the
+        // camera would read and taps scan; back cancels. Ids are the app's cardio_* ones.
+        protected internal override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            var table = (Instrumentation.Current as ActivityThread)?.Table;
+            var screen = new LinearLayout(this);
+            var number = new EditText(this) { Id = table?.Id("id", "cardio_number") ?? 0, Hint = "Card number" };
+            var expiry = new EditText(this) { Id = table?.Id("id", "cardio_expiry") ?? 0, Hint = "MM/YY" };
+            var scan = new Button(this) { Id = table?.Id("id", "cardio_scan") ?? 0, Text = "Scan" };
+            scan.Click += (sender, e) =>
+            {
+                var parts = expiry.Text.Split('/');
+                if (parts.Length == 2 && int.TryParse(parts[0], out var month) && month >= 1 && month <= 12 && int.TryParse(parts[1], out var year) && number.Text.Trim().Length > 0)
+                {
+                    var card = new CreditCard { CardNumber = number.Text.Replace(" ", ""), ExpiryMonth = month, ExpiryYear = year < 100 ? 2000 + year : year };
+                    SetResult(Result.Ok, new Intent((string)null).PutExtra(ExtraScanResult, card));
+                    Finish();
+                }
+            };
+            screen.AddView(number);
+            screen.AddView(expiry);
+            screen.AddView(scan);
+            SetContentView(screen);
+        }
     }
 
     public class CreditCard : Java.Lang.Object

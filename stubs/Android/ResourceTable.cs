@@ -193,6 +193,10 @@ namespace Android.Content.Res
                         break;
                 }
             }
+            if (parent is RelativeLayout)
+            {
+                view.LayoutParameters = new RelativeLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
+            }
             parent?.AddView(view);
             foreach (var child in element.Elements())
             {

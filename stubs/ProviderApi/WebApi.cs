@@ -256,8 +256,8 @@ namespace SolraFen.ProviderApi
             {
                 var r = i.ToObject<CreateDDMopRequest_2>();
                 var number = Store.Digits(r.BankAccountNumber);
-                var saving = Store.Same(r.BankAccountType, "saving");
-                if (number.Length < 4 || number.Length > 17 || Store.Digits(r.BankRoutingNumber).Length != 9 || (!saving && !Store.Same(r.BankAccountType, "checking")))
+                var saving = Store.Same(r.BankAccountType, "S") || Store.Same(r.BankAccountType, "saving");
+                if (number.Length < 4 || number.Length > 17 || Store.Digits(r.BankRoutingNumber).Length != 9 || (!saving && !Store.Same(r.BankAccountType, "C") && !Store.Same(r.BankAccountType, "checking")))
                 {
                     return No("Please check that all fields are complete and valid.");
                 }

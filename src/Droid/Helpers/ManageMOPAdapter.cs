@@ -66,7 +66,7 @@ namespace SolraFen.Droid.Helpers
                 // The year spinner is filled with the Value of each entry from
                 // GetTwoDigitYears(10), while the year handler reads the Key of the same entry at
                 // the same position, so both must come from the same list in the same order.
-                var adapterY = new ArrayAdapter(vh.ItemView.Context, Android.Resource.Layout.SimpleSpinnerItem, Date.GetTwoDigitYears(10).Select(x => { return x.Value; }).ToList());
+                var adapterY = new ArrayAdapter(vh.ItemView.Context, Resource.Layout.spinner_item_layout, Date.GetTwoDigitYears(10).Select(x => { return x.Value; }).ToList());
                 adapterY.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
                 vh.ExpYearSpinner.Adapter = adapterY;
 
