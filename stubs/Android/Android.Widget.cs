@@ -417,7 +417,7 @@ namespace Android.Widget
             if (position != notifiedPosition && RawAdapter != null && position >= 0 && position < RawAdapter.Count)
             {
                 notifiedPosition = position;
-                ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, RawAdapter.GetView(position, null, this), position, position));
+                ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, () => RawAdapter.GetView(position, null, this), position));
             }
         }
 
@@ -462,9 +462,19 @@ namespace Android.Widget
                 Id = id;
             }
 
+            // The selected item's view, made (by the adapter's GetView) when a handler asks for it.
+            internal ItemSelectedEventArgs(AdapterView parent, Func<View> view, int position) : this(parent, null, position, position)
+            {
+                selectedView = view;
+            }
+
+            readonly Func<View> selectedView;
+
+            View view;
+
             public AdapterView Parent { get; }
 
-            public View View { get; }
+            public View View { get => view ??= selectedView?.Invoke(); private set => view = value; }
 
             public int Position { get; }
 
