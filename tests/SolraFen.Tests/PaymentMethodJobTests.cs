@@ -9,10 +9,10 @@ namespace SolraFen.Tests
     [Collection("Device")]
     public class PaymentMethodJobTests
     {
-        // Opens a side-menu entry by its title, as a person taps it on the dashboard.
+        // Opens the side menu (the toolbar button) and taps an entry by its title.
         static string Open(Phone phone, string title)
         {
-            var screen = phone.Screen();
+            var screen = phone.Run("menu home");
             var index = Regex.Matches(screen, @"\[(\d+)\]\s+\S+\s+TextView\s+""" + title + @"""").Cast<Match>().Single().Groups[1].Value;
             return phone.Run("tap homefi_side_menu_items " + index);
         }
