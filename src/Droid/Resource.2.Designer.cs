@@ -884,6 +884,32 @@ namespace SolraFen.Droid
 			
 			public const int login_fingerprint = 2131755307;
 			
+			public const int vm_settings = 2131756308;
+			
+			public const int vm_no_messages = 2131756309;
+			
+			public const int vm_load = 2131756310;
+			
+			public const int vm_delete = 2131756311;
+			
+			public const int vm_rewind = 2131756312;
+			
+			public const int vm_forward = 2131756313;
+			
+			public const int vm_timer_divider = 2131756314;
+			
+			public const int vm_manage_features = 2131756315;
+			
+			public const int ppv_upcoming = 2131756316;
+			
+			public const int ppv_available = 2131756317;
+			
+			public const int ppv_none = 2131756318;
+			
+			public const int ppv_order_now = 2131756319;
+			
+			public const int ppv_order = 2131756320;
+			
 			static String()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();

@@ -359,7 +359,7 @@ namespace Android.Content
             ? Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData)
             : Environment.GetEnvironmentVariable("SOLRAFEN_DATA_DIR");
 
-        public virtual Java.IO.File CacheDir => new Java.IO.File(System.IO.Path.Combine(DataDirectory, "cache"));
+        public virtual Java.IO.File CacheDir => new Java.IO.File(System.IO.Directory.CreateDirectory(System.IO.Path.Combine(DataDirectory, "cache")).FullName);
 
         public string GetString(int resId) => Resources.GetString(resId);
 
@@ -623,9 +623,14 @@ namespace Android.OS
             return true;
         }
 
+        /// <summary>The message waits outside the queue until due, so a periodic tick (a player's progress) doesn't keep the device busy.</summary>
         public bool PostDelayed(Action action, long delayMillis)
         {
-            Android.App.Instrumentation.Current.Post(action, delayMillis);
+            var thread = Android.App.Instrumentation.Current;
+            using (System.Threading.ExecutionContext.SuppressFlow())
+            {
+                System.Threading.Tasks.Task.Delay((int)Math.Max(0, delayMillis)).ContinueWith(_ => thread.Post(action, 0));
+            }
             return true;
         }
     }

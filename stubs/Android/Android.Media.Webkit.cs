@@ -20,7 +20,7 @@ namespace Android.Media
 
         public Android.Net.Uri Uri { get; }
 
-        /// <summary>Length in ms, taken from the file size at 128 kbit/s.</summary>
+        /// <summary>Length in ms, from the file size at the bit rate of its first MPEG audio layer III frame.</summary>
         public int Duration { get; }
 
         public bool IsPlaying => clock.IsRunning && CurrentPosition < Duration;
@@ -30,8 +30,11 @@ namespace Android.Media
         public static MediaPlayer Create(Context context, Android.Net.Uri uri)
         {
             var path = uri.ToString();
-            var length = System.IO.File.Exists(path) ? new System.IO.FileInfo(path).Length : 0;
-            return new MediaPlayer(uri, (int)(length / 16));
+            var bytes = System.IO.File.Exists(path) ? System.IO.File.ReadAllBytes(path) : new byte[0];
+            // Bit rates in kbit/s by index: MPEG-1, then MPEG-2 and 2.5.
+            var rates = bytes.Length > 2 && (bytes[1] & 0x08) != 0 ? new[] { 0, 32, 40, 48, 56, 64, 80, 96, 112, 128, 160, 192, 224, 256, 320 } : new[] { 0, 8, 16, 24, 32, 40, 48, 56, 64, 80, 96, 112, 128, 144, 160 };
+            var kbits = bytes.Length > 2 ? rates[Math.Min(14, bytes[2] >> 4)] : 0;
+            return new MediaPlayer(uri, kbits == 0 ? 0 : (int)(bytes.LongLength * 8 / kbits));
         }
 
         public void Start()

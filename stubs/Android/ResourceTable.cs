@@ -59,6 +59,9 @@ namespace Android.Content.Res
         /// <summary>The name of a view id (Resource.Id), or null.</summary>
         public string IdName(int id) => id == -1 ? null : ids["id"].FirstOrDefault(p => p.Value == id).Key;
 
+        /// <summary>The name of a resource of a kind (drawable, layout, ...), or null.</summary>
+        public string Name(string kind, int id) => ids.TryGetValue(kind, out var names) ? names.FirstOrDefault(p => p.Value == id).Key : null;
+
         // "@+id/name", "@string/name", ...; anything else is a literal.
         int Reference(string value)
         {

@@ -1,7 +1,7 @@
 // The device (stand-in host): boots the app as Android does ([Application] class, then the
 // [Activity(MainLauncher = true)] activity) on the Android stand-in's runtime (ActivityThread,
 // ResourceTable), then runs the text screen: it prints the front screen whenever the UI thread is
-// idle and takes the commands tap, type, check, pick, menu, finger, back, show and quit from stdin.
+// idle and takes the commands tap, type, check, pick, seek, menu, finger, back, show and quit from stdin.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -190,6 +190,9 @@ namespace Device
                 case "pick" when view is AdapterView spinner && words.Length == 3 && int.TryParse(words[2], out var entry):
                     spinner.SetSelection(entry);
                     return null;
+                case "seek" when view is SeekBar bar && words.Length == 3 && int.TryParse(words[2], out var progress):
+                    bar.SetProgress(progress, true);
+                    return null;
                 case "menu" when words.Length == 2:
                     var id = Id(words[1]);
                     var navigation = Views(front).OfType<BottomNavigationView>().FirstOrDefault(n => n.Menu.FindItem(id) != null);
@@ -213,6 +216,7 @@ namespace Device
                 case "pick":
                 case "menu":
                 case "finger":
+                case "seek":
                     return "cannot " + line + (view == null ? "" : " (" + words[1] + ": " + view.GetType().Name + ")");
                 default:
                     return "unknown command: " + line;
@@ -336,7 +340,7 @@ namespace Device
             }
         }
 
-        static string Describe(View view)
+        string Describe(View view)
         {
             switch (view)
             {
@@ -358,6 +362,10 @@ namespace Device
                     return Quote(tab.ItemData.Title) + (tab.ItemData.IsChecked ? "  selected" : "");
                 case ImageView image when !string.IsNullOrEmpty(image.ImageUrl):
                     return Quote(image.ImageUrl);
+                case ImageView image when image.ImageResource != 0:
+                    return "  @drawable/" + thread.Table.Name("drawable", image.ImageResource);
+                case SeekBar bar:
+                    return "  " + bar.Progress + " of " + bar.Max;
                 default:
                     return "";
             }

@@ -15,8 +15,8 @@ using SolraFen.ViewModels.API.Envoy;
 namespace SolraFen.ProviderApi
 {
     /// <summary>
-    /// Users are the signed-in holder or its sub-accounts; voicemail audio is a few silent MPEG-1
-    /// Layer III frames (128 kbit/s, 44.1 kHz, mono, 417 bytes, 38 a second).
+    /// Users are the signed-in holder or its sub-accounts; voicemail audio is the message's length of
+    /// silent MPEG-1 Layer III frames (32 kbit/s, 32 kHz, mono, 144 bytes, one per 36 ms).
     /// </summary>
     public static class Envoy
     {
@@ -176,7 +176,8 @@ namespace SolraFen.ProviderApi
                 }
                 if (c.Account.PpvOrders.ContainsKey(e.Id))
                 {
-                    throw Server.Problem(409, "Already ordered", "This event is already ordered.");
+                    // The order system declines a second order of an event with a status other than OK.
+                    return Results.Text("DECLINED: already ordered");
                 }
                 c.Account.PpvOrders[e.Id] = r.Id;
                 return Results.Text("OK");
@@ -278,11 +279,11 @@ namespace SolraFen.ProviderApi
 
         static byte[] Mp3(int seconds)
         {
-            var frames = 38 * Math.Clamp(seconds, 1, 3);
-            var bytes = new byte[417 * frames];
+            var frames = (Math.Max(1, seconds) * 1000 + 35) / 36;
+            var bytes = new byte[144 * frames];
             for (var n = 0; n < frames; n++)
             {
-                new byte[] { 0xFF, 0xFB, 0x90, 0xC4 }.CopyTo(bytes, 417 * n);
+                new byte[] { 0xFF, 0xFB, 0x18, 0xC4 }.CopyTo(bytes, 144 * n);
             }
             return bytes;
         }

@@ -69,9 +69,7 @@ namespace SolraFen.Droid.Activities
                                 VoiceMailBoxes.Add(newVMBox);
                             }
                         });
-                        // Unlike the other screens, this notify is not wrapped in RunOnUiThread,
-                        // so it runs on whatever thread delivers the response.
-                        RVIndexAdapter.NotifyDataSetChanged();
+                        RunOnUiThread(() => RVIndexAdapter.NotifyDataSetChanged());
                     }
                 },
                 error =>
