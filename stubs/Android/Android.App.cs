@@ -623,9 +623,14 @@ namespace Android.OS
             return true;
         }
 
+        /// <summary>The message waits outside the queue until due, so a periodic tick (a player's progress) doesn't keep the device busy.</summary>
         public bool PostDelayed(Action action, long delayMillis)
         {
-            Android.App.Instrumentation.Current.Post(action, delayMillis);
+            var thread = Android.App.Instrumentation.Current;
+            using (System.Threading.ExecutionContext.SuppressFlow())
+            {
+                System.Threading.Tasks.Task.Delay((int)Math.Max(0, delayMillis)).ContinueWith(_ => thread.Post(action, 0));
+            }
             return true;
         }
     }
