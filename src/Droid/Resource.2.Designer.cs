@@ -884,6 +884,12 @@ namespace SolraFen.Droid
 			
 			public const int login_fingerprint = 2131755307;
 			
+			public const int internet_data_usage = 2131756208;
+			
+			public const int internet_order_now = 2131756209;
+			
+			public const int internet_cancel = 2131756210;
+			
 			static String()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();

@@ -3,6 +3,7 @@
 // FFImageLoading, Card.IO, Android.Gms and OxyPlot.Xamarin.Android's PlotView.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.OS;
@@ -311,13 +312,39 @@ namespace Android.Gms.Tasks
 
 namespace OxyPlot.Xamarin.Android
 {
-    /// <summary>Shows an OxyPlot model; the view keeps the model it is given.</summary>
+    /// <summary>Shows an OxyPlot model: the view keeps the model it is given and updates it as drawing would.</summary>
     public class PlotView : global::Android.Views.View
     {
+        OxyPlot.PlotModel model;
+
         public PlotView(Context context) : base(context)
         {
         }
 
-        public OxyPlot.PlotModel Model { get; set; }
+        public OxyPlot.PlotModel Model
+        {
+            get => model;
+            set
+            {
+                model = value;
+                ((OxyPlot.IPlotModel)value)?.Update(true);
+            }
+        }
+
+        /// <summary>What the plot draws, as text: the category labels, then each column series' values in the value axis' label format.</summary>
+        public string Shown
+        {
+            get
+            {
+                if (model == null)
+                {
+                    return "";
+                }
+                var labels = model.Axes.OfType<OxyPlot.Axes.CategoryAxis>().SelectMany(a => a.Labels);
+                var format = model.Axes.OfType<OxyPlot.Axes.LinearAxis>().FirstOrDefault()?.LabelFormatter ?? (v => v.ToString());
+                var series = model.Series.OfType<OxyPlot.Series.ColumnSeries>().Select((s, n) => (s.Title == "" ? "series " + (n + 1) + " " + s.FillColor : s.Title) + ": " + string.Join(", ", s.Items.Select(i => format(i.Value))));
+                return string.Join("; ", series.Prepend(string.Join(" ", labels)));
+            }
+        }
     }
 }

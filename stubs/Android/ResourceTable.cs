@@ -26,6 +26,7 @@ namespace Android.Content.Res
         readonly Dictionary<string, Dictionary<string, int>> ids = new Dictionary<string, Dictionary<string, int>>();
         readonly Dictionary<string, Type> viewTypes = new Dictionary<string, Type>();
         readonly Dictionary<string, XElement> files = new Dictionary<string, XElement>();
+        readonly Dictionary<int, XElement> linked = new Dictionary<int, XElement>();
 
         /// <summary>Reads the app's resource ids and fills Resources.System from values/.</summary>
         public ResourceTable(Assembly application)
@@ -84,6 +85,10 @@ namespace Android.Content.Res
                 {
                     case "string":
                         resources.Strings[Reference("@string/" + name)] = Unescape(e.Value);
+                        if (e.Elements("a").Any())
+                        {
+                            linked[Reference("@string/" + name)] = e;
+                        }
                         break;
                     case "string-array":
                     case "array":
@@ -102,6 +107,25 @@ namespace Android.Content.Res
             {
                 resources.Strings[Reference("@string/" + (string)e.Attribute("name"))] = Text(e.Value, resources);
             }
+        }
+
+        // A string with <a href> markup becomes styled text with a URLSpan over each link (what getText gives on Android).
+        static SpannableStringBuilder Linked(XElement e)
+        {
+            var text = "";
+            var links = new List<(string Url, int Start, int End)>();
+            foreach (var node in e.Nodes())
+            {
+                var part = node is XElement a ? a.Value : node.ToString();
+                if (node is XElement link && link.Name.LocalName == "a")
+                {
+                    links.Add(((string)link.Attribute("href"), text.Length, text.Length + part.Length));
+                }
+                text += part;
+            }
+            var styled = new SpannableStringBuilder(text);
+            links.ForEach(l => styled.SetSpan(new Android.Text.Style.URLSpan(l.Url), l.Start, l.End, SpanTypes.ExclusiveExclusive));
+            return styled;
         }
 
         static string Unescape(string text) => text.Trim().Trim('"').Replace("\\n", "\n").Replace("\\'", "'").Replace("\\\"", "\"");
@@ -170,6 +194,10 @@ namespace Android.Content.Res
                         break;
                     case "text" when view is TextView text:
                         text.Text = Text(value, resources);
+                        if (value.StartsWith("@string/") && linked.TryGetValue(Reference(value), out var marked))
+                        {
+                            text.TextFormatted = Linked(marked);
+                        }
                         break;
                     case "hint" when view is TextView text:
                         text.Hint = Text(value, resources);

@@ -358,6 +358,10 @@ namespace Device
                     return Quote(tab.ItemData.Title) + (tab.ItemData.IsChecked ? "  selected" : "");
                 case ImageView image when !string.IsNullOrEmpty(image.ImageUrl):
                     return Quote(image.ImageUrl);
+                case Android.Webkit.WebView web:
+                    return Quote(web.Url ?? AndroidX.Core.Text.HtmlCompat.FromHtml(System.Text.RegularExpressions.Regex.Replace(web.Data ?? "", "<style.*?</style>", ""), 0).ToString().Trim());
+                case OxyPlot.Xamarin.Android.PlotView plot:
+                    return Quote(plot.Shown);
                 default:
                     return "";
             }
