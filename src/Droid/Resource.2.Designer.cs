@@ -908,6 +908,8 @@ namespace SolraFen.Droid
 			
 			public const int home_tv = 2131755911;
 			
+			public const int fingerprint_cancel = 2131755912;
+			
 			public const int internet_data_usage = 2131756208;
 			
 			public const int internet_order_now = 2131756209;
