@@ -189,6 +189,7 @@ namespace SolraFen.Services
                     apiResponse = new ApiResponse<Order_CommitResults>();
                     apiResponse.Output.Result = Json.DeserializeObject<Order_CommitResults>(response);
                     apiResponse.SaveCache(endpoint, CacheCategoryType.Order, hours: 5);
+                    Cache.Instance.Remove(CacheCategoryType.Account);
                     callback(apiResponse);
                 }
                 else

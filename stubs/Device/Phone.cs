@@ -365,7 +365,8 @@ namespace Device
                 case ImageView image when !string.IsNullOrEmpty(image.ImageUrl):
                     return Quote(image.ImageUrl);
                 case Android.Webkit.WebView web:
-                    return Quote(web.Url ?? AndroidX.Core.Text.HtmlCompat.FromHtml(System.Text.RegularExpressions.Regex.Replace(web.Data ?? "", "<style.*?</style>", ""), 0).ToString().Trim());
+                    var page = System.Text.RegularExpressions.Regex.Replace(web.Data ?? "", "<style.*?</style>|</(h\\d|li|div)>", m => m.Value.StartsWith("<style") ? "" : "\n");
+                    return Quote(web.Url ?? System.Text.RegularExpressions.Regex.Replace(AndroidX.Core.Text.HtmlCompat.FromHtml(page, 0).ToString(), "\n+", "\n").Trim());
                 case OxyPlot.Xamarin.Android.PlotView plot:
                     return Quote(plot.Shown);
                 default:
