@@ -16,6 +16,12 @@ namespace SolraFen.Droid
 			private Id()
 			{
 			}
+			
+			public const int cardio_number = 2131378000;
+			
+			public const int cardio_expiry = 2131378001;
+			
+			public const int cardio_scan = 2131378002;
 		}
 		
 		public class Integer
@@ -546,6 +552,48 @@ namespace SolraFen.Droid
 		public class String
 		{
 			
+			public const int mop_add = 2131756800;
+			
+			public const int mop_remove = 2131756801;
+			
+			public const int mop_autopay = 2131756802;
+			
+			public const int mop_card_hint = 2131756803;
+			
+			public const int mop_nickname_hint = 2131756804;
+			
+			public const int mop_routing_hint = 2131756805;
+			
+			public const int mop_routing_confirm_hint = 2131756806;
+			
+			public const int mop_account_hint = 2131756807;
+			
+			public const int mop_account_confirm_hint = 2131756808;
+			
+			public const int mop_cancel = 2131756809;
+			
+			public const int paperless_unenroll = 2131756810;
+			
+			public const int paperless_new_email = 2131756811;
+			
+			public const int paperless_enroll = 2131756812;
+			
+			public const int paperless_phone = 2131756813;
+			
+			public const int paperless_add_msg = 2131756814;
+			
+			public const int paperless_add_lbl = 2131756815;
+			
+			public const int paperless_add_email = 2131756816;
+			
+			public const int paperless_notice = 2131756817;
+			
+			public const int paperless_tos = 2131756818;
+			
+			public const int paperless_tos_enroll = 2131756819;
+			
+			public const int paperless_pending = 2131756820;
+			
 			public const int abc_action_bar_home_description = 2131755008;
 			
 			public const int abc_action_bar_up_description = 2131755009;
@@ -770,6 +818,38 @@ namespace SolraFen.Droid
 			
 			public const int manage_autopay_not_enrolled = 2131755119;
 			
+			public const int bill_make_payment = 2131756000;
+			
+			public const int bill_download = 2131756001;
+			
+			public const int bill_details = 2131756002;
+			
+			public const int payment_eyebrow = 2131756003;
+			
+			public const int payment_autopay_on = 2131756004;
+			
+			public const int payment_setup_autopay = 2131756005;
+			
+			public const int payment_amount_hint = 2131756006;
+			
+			public const int payment_next = 2131756007;
+			
+			public const int payment_cancel = 2131756008;
+			
+			public const int payment_terms = 2131756009;
+			
+			public const int payment_submit = 2131756010;
+			
+			public const int payment_dashboard = 2131756011;
+			
+			public const int scheduled_new = 2131756012;
+			
+			public const int scheduled_remove = 2131756013;
+			
+			public const int autopay_make_payment = 2131756014;
+			
+			public const int autopay_remove = 2131756015;
+			
 			public const int messenger_send_button_text = 2131755120;
 			
 			public const int missing_fingerprint_permissions = 2131755121;
@@ -883,6 +963,32 @@ namespace SolraFen.Droid
 			public const int login_remember_username = 2131755306;
 			
 			public const int login_fingerprint = 2131755307;
+			
+			public const int vm_settings = 2131756308;
+			
+			public const int vm_no_messages = 2131756309;
+			
+			public const int vm_load = 2131756310;
+			
+			public const int vm_delete = 2131756311;
+			
+			public const int vm_rewind = 2131756312;
+			
+			public const int vm_forward = 2131756313;
+			
+			public const int vm_timer_divider = 2131756314;
+			
+			public const int vm_manage_features = 2131756315;
+			
+			public const int ppv_upcoming = 2131756316;
+			
+			public const int ppv_available = 2131756317;
+			
+			public const int ppv_none = 2131756318;
+			
+			public const int ppv_order_now = 2131756319;
+			
+			public const int ppv_order = 2131756320;
 			
 			public const int sign_out = 2131755900;
 			

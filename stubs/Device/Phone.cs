@@ -1,7 +1,7 @@
 // The device (stand-in host): boots the app as Android does ([Application] class, then the
 // [Activity(MainLauncher = true)] activity) on the Android stand-in's runtime (ActivityThread,
 // ResourceTable), then runs the text screen: it prints the front screen whenever the UI thread is
-// idle and takes the commands tap, type, check, pick, menu, finger, back, show and quit from stdin.
+// idle and takes the commands tap, type, check, pick, seek, menu, finger, back, show and quit from stdin.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -192,6 +192,9 @@ namespace Device
                 case "pick" when view is AdapterView spinner && words.Length == 3 && int.TryParse(words[2], out var entry):
                     spinner.SetSelection(entry);
                     return null;
+                case "seek" when view is SeekBar bar && words.Length == 3 && int.TryParse(words[2], out var progress):
+                    bar.SetProgress(progress, true);
+                    return null;
                 case "menu" when words.Length == 2:
                     var id = Id(words[1]);
                     var navigation = Views(front).OfType<BottomNavigationView>().FirstOrDefault(n => n.Menu.FindItem(id) != null);
@@ -219,6 +222,7 @@ namespace Device
                 case "pick":
                 case "menu":
                 case "finger":
+                case "seek":
                     return "cannot " + line + (view == null ? "" : " (" + words[1] + ": " + view.GetType().Name + ")");
                 default:
                     return "unknown command: " + line;
@@ -331,7 +335,7 @@ namespace Device
             {
                 text.AppendLine(indent + (name == null ? "" : name + "  ") + view.GetType().Name + Describe(view) + (view.Enabled ? "" : "  disabled"));
             }
-            var list = view is AdapterView && !(view is Spinner) || view is AndroidX.RecyclerView.Widget.RecyclerView;
+            var list = view is AdapterView && !(view is Spinner) || view is AndroidX.RecyclerView.Widget.RecyclerView || view is Google.Android.Material.Tabs.TabLayout;
             for (var i = 0; view is ViewGroup group && i < group.ChildCount; i++)
             {
                 if (list)
@@ -342,7 +346,7 @@ namespace Device
             }
         }
 
-        static string Describe(View view)
+        string Describe(View view)
         {
             switch (view)
             {
@@ -364,6 +368,10 @@ namespace Device
                     return Quote(tab.ItemData.Title) + (tab.ItemData.IsChecked ? "  selected" : "");
                 case ImageView image when !string.IsNullOrEmpty(image.ImageUrl):
                     return Quote(image.ImageUrl);
+                case ImageView image when image.ImageResource != 0:
+                    return "  @drawable/" + thread.Table.Name("drawable", image.ImageResource);
+                case SeekBar bar:
+                    return "  " + bar.Progress + " of " + bar.Max;
                 case Android.Webkit.WebView web:
                     var page = System.Text.RegularExpressions.Regex.Replace(web.Data ?? "", "<style.*?</style>|</(h\\d|li|div)>", m => m.Value.StartsWith("<style") ? "" : "\n");
                     return Quote(web.Url ?? System.Text.RegularExpressions.Regex.Replace(AndroidX.Core.Text.HtmlCompat.FromHtml(page, 0).ToString(), "\n+", "\n").Trim());
