@@ -30,6 +30,11 @@ namespace SolraFen.Tests
         public static Phone SignIn(string username, string password, string folder = null)
         {
             var phone = Boot(folder);
+            // The splash hands over after its delay; on a busy machine the first idle may come before.
+            for (var i = 0; i < 50 && !phone.Screen().StartsWith("== WelcomeActivity") && !phone.Screen().StartsWith("== LoginActivity"); i++)
+            {
+                System.Threading.Thread.Sleep(100);
+            }
             if (phone.Screen().StartsWith("== WelcomeActivity"))
             {
                 phone.Run("tap btnLogIn");
