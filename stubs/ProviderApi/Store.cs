@@ -31,7 +31,8 @@ namespace SolraFen.ProviderApi
     /// An account and everything the services read or change about it. Amounts are "0.00" texts;
     /// Bills are amounts newest first, bill n dated the first of the month n months ago; AutoPay is
     /// the AutoPay method's Id or ""; Usage is gigabytes a month, oldest first (Quota 0: unlimited);
-    /// Questions holds question 1, answer 1, question 2, answer 2; PpvOrders maps event to showtime.
+    /// Questions holds question 1, answer 1, question 2, answer 2; PpvOrders maps event to showtime;
+    /// Internet: internet service but no modem on record yet.
     /// </summary>
     public class Account : User
     {
@@ -63,6 +64,7 @@ namespace SolraFen.ProviderApi
         public List<Box> Boxes { get; set; } = new List<Box>();
         public Dictionary<string, string> PpvOrders { get; set; } = new Dictionary<string, string>();
         public List<Appointment> Appointments { get; set; } = new List<Appointment>();
+        public bool Internet { get; set; }
 
         public Mop Mop(string id) => Mops.FirstOrDefault(m => m.Id == id);
 

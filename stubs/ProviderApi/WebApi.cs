@@ -118,7 +118,7 @@ namespace SolraFen.ProviderApi
             };
 
             // Equipment and internet
-            calls["Account_GetEquipment_1"] = (a, i) => a.Modems.Count == 0 ? No("Internet equipment cannot be found.") : Ok(new GetEquipmentResult_1
+            calls["Account_GetEquipment_1"] = (a, i) => a.Modems.Count == 0 && !a.Internet ? No("Internet equipment cannot be found.") : Ok(new GetEquipmentResult_1
             {
                 AccountCanUpdate = "Y",
                 RecordIdSequence = a.Modems.Select(m => (m, p: Plan(store, m.Plan))).Select(x => new GetEquipmentResultRecord_1 { MACAddress = x.m.Mac, DocsisVersion = x.m.Docsis, ServiceCode = x.p.Code, ServiceCodeDesc = x.p.Desc, Rate = x.p.Rate, ItemCanUpdate = "Y" }).ToList()

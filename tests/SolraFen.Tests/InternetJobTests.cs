@@ -39,6 +39,15 @@ namespace SolraFen.Tests
         }
 
         [Fact]
+        public void InternetWithoutEquipmentShowsTheRateTable()
+        {
+            var screen = Internet("mockuser07", "Northwind-07").Run("tap homefi_side_menu_items 2");
+            Assert.Contains("internet_rates_recycler  RecyclerView  4 items", screen);
+            Assert.Contains("tvServiceDescription  TextView  \"200 Mbps/20 Mbps\"", screen);
+            Assert.DoesNotContain("internet_service_service_error_layout", screen);
+        }
+
+        [Fact]
         public void SpeedUpgradeOrdersTheNewPlanAndRestartsTheEquipment()
         {
             var phone = Internet("mockuser10", "Northwind-10");
