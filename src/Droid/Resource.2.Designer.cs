@@ -883,6 +883,16 @@ namespace SolraFen.Droid
 			public const int login_remember_username = 2131755306;
 			
 			public const int login_fingerprint = 2131755307;
+			public const int appt_list_empty = 2131756501;
+			public const int appt_cancel = 2131756502;
+			public const int appt_reschedule = 2131756503;
+			public const int appt_date_hint = 2131756504;
+			public const int appt_no_times = 2131756505;
+			public const int appt_continue = 2131756506;
+			public const int appt_confirm = 2131756507;
+			public const int appt_pick_other = 2131756508;
+			public const int appt_cancel_reschedule = 2131756509;
+			public const int map_it = 2131756510;
 			
 			static String()
 			{
