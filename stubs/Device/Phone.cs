@@ -364,6 +364,8 @@ namespace Device
                     return Quote(tab.ItemData.Title) + (tab.ItemData.IsChecked ? "  selected" : "");
                 case ImageView image when !string.IsNullOrEmpty(image.ImageUrl):
                     return Quote(image.ImageUrl);
+                case Android.Webkit.WebView web:
+                    return Quote(web.Url);
                 default:
                     return "";
             }
