@@ -30,7 +30,12 @@ namespace SolraFen.Tests
         public static Phone SignIn(string user, string password)
         {
             var phone = Phone.Boot(Path.Combine(Path.GetTempPath(), "solrafen-job-" + Guid.NewGuid().ToString("N")));
-            phone.Run("tap btnLogIn");
+            // The app's statics outlive a boot in this process, so the welcome pages may start further on.
+            var screen = phone.Screen();
+            for (var i = 0; i < 5 && !screen.StartsWith("== LoginActivity"); i++)
+            {
+                screen = phone.Run("tap " + new[] { "btnLogIn", "BtnGetStarted", "BtnContinue2", "BtnContinue" }.First(b => screen.Contains(b + "  ")));
+            }
             phone.Run("type loginUsername " + user);
             phone.Run("type loginPassword " + password);
             Assert.StartsWith("== DashboardActivity", Until(phone, "tap loginLoginButton", "== DashboardActivity"));
