@@ -1,52 +1,23 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
 using Android.Webkit;
 using Device;
 using Firebase.Analytics;
-using Microsoft.AspNetCore.Builder;
 using Xunit;
 
 namespace SolraFen.Tests
 {
-    /// <summary>The API stand-in in this process, with SOLRAFEN_API_URL pointing at it.</summary>
-    public class DeviceApiFixture : IAsyncLifetime
+    /// <summary>Jobs 22-24: appointments, support and service locations, on the device.</summary>
+    [Collection("Device")]
+    public class ServiceJobTests
     {
-        WebApplication app;
-
-        public async Task InitializeAsync()
-        {
-            string url;
-            (app, url) = await ProviderApi.Server.Start();
-            Environment.SetEnvironmentVariable("SOLRAFEN_API_URL", url);
-        }
-
-        public Task DisposeAsync() => app.DisposeAsync().AsTask();
-
-        /// <summary>Boots a fresh device and signs in; the dashboard is on screen.</summary>
-        public static Phone SignIn(string user, string password)
-        {
-            var phone = Phone.Boot(Path.Combine(Path.GetTempPath(), "solrafen-job-" + Guid.NewGuid().ToString("N")));
-            // The app's statics outlive a boot in this process, so the welcome pages may start further on.
-            var screen = phone.Screen();
-            for (var i = 0; i < 5 && !screen.StartsWith("== LoginActivity"); i++)
-            {
-                screen = phone.Run("tap " + new[] { "btnLogIn", "BtnGetStarted", "BtnContinue2", "BtnContinue" }.First(b => screen.Contains(b + "  ")));
-            }
-            phone.Run("type loginUsername " + user);
-            phone.Run("type loginPassword " + password);
-            Assert.StartsWith("== DashboardActivity", Until(phone, "tap loginLoginButton", "== DashboardActivity"));
-            return phone;
-        }
-
         /// <summary>
         /// Runs the command and shows the screen again until it holds expected (up to 10 s): the
         /// device may look idle while an API call is still on its way.
         /// </summary>
-        public static string Until(Phone phone, string command, string expected)
+        static string Until(Phone phone, string command, string expected)
         {
             var screen = phone.Run(command);
             for (var i = 0; i < 40 && !screen.Contains(expected); i++)
@@ -56,50 +27,45 @@ namespace SolraFen.Tests
             }
             return screen;
         }
-    }
 
-    /// <summary>Jobs 22-24: appointments, support and service locations, on the device.</summary>
-    [Collection("Device")]
-    public class ServiceJobTests : IClassFixture<DeviceApiFixture>
-    {
         static bool Logged(string name, string key, string value) =>
             FirebaseAnalytics.GetInstance(null).LoggedEvents.ToList().Any(e => e.Key == name && e.Value.GetString(key) == value);
 
         [Fact]
         public void AppointmentsRescheduleToAnOpenWindowAndCancel()
         {
-            var phone = DeviceApiFixture.SignIn("mockuser01", "Northwind-01");
+            var phone = DeviceSession.SignIn("mockuser01", "Northwind-01");
             phone.Run("menu home");
-            var list = DeviceApiFixture.Until(phone, "tap homefi_side_menu_items 10", "2 items");
+            var list = Until(phone, "tap homefi_side_menu_items 10", "2 items");
             Assert.StartsWith("== AppointmentsListActivity", list);
             Assert.Contains("2 items", list);
 
-            Assert.Contains("spinnerTime", DeviceApiFixture.Until(phone, "tap appt_list_recycler 0 btn_appointment_reschedule", "spinnerTime"));
+            Assert.Contains("spinnerTime", Until(phone, "tap appt_list_recycler 0 btn_appointment_reschedule", "spinnerTime"));
             var sunday = DateTime.Today.AddDays(1);
             while (sunday.DayOfWeek != DayOfWeek.Sunday)
             {
                 sunday = sunday.AddDays(1);
             }
             phone.Run("tap editTextDate");
-            var closed = DeviceApiFixture.Until(phone, "type date " + sunday.ToString("yyyy-MM-dd"), "textViewNoAppointments");
+            var closed = Until(phone, "type date " + sunday.ToString("yyyy-MM-dd"), "textViewNoAppointments");
             Assert.Contains("textViewNoAppointments", closed);
             Assert.DoesNotContain("buttonConfirm", closed);
 
             var day = sunday.AddDays(2);
             phone.Run("tap editTextDate");
-            DeviceApiFixture.Until(phone, "type date " + day.ToString("yyyy-MM-dd"), "spinnerTime");
+            Until(phone, "type date " + day.ToString("yyyy-MM-dd"), "spinnerTime");
             Assert.Contains("spinnerTime  Spinner  \"12:00 PM - 5:00 PM\"  (1 of 2)", phone.Run("pick spinnerTime 1"));
             var confirm = phone.Run("tap buttonConfirm");
             Assert.Contains("appt_reschedule_confirm_new_for_date  TextView  \"" + day.ToString("dddd, MMMM dd, yyyy") + "\"", confirm);
-            Assert.Contains("\"Appointment Rescheduled!\"", DeviceApiFixture.Until(phone, "tap appt_reschedule_confirm_button", "Rescheduled!"));
-            list = DeviceApiFixture.Until(phone, "tap dialog_actions_confirm_button", day.ToString("D"));
+            Assert.Contains("\"Appointment Rescheduled!\"", Until(phone, "tap appt_reschedule_confirm_button", "Rescheduled!"));
+            list = Until(phone, "tap dialog_actions_confirm_button", day.ToString("D"));
             Assert.StartsWith("== AppointmentsListActivity", list);
             Assert.Contains("text_appointment_date  TextView  \"" + day.ToString("D") + "\"\n    text_appointment_window  TextView  \"12:00 PM - 5:00 PM\"", list);
             Assert.True(Logged("reschedule_appointment", "appointment_window", "12:00 PM - 5:00 PM"));
 
             Assert.Contains("\"Are you sure you want to cancel your appointment?\"", phone.Run("tap appt_list_recycler 1 btn_appointment_cancel"));
-            Assert.Contains("\"Appointment Cancelled!\"", DeviceApiFixture.Until(phone, "tap dialog_actions_confirm_button", "Cancelled!"));
-            list = DeviceApiFixture.Until(phone, "tap dialog_actions_confirm_button", "1 items");
+            Assert.Contains("\"Appointment Cancelled!\"", Until(phone, "tap dialog_actions_confirm_button", "Cancelled!"));
+            list = Until(phone, "tap dialog_actions_confirm_button", "1 items");
             Assert.Contains("1 items", list);
             Assert.DoesNotContain("TV equipment pickup", list);
             phone.Quit();
@@ -108,7 +74,7 @@ namespace SolraFen.Tests
         [Fact]
         public void SupportOpensTheChatAndHandsPhoneEmailAndSiteToOutsideApps()
         {
-            var phone = DeviceApiFixture.SignIn("mockuser05", "Northwind-05");
+            var phone = DeviceSession.SignIn("mockuser05", "Northwind-05");
             Assert.Contains("btn_support_chat", phone.Run("menu action_support"));
             Assert.Contains("outside app: android.intent.action.DIAL tel:+18005550100", phone.Run("tap btn_support_phone"));
             Assert.Contains("outside app: android.intent.action.SEND plain/text android.intent.extra.EMAIL=support@helpdesk.example android.intent.extra.SUBJECT=Support Request", phone.Run("tap btn_support_email"));
@@ -151,9 +117,9 @@ namespace SolraFen.Tests
         [Fact]
         public void ServiceLocationsListDetailsAndMapIt()
         {
-            var phone = DeviceApiFixture.SignIn("mockuser08", "Northwind-08");
+            var phone = DeviceSession.SignIn("mockuser08", "Northwind-08");
             phone.Run("menu home");
-            var list = DeviceApiFixture.Until(phone, "tap homefi_side_menu_items 1", "6 items");
+            var list = Until(phone, "tap homefi_side_menu_items 1", "6 items");
             Assert.StartsWith("== FindServiceLocationsActivity", list);
             Assert.Contains("6 items", list);
             Assert.Contains("text_service_location_area  TextView  \"Gilbert Area\"", list);
