@@ -1026,6 +1026,12 @@ namespace SolraFen.Droid
 			
 			public const int fingerprint_cancel = 2131755912;
 			
+			public const int internet_data_usage = 2131756208;
+			
+			public const int internet_order_now = 2131756209;
+			
+			public const int internet_cancel = 2131756210;
+			
 			static String()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();

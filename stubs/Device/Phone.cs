@@ -374,6 +374,11 @@ namespace Device
                     return "  @drawable/" + thread.Table.Name("drawable", image.ImageResource);
                 case SeekBar bar:
                     return "  " + bar.Progress + " of " + bar.Max;
+                case Android.Webkit.WebView web:
+                    var page = System.Text.RegularExpressions.Regex.Replace(web.Data ?? "", "<style.*?</style>|</(h\\d|li|div)>", m => m.Value.StartsWith("<style") ? "" : "\n");
+                    return Quote(web.Url ?? System.Text.RegularExpressions.Regex.Replace(AndroidX.Core.Text.HtmlCompat.FromHtml(page, 0).ToString(), "\n+", "\n").Trim());
+                case OxyPlot.Xamarin.Android.PlotView plot:
+                    return Quote(plot.Shown);
                 default:
                     return "";
             }
