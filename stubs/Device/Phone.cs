@@ -368,8 +368,6 @@ namespace Device
                     return Quote(tab.ItemData.Title) + (tab.ItemData.IsChecked ? "  selected" : "");
                 case ImageView image when !string.IsNullOrEmpty(image.ImageUrl):
                     return Quote(image.ImageUrl);
-                case Android.Webkit.WebView web:
-                    return Quote(web.Url);
                 case ImageView image when image.ImageResource != 0:
                     return "  @drawable/" + thread.Table.Name("drawable", image.ImageResource);
                 case SeekBar bar:
