@@ -41,6 +41,7 @@ namespace Android.App
             Table = resources;
             // Whatever the host process itself runs (e.g. a test runner) doesn't keep the app busy.
             hostWorkers = BusyWorkers();
+            _ = HttpCalls.InFlight;
             thread = new Thread(Loop) { IsBackground = true, Name = "main" };
             thread.Start();
         }
@@ -204,7 +205,7 @@ namespace Android.App
                     return false;
                 }
             }
-            return BusyWorkers() <= hostWorkers && ThreadPool.PendingWorkItemCount == 0 && !Timers().Any(t => t.Due - now < SoonMs && Owned(t.Context));
+            return HttpCalls.InFlight == 0 && BusyWorkers() <= hostWorkers && ThreadPool.PendingWorkItemCount == 0 && !Timers().Any(t => t.Due - now < SoonMs && Owned(t.Context));
         }
 
         bool Owned(ExecutionContext context)
@@ -617,5 +618,57 @@ namespace Android.App
         public Dictionary<Fragment, Dialog> Dialogs { get; } = new Dictionary<Fragment, Dialog>();
 
         internal List<(int Code, Result Result, Intent Data)> Results { get; } = new List<(int, Result, Intent)>();
+    }
+
+    /// <summary>
+    /// Counts the HTTP calls under way in this process (an awaited reply keeps no thread busy),
+    /// from the events .NET's HttpClient sends to its diagnostic listener.
+    /// </summary>
+    static class HttpCalls
+    {
+        static int inFlight;
+
+        public static int InFlight => Volatile.Read(ref inFlight);
+
+        static HttpCalls()
+        {
+            System.Diagnostics.DiagnosticListener.AllListeners.Subscribe(new Observer<System.Diagnostics.DiagnosticListener>(listener =>
+            {
+                if (listener.Name == "HttpHandlerDiagnosticListener")
+                {
+                    listener.Subscribe(new Observer<KeyValuePair<string, object>>(e =>
+                    {
+                        if (e.Key == "System.Net.Http.HttpRequestOut.Start")
+                        {
+                            Interlocked.Increment(ref inFlight);
+                        }
+                        else if (e.Key == "System.Net.Http.HttpRequestOut.Stop")
+                        {
+                            Interlocked.Decrement(ref inFlight);
+                        }
+                    }), name => name.StartsWith("System.Net.Http.HttpRequestOut"));
+                }
+            }));
+        }
+
+        class Observer<T> : IObserver<T>
+        {
+            readonly Action<T> next;
+
+            public Observer(Action<T> next)
+            {
+                this.next = next;
+            }
+
+            public void OnNext(T value) => next(value);
+
+            public void OnCompleted()
+            {
+            }
+
+            public void OnError(Exception error)
+            {
+            }
+        }
     }
 }
