@@ -160,6 +160,7 @@ namespace SolraFen.Droid
 
             CurrentUser = null;
             CurrentUserInfo = null;
+            ActiveOrderId = "";
             SolraFen.Utilities.Cache.Instance.RemoveAll();
         }
 

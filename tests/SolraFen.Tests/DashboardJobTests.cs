@@ -104,6 +104,23 @@ namespace SolraFen.Tests
         }
 
         [Fact]
+        public void AfterASignOutTheNextCustomerSeesOnlyTheirOwnPhoneTileAndSecurePlusOffer()
+        {
+            var phone = DeviceSession.SignIn("mockuser01", "Northwind-01");
+            Assert.Contains("Home_BtnPhone", phone.Screen());
+            Assert.Contains("\"+$4.99/mo\"", phone.Run("tap Home_BtnInternet"));
+            phone.Run("menu home");
+            phone.Run("menu home");
+            phone.Run("tap btn_sign_out");
+            phone.Run("type loginUsername mockuser10");
+            phone.Run("type loginPassword Northwind-10");
+            var home = phone.Run("tap loginLoginButton");
+            Assert.Contains("\"Acc# 1000010\"", home);
+            Assert.DoesNotContain("Home_BtnPhone", home);
+            Assert.Contains("service_secure_plus_price_text  TextView  \"+$4.99/mo\"", phone.Run("tap Home_BtnInternet"));
+        }
+
+        [Fact]
         public void HomeShowsTheAccountAtAGlanceAndItsTilesTabsAndSideMenuOpenTheirScreens()
         {
             var home = DeviceSession.SignIn("mockuser01", "Northwind-01").Screen();

@@ -19,6 +19,7 @@ namespace SolraFen.Tests
             // A boot is a new process for the app: its statics start over.
             Config.InitiatedAppReview = false;
             MainApplication.DialogActive = false;
+            MainApplication.ActiveOrderId = "";
             var fresh = Activator.CreateInstance(typeof(SharedObjects), true);
             foreach (var property in typeof(SharedObjects).GetProperties().Where(p => p.CanWrite))
             {

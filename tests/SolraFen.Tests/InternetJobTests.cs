@@ -13,8 +13,6 @@ namespace SolraFen.Tests
     {
         static Phone Internet(string user, string password)
         {
-            // A new process starts without an order; the tests share one.
-            MainApplication.ActiveOrderId = "";
             var phone = DeviceSession.SignIn(user, password);
             phone.Run("menu home");
             return phone;

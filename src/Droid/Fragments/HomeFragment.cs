@@ -522,9 +522,8 @@ namespace SolraFen.Droid.Fragments
                                         //Do nothing
                                     }).Wait();
                             }
-                            else if (1 < response.Data.Count)
+                            else
                             {
-                                // With zero boxes, the shared count is left at its earlier value.
                                 MainApplication.Shared.VoicemailBoxCount = response.Data.Count;
                             }
                         }
