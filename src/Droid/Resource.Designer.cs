@@ -2440,7 +2440,6 @@ namespace SolraFen.Droid
 			
 			public const int AccountTypeSpinner = 2131363105;
 			
-			public const int action_bills = 2131363106;
 			
 			public const int action_home = 2131363107;
 			
@@ -2474,7 +2473,6 @@ namespace SolraFen.Droid
 			
 			public const int bottom_navigation = 2131363122;
 			
-			public const int bottomview = 2131363123;
 			
 			public const int btn_appointment_cancel = 2131363124;
 			
@@ -2820,7 +2818,6 @@ namespace SolraFen.Droid
 			
 			public const int MobilePhone = 2131363295;
 			
-			public const int navigation_myaccount = 2131363296;
 			
 			public const int navigationMenu = 2131363297;
 			

@@ -318,8 +318,8 @@ namespace SolraFen.Services
             {
                 var endpoint = Config.ServiceAPIURL + $"/envoy/v1/identity/recoverPassword";
 
-                // The current user's access token is sent even on this recovery call, so
-                // Config.CurrentUser has to be non-null.
+                // The current user's access token is sent even on this recovery call; before
+                // sign-in there is none and the call goes without it.
                 var response = await Http.SendRequest(HttpMethod.POST, endpoint, requestJson, HttpHeaderAuthType.Bearer, Config.CurrentUser?.AccessToken);
 
                 callback(response);
@@ -353,7 +353,7 @@ namespace SolraFen.Services
             {
                 var endpoint = Config.ServiceAPIURL + $"/envoy/v1/identity/resendConfirmation";
 
-                var response = await Http.SendRequest(HttpMethod.POST, endpoint, requestJson, HttpHeaderAuthType.Bearer, Config.CurrentUser?.AccessToken);
+                var response = await Http.SendRequest(HttpMethod.POST, endpoint, requestJson, HttpHeaderAuthType.Bearer, Config.CurrentUser.AccessToken);
 
                 callback(response);
             }

@@ -57,7 +57,6 @@ namespace SolraFen.ProviderApi
                 c.Account.Children.Remove(Child(c));
                 return Results.Text("OK");
             });
-            app.On(store, "GET", "/envoy/v1/identity/parentalControls/{user}", c => new Identity_GetParentalControls_1 { Data = Controls(Own(c, c["user"])) });
             app.On(store, "PATCH", "/envoy/v1/identity/parentalControls/{user}", c =>
             {
                 var u = Own(c, c["user"]);
@@ -69,12 +68,9 @@ namespace SolraFen.ProviderApi
                 p.AllowNsfw = r.AllowNsfw ?? p.AllowNsfw;
                 return new Identity_GetParentalControls_1 { Data = Controls(u) };
             });
-            foreach (var path in new[] { "/envoy/v1/identity/recoverPassword", "/envoy/v1/identity/resendConfirmation" })
-            {
-                app.On(store, "POST", path, c => string.IsNullOrWhiteSpace((string)c.Read<Newtonsoft.Json.Linq.JObject>()["username"])
-                    ? throw Server.Problem(400, "Missing username", "Please enter your username.")
-                    : new ApiResponseMessage { Message = "If the username is on file, an email is on its way." });
-            }
+            app.On(store, "POST", "/envoy/v1/identity/recoverPassword", c => string.IsNullOrWhiteSpace((string)c.Read<Newtonsoft.Json.Linq.JObject>()["username"])
+                ? throw Server.Problem(400, "Missing username", "Please enter your username.")
+                : new ApiResponseMessage { Message = "If the username is on file, an email is on its way." });
 
             app.On(store, "GET", "/envoy/v1/pendingPaperlessEmail/{acct}", c => Pending(c.Account));
             app.On(store, "POST", "/envoy/v1/pendingPaperlessEmail", c =>
@@ -107,14 +103,8 @@ namespace SolraFen.ProviderApi
                 c.Account.Info.BillHandling = "E";
                 return new ApiResponseMessage { Message = "You are enrolled in paperless billing." };
             });
-            app.On(store, "DELETE", "/envoy/v1/paperless/enroll/{acct}", c =>
-            {
-                c.Account.Info.BillHandling = "1";
-                return Results.Text("OK");
-            });
 
             const string vm = "/envoy/v1/voicemail/{acct}";
-            app.On(store, "GET", vm, c => new { data = new { type = "voicemailAccount", id = c.Account.AccountNumber, attributes = new { boxes = c.Account.Boxes.Count } } });
             app.On(store, "GET", vm + "/boxes", c => new Voicemail_GetBoxes_1 { Data = c.Account.Boxes.Select(BoxData).ToList() });
             app.On(store, "GET", vm + "/boxes/{box}", c => new Voicemail_GetBox_1 { Data = BoxData(Box(c)) });
             app.On(store, "GET", vm + "/boxes/{box}/settings", c =>
@@ -124,7 +114,6 @@ namespace SolraFen.ProviderApi
                 return new Voicemail_GetBoxSettings_1 { Data = { Attributes = settings } };
             });
             app.On(store, "GET", vm + "/boxes/{box}/messages", c => new Voicemail_GetMessages_1 { Data = Box(c).Messages });
-            app.On(store, "GET", vm + "/boxes/{box}/messages/{msg}", c => new Voicemail_GetMessage_1 { Data = Message(c) });
             app.On(store, "GET", vm + "/boxes/{box}/messages/{msg}/mp3", c =>
             {
                 var message = Message(c);
@@ -182,10 +171,6 @@ namespace SolraFen.ProviderApi
                 c.Account.PpvOrders[e.Id] = r.Id;
                 return Results.Text("OK");
             });
-            app.On(store, "GET", "/envoy/v1/ppv_orders/{show}", c => new PPV_Show_1
-            {
-                Data = store.Ppv.SelectMany(e => e.Shows).FirstOrDefault(s => s.Id == c["show"]) ?? throw Server.Problem(404, "Not Found", "No such showtime.")
-            });
 
             app.On(store, "GET", "/envoy/v1/openvault/um/data.action", c =>
             {
@@ -204,11 +189,6 @@ namespace SolraFen.ProviderApi
                     });
                 }
                 return Xml(usage);
-            });
-            app.On(store, "GET", "/envoy/v1/openvault/onm/reportViewXml.html", c =>
-            {
-                Modem(c, c["ObjName"]);
-                return Xml(new OpenVault_GetReport_1());
             });
         }
 

@@ -63,7 +63,7 @@ namespace SolraFen.ProviderApi
             app.Use(async (c, next) =>
             {
                 var path = c.Request.Path.Value ?? "";
-                if (path != "/oauth2/token" && !path.EndsWith("/recoverPassword") && !path.EndsWith("/resendConfirmation"))
+                if (path != "/oauth2/token" && !path.EndsWith("/recoverPassword"))
                 {
                     var header = c.Request.Headers.Authorization.ToString();
                     Account account;

@@ -41,13 +41,6 @@ namespace SolraFen.ProviderApi
         static Dictionary<string, Func<Account, JObject, object>> Calls(Store store)
         {
             var calls = new Dictionary<string, Func<Account, JObject, object>>();
-            foreach (var name in new[] { "Account_GetEquipment_2", "Account_GetSettop_1", "Account_HasEDTA_1", "Account_GetMtaEquipment_1", "Account_GetFlashMessage_1", "Account_GetSpeedRates_1", "Account_GetActivePPV_1" })
-            {
-                calls[name] = (a, i) => Ok();
-            }
-            calls["Payment_MakePayment_4"] = (a, i) => No("This call is retired; the app pays with Payment_MakePayment_5.");
-            calls["Payment_ChangeCC_1"] = (a, i) => No("This call is retired; the app changes cards with Payment_ChangeCC_2.");
-
             // Account
             calls["Account_GetAccountInfo_1"] = (a, i) => Ok(a.Info);
             calls["Account_SetHomePhone_1"] = (a, i) => Phone(i.ToObject<SetHomePhoneRequest_1>().NewHomePhone, p => a.Info.HomePhone = p);
