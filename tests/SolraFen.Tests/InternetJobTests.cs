@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Linq;
 using Device;
-using SolraFen.Droid;
 using Xunit;
 
 namespace SolraFen.Tests
