@@ -2440,7 +2440,6 @@ namespace SolraFen.Droid
 			
 			public const int AccountTypeSpinner = 2131363105;
 			
-			
 			public const int action_home = 2131363107;
 			
 			public const int action_myaccount = 2131363108;
@@ -2472,7 +2471,6 @@ namespace SolraFen.Droid
 			public const int BillOverview_ViewPager = 2131363121;
 			
 			public const int bottom_navigation = 2131363122;
-			
 			
 			public const int btn_appointment_cancel = 2131363124;
 			
@@ -2817,7 +2815,6 @@ namespace SolraFen.Droid
 			public const int manage_method_selectmethod_spinner = 2131363294;
 			
 			public const int MobilePhone = 2131363295;
-			
 			
 			public const int navigationMenu = 2131363297;
 			
