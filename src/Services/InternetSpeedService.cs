@@ -30,11 +30,11 @@ namespace SolraFen.Services
                 // Get URL
                 string url = $"{Config.WebAPIURL}/1/Account_GetSpeedChange_1";
 
-                // The key is the URL only, so the GetSpeedChangeRequest_1 contents do not
-                // distinguish one cached entry from another.
-                ApiResponse<GetSpeedChangeResult_1> speedChange = Cache.Instance.Get<ApiResponse<GetSpeedChangeResult_1>>(url);
-
+                // The key is the URL with the GetSpeedChangeRequest_1 contents, so each modem has
+                // its own cached entry.
                 string content = JsonConvert.SerializeObject(request);
+
+                ApiResponse<GetSpeedChangeResult_1> speedChange = Cache.Instance.Get<ApiResponse<GetSpeedChangeResult_1>>(url + content);
 
                 if (speedChange != null)
                 {
@@ -44,7 +44,7 @@ namespace SolraFen.Services
                 {
                     respons = Json.DeserializeObject<ApiResponse<GetSpeedChangeResult_1>>(await Http.SendRequest(HttpMethod.POST, url, content, HttpHeaderAuthType.Bearer, Config.CurrentUser.AccessToken));
 
-                    respons.SaveCache<GetSpeedChangeResult_1>(url, CacheCategoryType.Internet);
+                    respons.SaveCache<GetSpeedChangeResult_1>(url + content, CacheCategoryType.Internet);
 
                     callback(respons);
                 }

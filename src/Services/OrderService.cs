@@ -26,10 +26,10 @@ namespace SolraFen.Services
             {
                 var endpoint = $"{Config.ServiceAPIURL}/order/v1/order";
 
-                // The cache key is the endpoint URL alone, so a second create within five hours
-                // returns the cached response without sending the new request body.
-                var apiResponse = Cache.Instance.Get<ApiResponse<CreateOrderResult>>(endpoint);
+                // The cache key is the endpoint URL with the request body, so only the same create
+                // within five hours returns the cached response.
                 var json = JsonConvert.SerializeObject(request);
+                var apiResponse = Cache.Instance.Get<ApiResponse<CreateOrderResult>>(endpoint + json);
 
                 if (apiResponse == null)
                 {
@@ -38,7 +38,7 @@ namespace SolraFen.Services
                     apiResponse.Output.Result = Json.DeserializeObject<CreateOrderResult>(response);
                     // Entries saved here expire after five hours and are grouped under the Order
                     // category.
-                    apiResponse.SaveCache(endpoint, CacheCategoryType.Order, hours: 5);
+                    apiResponse.SaveCache(endpoint + json, CacheCategoryType.Order, hours: 5);
                     // The callback runs inside the try block, so an exception thrown by the
                     // caller's callback is also reported as a failed order creation.
                     callback(apiResponse);
@@ -96,17 +96,19 @@ namespace SolraFen.Services
             {
                 var endpoint = $"{Config.ServiceAPIURL}/order/v1/order/{orderId}/service/{dataType}/occurrence/{occurenceId}/relationships/onOrder";
 
-                // Keyed by URL, not by request body: adding a different product to the same
+                // Keyed by URL and request body: only the same product added to the same
                 // occurrence within five hours returns the earlier cached result.
-                var apiResponse = Cache.Instance.Get<ApiResponse<AddProductResults>>(endpoint);
                 var json = JsonConvert.SerializeObject(request);
+                var apiResponse = Cache.Instance.Get<ApiResponse<AddProductResults>>(endpoint + json);
 
                 if (apiResponse == null)
                 {
                     var response = await Http.SendRequest(HttpMethod.POST, endpoint, json, HttpHeaderAuthType.Bearer, Config.CurrentUser.AccessToken);
                     apiResponse = new ApiResponse<AddProductResults>();
                     apiResponse.Output.Result = Json.DeserializeObject<AddProductResults>(response);
-                    apiResponse.SaveCache(endpoint, CacheCategoryType.Order, hours: 5);
+                    apiResponse.SaveCache(endpoint + json, CacheCategoryType.Order, hours: 5);
+                    // The order has changed, so its cached pre-commit result no longer holds.
+                    Cache.Instance.Remove($"{Config.ServiceAPIURL}/order/v1/order/{orderId}/pre-commit");
                     callback(apiResponse);
                 }
                 else
@@ -139,8 +141,8 @@ namespace SolraFen.Services
             {
                 var endpoint = $"{Config.ServiceAPIURL}/order/v1/order/{orderId}/pre-commit";
 
-                // Because of this cache lookup, repeating the pre-commit for the same order within
-                // five hours never reaches the service again.
+                // Because of this cache lookup, repeating the pre-commit for the same, unchanged order
+                // within five hours never reaches the service again.
                 var apiResponse = Cache.Instance.Get<ApiResponse<Order_PreCommitResults>>(endpoint);
 
                 if (apiResponse == null)

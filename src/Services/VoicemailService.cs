@@ -369,9 +369,7 @@ namespace SolraFen.Services
                 ApiError result = null;
                 try
                 {
-                    // Reached only if the inner callback or errors throws; callback then runs
-                    // again with the message before errors is called, so both delegates can fire.
-                    callback(e.Message);
+                    // Reached only if the inner callback or errors throws; errors alone reports it.
                     result = Json.DeserializeObject<ApiError>(e.Message);
                 }
                 catch

@@ -376,7 +376,7 @@ Nulla id turpis mollis, commodo eros sed, pulvinar quam. Suspendisse convallis n
                         // write also suppresses the prompt.
                         if (!FirstLaunch && DateTime.Now.Date >= datecheck)
                         {
-                            SetAppReviewRecord(DateTime.Now.Date.AddMonths(4).ToString("M/yyyy"), (saved) => callback(saved)).Wait();
+                            await SetAppReviewRecord(DateTime.Now.Date.AddMonths(4).ToString("M/yyyy"), (saved) => callback(saved));
                         }
                         else
                         {

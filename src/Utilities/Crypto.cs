@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading.Tasks;
@@ -8,7 +9,8 @@ namespace SolraFen.Utilities
 {    
     public static class Crypto
     {
-        static readonly byte[] salt = Encoding.ASCII.GetBytes("SALT_PLACEHOLDER");
+        // A new random salt and IV for each encryption are kept in front of the encrypted bytes.
+        const int SaltSize = 16;
 
         // To decrypt data, use: Return Crypto.Decrypt(your encrypted text variable, "your password")
         // To re-encrypt updated data: Return Crypto.Encrypt(your decrypted text variable, "your password")
@@ -17,7 +19,8 @@ namespace SolraFen.Utilities
             string result;
             try
             {
-                RijndaelManaged algorithm = GetAlgorithm(encryptionPassword);
+                byte[] salt = RandomNumberGenerator.GetBytes(SaltSize);
+                RijndaelManaged algorithm = GetAlgorithm(encryptionPassword, salt);
 
                 if (textToEncrypt == null || textToEncrypt == "")
                 {
@@ -33,7 +36,7 @@ namespace SolraFen.Utilities
                     encryptedBytes = InMemoryCrypt(toEncryptArray, encryptor);
                 }
 
-                result = Convert.ToBase64String(encryptedBytes);
+                result = Convert.ToBase64String(salt.Concat(algorithm.IV).Concat(encryptedBytes).ToArray());
             }
             catch
             {
@@ -50,14 +53,16 @@ namespace SolraFen.Utilities
             string result;
             try
             {
-                RijndaelManaged algorithm = GetAlgorithm(encryptionPassword);
+                byte[] storedBytes = Convert.FromBase64String(encryptedText ?? "");
+                RijndaelManaged algorithm = GetAlgorithm(encryptionPassword, storedBytes.Take(SaltSize).ToArray());
 
                 if (encryptedText == null || encryptedText == "")
                 {
                     return "";
                 }
 
-                byte[] encryptedBytes = Convert.FromBase64String(encryptedText);
+                algorithm.IV = storedBytes.Skip(SaltSize).Take(algorithm.BlockSize / 8).ToArray();
+                byte[] encryptedBytes = storedBytes.Skip(SaltSize + algorithm.BlockSize / 8).ToArray();
                 byte[] decryptedBytes;
 
                 using (ICryptoTransform decryptor = algorithm.CreateDecryptor(algorithm.Key, algorithm.IV))
@@ -87,19 +92,18 @@ namespace SolraFen.Utilities
             return memory.ToArray();
         }
 
-        static private RijndaelManaged GetAlgorithm(string encryptionPassword)
+        static private RijndaelManaged GetAlgorithm(string encryptionPassword, byte[] salt)
         {
             // See MSDN article for best practices on hashing password-based cryptography: Rfc2898DeriveBytes class at msdn.microsoft.com
-            Rfc2898DeriveBytes key = new Rfc2898DeriveBytes(encryptionPassword, salt);
+            Rfc2898DeriveBytes key = new Rfc2898DeriveBytes(encryptionPassword, salt, 100000, HashAlgorithmName.SHA256);
 
             RijndaelManaged algorithm = new RijndaelManaged();
 
             int bytesForKey = algorithm.KeySize / 8;
-            int bytesForIV = algorithm.BlockSize / 8;
 
             // You can vary the password, but you must always decrypt using the same password you used to encrypt
+            // The IV stays the algorithm's own random one.
             algorithm.Key = key.GetBytes(bytesForKey);
-            algorithm.IV = key.GetBytes(bytesForIV);
 
             return algorithm;
         }

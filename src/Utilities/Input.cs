@@ -8,7 +8,7 @@ namespace SolraFen.Utilities
     {
         static public bool IsValidEmail(string value)
         {
-            return Regex.IsMatch(value, @"^(?("")("".+?(?<!\\)""@)|(([0-9a-z]((\.(?!\.))|[-!#\$%&'\*\+/=\?\^`\{\}\|~\w])*)(?<=[0-9a-z])@))(?(\[)(\[(\d{1,3}\.){3}\d{1,3}\])|(([0-9a-z][-\w]*[0-9a-z]*\.)+[a-z0-9][\-a-z0-9]{0,22}[a-z0-9]))$");
+            return Regex.IsMatch(value, @"^(?("")("".+?(?<!\\)""@)|(([0-9a-z]((\.(?!\.))|[-!#\$%&'\*\+/=\?\^`\{\}\|~\w])*)(?<=[0-9a-z])@))(?(\[)(\[(\d{1,3}\.){3}\d{1,3}\])|(([0-9a-z][-\w]*[0-9a-z]*\.)+[a-z0-9][\-a-z0-9]{0,22}[a-z0-9]))$", RegexOptions.IgnoreCase);
         }
 
         static public bool IsValidPhoneNumber(string value)
@@ -23,7 +23,7 @@ namespace SolraFen.Utilities
 
         static public bool IsValidURL(string value)
         {
-            return Regex.IsMatch(value, @"^(((ht|f)tp(s?)\:\/\/)|(www\.))[0-9a-zA-Z]([-.\w]*[0-9a-zA-Z])*(:(0-9)*)*(\/?)([a-zA-Z0-9\-\.\?\,\'\/\\\+&amp;%\$#_]*)?$");
+            return Regex.IsMatch(value, @"^(((ht|f)tp(s?)\:\/\/)|(www\.))[0-9a-zA-Z]([-.\w]*[0-9a-zA-Z])*(:[0-9]*)*(\/?)([a-zA-Z0-9\-\.\?\,\'\/\\\+&amp;%\$#_=]*)?$");
         }
 
         static public string ToString(object value)
@@ -66,7 +66,7 @@ namespace SolraFen.Utilities
         {
             string trimmedValue = SafeTrim(value);
 
-            if (trimmedValue.IndexOfAny(new char[] { '"', ',' }) != -1)
+            if (trimmedValue.IndexOfAny(new char[] { '"', ',', '\r', '\n' }) != -1)
             {
                 trimmedValue = String.Format("\"{0}\"", trimmedValue.Replace("\"", "\"\""));
             }
@@ -221,7 +221,7 @@ namespace SolraFen.Utilities
             }
             else
             {
-                return value.ToString("C2");
+                return value.ToString("C2", culture);
             }
         }
 
@@ -256,7 +256,7 @@ namespace SolraFen.Utilities
         {
             TimeSpan ts = TimeSpan.FromMilliseconds(ms);
             if(ms > 600000)
-              return String.Format("{0:D2}:{1:D2}", ts.Minutes, ts.Seconds);
+              return String.Format("{0:D2}:{1:D2}", (int)ts.TotalMinutes, ts.Seconds);
             else
               return String.Format("{0:D1}:{1:D2}", ts.Minutes, ts.Seconds);
             

@@ -9,6 +9,7 @@ namespace SolraFen.Tests
     {
         [Theory]
         [InlineData("jane.doe@example.com", true)]
+        [InlineData("Jane.Doe@Example.com", true)]
         [InlineData("jane.doe@example", false)]
         [InlineData("jane..doe@example.com", false)]
         public void IsValidEmail(string value, bool valid) => Assert.Equal(valid, Input.IsValidEmail(value));
