@@ -145,6 +145,11 @@ namespace SolraFen.Tests
             Assert.Contains("homefi_side_menu_items  ListView  11 items", menu);
             Assert.DoesNotContain("Check Voicemail", menu);
             Assert.StartsWith("== ScheduledPaymentsActivity", phone.Run("tap homefi_side_menu_items 5"));
+            phone.Run("back");
+            phone.Run("menu home");
+            Assert.Contains("\"My Account\"  selected", phone.Run("tap homefi_side_menu_items 0"));
+            phone.Run("tap navigationMenu 2");
+            Assert.Contains("editAccount", phone.Run("back"));
         }
 
         [Fact]

@@ -48,7 +48,7 @@ namespace SolraFen.Droid.Activities
         protected override void OnRestart()
         {
             base.OnRestart();
-            InitView();
+            LoadData();
         }
 
         private void InitView()
@@ -63,8 +63,7 @@ namespace SolraFen.Droid.Activities
                 // Input type Null stops the keyboard, so the date can change only through the
                 // picker.
                 PickDate.InputType = Android.Text.InputTypes.Null;
-                // Handlers are added again on every InitView, and OnRestart calls it, so after a
-                // restart a single change may run them more than once.
+                // Handlers are added once: OnRestart reloads the data without calling InitView.
                 PickDate.TextChanged += PickDate_TextChanged;
             }
             PickTime = FindViewById<Spinner>(Resource.Id.spinnerTime);

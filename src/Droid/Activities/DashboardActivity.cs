@@ -279,7 +279,7 @@ namespace SolraFen.Droid.Activities
 			switch (itemName.ToLower())
 			{
 				case "account settings":
-					SelectBottomNavigationItem(Resource.Id.action_myaccount);
+					BottomNavigation.SelectedItemId = Resource.Id.action_myaccount;
 					break;
 				case "find service locations":
 					intent = new Intent(this, typeof(FindServiceLocationsActivity));
