@@ -33,6 +33,10 @@ namespace SolraFen.Tests
             Assert.Contains("txtSecurityQuestion2Answer  EditText  \"Heat\"", edit);
             Assert.Contains("spnTVRatingOptions  Spinner  \"TVPG\"", edit);
             Assert.Contains("swchAllowNsfw  Switch  \"Allow adult content\"  on", edit);
+            // A refused change keeps the screen open; the placeholder rating keeps the stored one.
+            Assert.Contains("Unable to save your account changes.", Run(phone, "pick spnTVRatingOptions 0", "type txtAccountHomePhone 555-01", "tap btnSaveChanges"));
+            Assert.StartsWith("== DashboardActivity", Run(phone, "tap dialog_actions_confirm_button", "type txtAccountHomePhone", "tap btnSaveChanges"));
+            Assert.Contains("spnTVRatingOptions  Spinner  \"TVPG\"", Run(phone, "tap editAccount"));
             Assert.Contains("Are you sure you want to cancel?", Run(phone, "tap btnCancelChanges"));
             phone.Quit();
         }
@@ -122,6 +126,10 @@ namespace SolraFen.Tests
             Assert.Contains("Are you sure you want to restart your devices?", Run(phone, "tap btnReactivateBox"));
             Assert.StartsWith("== MyEquipmentActivity", Run(phone, "tap dialog_actions_cancel_button"));
             Assert.Contains("Your devices are being reset.", Run(phone, "tap btnReactivateBox", "tap dialog_actions_confirm_button"));
+            phone.Quit();
+
+            phone = DeviceSession.SignIn("mockuser11", "Northwind-11");
+            Assert.Contains("Unable to reset your devices.", Run(phone, "menu home", "tap homefi_side_menu_items 3", "tap btnReactivateBox", "tap dialog_actions_confirm_button"));
             phone.Quit();
         }
     }

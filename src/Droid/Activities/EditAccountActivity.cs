@@ -122,8 +122,8 @@ namespace SolraFen.Droid.Activities
             // Setup the Parental Controls Spinners:
             List<String> tvRatings = new List<string>();
             // Index 0 is a placeholder, so spinner positions are shifted one from the Config list.
-            // If the user picks the placeholder, the handler stores "pick rating" and Save treats
-            // it as a change.
+            // If the user picks the placeholder, the handler keeps the stored rating, so Save sees
+            // no change.
             tvRatings.Add("Pick rating");
             tvRatings.AddRange(SolraFen.Shared.Config.ParentalTVRatings);
             TVRatingsOptions = tvRatings.ToArray();
@@ -189,8 +189,9 @@ namespace SolraFen.Droid.Activities
             AllowUnrated = ParentAccountParentalControls.Attributes.AllowUnrated == "1";
             AllowNsfw = ParentAccountParentalControls.Attributes.AllowNsfw == "1";
 
-            // SetSelection fires ItemSelected, which writes a lowercase value back into
-            // SelectedTVRating. That is why the handler was attached before LoadData runs.
+            // SetSelection fires ItemSelected, which writes a lowercase value (or, for the
+            // placeholder, the stored one) back into SelectedTVRating. That is why the handler was
+            // attached before LoadData runs.
             TVRatingsSpinner.SetSelection(TVRatingsOptions.ToList().IndexOf(SelectedTVRating.ToUpper()));
             MovieRatingsSpinner.SetSelection(MovieRatingsOptions.ToList().IndexOf(SelectedMovieRating.ToUpper()));
             AllowUnratedSwitch.Checked = AllowUnrated;
@@ -222,8 +223,8 @@ namespace SolraFen.Droid.Activities
         private void Save()
         {
             // Counts the updates this Save starts. It is set up front and raised before each
-            // Update call, so a callback that decrements cannot take the count to zero while later
-            // updates are still being started.
+            // Update call, and Done takes it down on the UI thread only after this Save returns,
+            // so the count cannot reach zero while later updates are still being started.
             AccountUpdateCount = 0;
             
             // Email
@@ -296,21 +297,23 @@ namespace SolraFen.Droid.Activities
         }
 
         /// <summary>
-        /// Called once per finished update, on success and on error alike, so one failed call still
-        /// lets the screen close. Errors are not shown to the user. Callbacks may run off the UI
-        /// thread, so closing is posted to the UI thread.
+        /// Called once per successful update. A failed one shows an error instead and never counts
+        /// down, so the screen stays open for another try. Callbacks may run off the UI thread, so
+        /// the count and the closing are posted to the UI thread.
         /// </summary>
         public void Done(bool decrementCount = true)
         {
-            if (decrementCount)
-                AccountUpdateCount--;
+            RunOnUiThread(() =>
+            {
+                if (decrementCount)
+                    AccountUpdateCount--;
 
-            if(AccountUpdateCount <= 0)
-                RunOnUiThread(() =>
+                if (AccountUpdateCount <= 0)
                 {
                     Clear();
                     Finish();
-                });
+                }
+            });
         }
 
         public void ToggleView()
@@ -414,11 +417,14 @@ namespace SolraFen.Droid.Activities
             {
                 SecurityQuestionService.Account_SetSecurityQuestions_1(request, response =>
                 {
-                    Done();
+                    if (response != null && !response.Output.Result.ReturnStatus.Equals("false", StringComparison.OrdinalIgnoreCase))
+                        Done();
+                    else
+                        MainApplication.DisplayOKDialog("Save Error", "Unable to save your account changes. Please try again later.", this);
                 },
                 error =>
                 {
-                    Done();
+                    MainApplication.DisplayOKDialog("Save Error", "Unable to save your account changes. Please try again later.", this);
                 }).Wait();
             });
         }
@@ -444,7 +450,7 @@ namespace SolraFen.Droid.Activities
                     },
                     error =>
                     {
-                        Done();
+                        MainApplication.DisplayOKDialog("Save Error", "Unable to save your account changes. Please try again later.", this);
                     }).Wait();
             });
         }
@@ -460,11 +466,14 @@ namespace SolraFen.Droid.Activities
             {
                 AccountService.Account_SetHomePhone_1(request, response =>
                 {
-                    Done();
+                    if (response != null && !response.Output.Result.ReturnStatus.Equals("false", StringComparison.OrdinalIgnoreCase))
+                        Done();
+                    else
+                        MainApplication.DisplayOKDialog("Save Error", "Unable to save your account changes. Please try again later.", this);
                 },
                 errors =>
                 {
-                    Done();
+                    MainApplication.DisplayOKDialog("Save Error", "Unable to save your account changes. Please try again later.", this);
                 }).Wait();
             });
         }
@@ -479,11 +488,14 @@ namespace SolraFen.Droid.Activities
             {
                 AccountService.Account_SetTextPhone_1(request, response =>
                 {
-                    Done();
+                    if (response != null && !response.Output.Result.ReturnStatus.Equals("false", StringComparison.OrdinalIgnoreCase))
+                        Done();
+                    else
+                        MainApplication.DisplayOKDialog("Save Error", "Unable to save your account changes. Please try again later.", this);
                 },
                 errors =>
                 {
-                    Done();
+                    MainApplication.DisplayOKDialog("Save Error", "Unable to save your account changes. Please try again later.", this);
                 }).Wait();
             });
         }
@@ -512,7 +524,7 @@ namespace SolraFen.Droid.Activities
                     },
                     error =>
                     {
-                        Done();
+                        MainApplication.DisplayOKDialog("Save Error", "Unable to save your account changes. Please try again later.", this);
                     }).Wait();
             });
         }
@@ -533,12 +545,12 @@ namespace SolraFen.Droid.Activities
 
         private void TVRatingsSpinner_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
         {
-            SelectedTVRating = TVRatingsOptions[e.Position].ToLower();
+            SelectedTVRating = e.Position > 0 ? TVRatingsOptions[e.Position].ToLower() : ParentAccountParentalControls.Attributes.ParentalTv;
         }
 
         private void MovieRatingsSpinner_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
         {
-            SelectedMovieRating = MovieRatingsOptions[e.Position].ToLower();
+            SelectedMovieRating = e.Position > 0 ? MovieRatingsOptions[e.Position].ToLower() : ParentAccountParentalControls.Attributes.ParentalMovie;
         }
 
         void AllowUnratedSwitch_CheckedChange(object sender, CompoundButton.CheckedChangeEventArgs e)

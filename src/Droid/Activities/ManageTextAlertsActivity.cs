@@ -25,8 +25,8 @@ namespace SolraFen.Droid.Activities
         public GetTextSettingsResult_1 TextSettings { get; set; } = new GetTextSettingsResult_1();
 
         /// <summary>
-        /// Number of setting updates still awaiting a reply; Finish is called when it falls back to
-        /// 0.
+        /// Number of setting updates still awaiting a successful reply, changed on the UI thread;
+        /// Finish is called when it falls back to 0.
         /// </summary>
         public int SettingUpdateCount;
 
@@ -138,6 +138,7 @@ namespace SolraFen.Droid.Activities
                     }
                 }, (errors) =>
                 {
+                    MainApplication.DisplayOKDialog("Error", "Unable to load text alert settings. Please try again later.", this);
                 }).Wait();
             });
         }
@@ -183,6 +184,7 @@ namespace SolraFen.Droid.Activities
         private void UpdateTextSettings()
         {
             bool Found = false;
+            SettingUpdateCount = 0;
             if (TextSettings != null && TextAlertsRecycler != null)
             {
                 ManageTextAlertsAdapter adapter = TextAlertsRecycler.GetAdapter() as ManageTextAlertsAdapter;
@@ -217,26 +219,22 @@ namespace SolraFen.Droid.Activities
             Task.Factory.StartNew(() => {
                 TextSettingsService.Account_SetTextSetting_1(request, response =>
                 {
-                    // A reply of either kind counts as done; a failed setting is not reported to
-                    // the user.
-                    SettingUpdateCount--;
-                    if(SettingUpdateCount == 0)
+                    // Counted down on the UI thread, after every changed setting was counted; a
+                    // failed setting is reported and keeps the screen open.
+                    RunOnUiThread(() =>
                     {
-                        RunOnUiThread(() =>
+                        if (response == null || response.Output.Result.ReturnStatus.Equals("false", StringComparison.OrdinalIgnoreCase))
+                        {
+                            MainApplication.DisplayOKDialog("Save Error", "Unable to save text alert settings. Please try again later.", this);
+                        }
+                        else if (--SettingUpdateCount == 0)
                         {
                             Finish();
-                        });
-                    }
+                        }
+                    });
                 }, (errors) =>
                 {
-                    SettingUpdateCount--;
-                    if (SettingUpdateCount == 0)
-                    {
-                        RunOnUiThread(() =>
-                        {
-                            Finish();
-                        });
-                    }
+                    MainApplication.DisplayOKDialog("Save Error", "Unable to save text alert settings. Please try again later.", this);
                 }).Wait();
             });
         }

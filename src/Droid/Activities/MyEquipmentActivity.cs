@@ -144,7 +144,7 @@ namespace SolraFen.Droid.Activities
         public void RefreshBoxes(object sender, EventArgs e)
         {
             // Runs off the UI thread. The analytics event and the success dialog happen only when
-            // a non-null response comes back, and an error shows nothing.
+            // the reset is accepted; a refusal or an error shows an error dialog.
             System.Threading.Tasks.Task.Factory.StartNew(() =>
             {
                 var request = new ApiRequest<BaseRequestViewModel>();
@@ -153,7 +153,7 @@ namespace SolraFen.Droid.Activities
 
                 EquipmentService.Account_SendHit_1(request, response =>
                 {
-                    if (response != null)
+                    if (response != null && !response.Output.Result.ReturnStatus.Equals("false", StringComparison.OrdinalIgnoreCase))
                     {
                         RunOnUiThread(() =>
                         {
@@ -164,8 +164,13 @@ namespace SolraFen.Droid.Activities
                             MainApplication.DisplayOKDialog("Great!", "Your devices are being reset.", this);
                         });
                     }
+                    else
+                    {
+                        MainApplication.DisplayOKDialog("Error", "Unable to reset your devices. Please try again later.", this);
+                    }
                 }, error =>
                 {
+                    MainApplication.DisplayOKDialog("Error", "Unable to reset your devices. Please try again later.", this);
                 }).Wait();
             });
         }
