@@ -123,10 +123,11 @@ namespace SolraFen.Droid.Activities
 
         /// <summary>
         /// Sets IsUnlimited from the user's rate group and then fills the usage rows. With no rate
-        /// group, IsUnlimited keeps its previous value.
+        /// group, no matching rate id or a failed request, the modem counts as metered.
         /// </summary>
         private void GetUnlimited(string serviceCode, OpenVault_GetBandwidth_1 data)
         {
+            IsUnlimited = false;
             if (!string.IsNullOrWhiteSpace(Config.CurrentUserRateGroup))
             {
                 Task.Factory.StartNew(() =>
@@ -144,8 +145,7 @@ namespace SolraFen.Droid.Activities
                             {
                                 rateGroup = response.Data.Where(x => x.Id == parsedServiceCode).FirstOrDefault();
 
-                                // With no matching rate id, IsUnlimited is left as it was, not
-                                // reset to false.
+                                // With no matching rate id, IsUnlimited stays false.
                                 if(rateGroup != null)
                                     IsUnlimited = rateGroup.Attributes.Unlimited == 1;
                             }
@@ -154,9 +154,8 @@ namespace SolraFen.Droid.Activities
                         });
                     }, errors =>
                     {
-                        // On error the usage still shows, as metered, unless IsUnlimited was
-                        // already set. This callback has no RunOnUiThread around it.
-                        SetBandwidthReport(data);
+                        // On error the usage still shows, as metered.
+                        this.RunOnUiThread(() => SetBandwidthReport(data));
                     }).Wait();
                 });
             }

@@ -327,7 +327,7 @@ namespace SolraFen.Droid.Activities
                 {
                     // An error whose first title contains "already has", ignoring case, is read as
                     // the customer already owning the add-on. Any other error hides the offer.
-                    if (errors.Errors.FirstOrDefault().Title.ToLower().Contains("already has"))
+                    if (errors.Errors.FirstOrDefault()?.Title?.ToLower().Contains("already has") == true)
                     {
                         HasSecurePlus = true;
                     }

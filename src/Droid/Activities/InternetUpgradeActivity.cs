@@ -129,11 +129,16 @@ namespace SolraFen.Droid.Activities
 
         /// <summary>
         /// The request is built before the confirmation dialog, so it carries the selection as it
-        /// was at the tap; it reads speed without a null check, unlike LoadViewData.
+        /// was at the tap; with no speed selected, as LoadViewData allows, it shows the error instead.
         /// </summary>
         private void OrderNow()
         {
             GetSpeedChangeResultRecord_1 speed = MainApplication.Shared.Activity_InternetService_SelectedSpeed;
+            if (speed == null)
+            {
+                MainApplication.DisplayOKDialog("Error", "Please try again later or call 1-800-555-0100.", this);
+                return;
+            }
             string MacAddress = MainApplication.Shared.Activity_InternetService_SelectedMacAddress;
             ApiRequest<SetSpeedChangeRequest_1> request = new ApiRequest<SetSpeedChangeRequest_1>();
 
