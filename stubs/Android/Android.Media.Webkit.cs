@@ -53,6 +53,11 @@ namespace Android.Media
             Pause();
         }
 
+        public void Release()
+        {
+            Pause();
+        }
+
         public void SeekTo(int msec)
         {
             position = Math.Max(0, Math.Min(Duration, msec));

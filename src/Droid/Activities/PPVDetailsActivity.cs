@@ -149,7 +149,7 @@ namespace SolraFen.Droid.Activities
             // Image
             if (!String.IsNullOrEmpty(SelectedPPVDetails.Artwork.Src))
             {
-                ImageService.Instance.LoadUrl(this.SelectedPPVEvent.Attributes.Artwork.Src).Into(ImgEventImage);
+                ImageService.Instance.LoadUrl(SelectedPPVDetails.Artwork.Src).Into(ImgEventImage);
                 ImgEventImage.Visibility = ViewStates.Visible;
             }
             else

@@ -55,25 +55,30 @@ namespace SolraFen.Droid.Activities
                 VoicemailService.Voicemail_GetBoxes_1(MainApplication.CurrentUserInfo.AccountNumber,
                 response =>
                 {
-                    // A null response leaves the current list unchanged.
+                    // A null response leaves the current list unchanged. The list is changed on the
+                    // UI thread, where the adapter reads it.
                     if (response != null)
                     {
-                        VoiceMailBoxes.Clear();
-                        response.Data.ForEach(data =>
+                        RunOnUiThread(() =>
                         {
-                            // Only entries whose Type is "voicemailBox", in any case, become rows;
-                            // other entry types in Data are dropped.
-                            if (data.Type.Equals("voicemailBox", System.StringComparison.OrdinalIgnoreCase))
+                            VoiceMailBoxes.Clear();
+                            response.Data.ForEach(data =>
                             {
-                                var newVMBox = new VoiceMailInfo { MailBoxInfo = data };
-                                VoiceMailBoxes.Add(newVMBox);
-                            }
+                                // Only entries whose Type is "voicemailBox", in any case, become rows;
+                                // other entry types in Data are dropped.
+                                if (data.Type.Equals("voicemailBox", System.StringComparison.OrdinalIgnoreCase))
+                                {
+                                    var newVMBox = new VoiceMailInfo { MailBoxInfo = data };
+                                    VoiceMailBoxes.Add(newVMBox);
+                                }
+                            });
+                            RVIndexAdapter.NotifyDataSetChanged();
                         });
-                        RunOnUiThread(() => RVIndexAdapter.NotifyDataSetChanged());
                     }
                 },
                 error =>
                 {
+                    MainApplication.DisplayOKDialog("Error", "Unable to load your voicemail boxes. Please try again later.", this);
                 }).Wait();
             });
         }

@@ -131,6 +131,7 @@ namespace SolraFen.Droid.Activities
                 },
                 error =>
                 {
+                    MainApplication.DisplayOKDialog("Error", "Unable to load your voicemail messages. Please try again later.", this);
                 }).Wait();
             });
         }
@@ -281,18 +282,18 @@ namespace SolraFen.Droid.Activities
                         System.IO.File.WriteAllBytes(fileName, mp3);
                     }
 
-                    // VmUri is set on the worker thread, before the player is created on the UI
-                    // thread.
-                    VmUri = Android.Net.Uri.Parse(fileName);
-
+                    // VmUri is set on the UI thread together with the highlighted row, just before
+                    // the player is created, so both always name the same message.
                     RunOnUiThread(() =>
                     {
+                        VmUri = Android.Net.Uri.Parse(fileName);
                         RVMessagesAdapter.SelectedPosition = args.Position;
                         RVMessagesAdapter.NotifyDataSetChanged();
 
                         // Enabling first calls Stop on the previous Player, so the old message
-                        // halts before it is replaced.
+                        // halts before it is released and replaced.
                         TogglePlayerAvailability(true);
+                        Player?.Release();
                         Player = MediaPlayer.Create(this, VmUri);
                         // Max is in milliseconds to match CurrentPosition and SeekTo.
                         VMSeekBar.Max = Player.Duration;
@@ -303,7 +304,7 @@ namespace SolraFen.Droid.Activities
                 },
                 e =>
                 {
-
+                    MainApplication.DisplayOKDialog("Error", "Unable to load this voicemail message. Please try again later.", this);
                 }).Wait();
             });
         }
@@ -332,7 +333,7 @@ namespace SolraFen.Droid.Activities
                     },
                     er =>
                     {
-
+                        MainApplication.DisplayOKDialog("Error", "Unable to delete this voicemail message. Please try again later.", this);
                     }).Wait();
                 });
             });

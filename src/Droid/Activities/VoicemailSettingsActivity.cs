@@ -182,7 +182,7 @@ namespace SolraFen.Droid.Activities
                             }
                         }
                     },
-                    (error) => { }
+                    (error) => { MainApplication.DisplayOKDialog("Error", "Unable to open the voicemail features page. Please try again later.", this); }
                 ).Wait();
             });
         }
