@@ -487,6 +487,8 @@ namespace Android.Content
             return this;
         }
 
+        public bool HasExtra(string name) => Extras.Values.ContainsKey(name);
+
         public string GetStringExtra(string name) => Extras.GetString(name);
 
         public int GetIntExtra(string name, int defaultValue) => Extras.GetInt(name, defaultValue);

@@ -44,8 +44,13 @@ namespace SolraFen.Tests
             phone.Run("pick PaymentMethodSpinner 1");
             phone.Run("type AccountLabel Credit union");
             phone.Run("type RoutingNumber 021000021");
+            phone.Run("type RoutingNumberConfirm 021000012");
             phone.Run("type AccountNumber 000123456789");
+            phone.Run("type AccountNumberConfirm 000123456789");
             phone.Run("pick AccountTypeSpinner 1");
+            Assert.Contains("does not match", phone.Run("tap BtnAdd"));
+            phone.Run("tap dialog_actions_confirm_button");
+            phone.Run("type RoutingNumberConfirm 021000021");
             phone.Run("tap BtnAdd");
             list = phone.Run("tap dialog_actions_confirm_button");
             Assert.Contains("[1]\n    tvPaymentMethod  TextView  \"MasterCard ending in 4444\"", list);

@@ -155,8 +155,8 @@ namespace SolraFen.Droid.Activities
             scanIntent.PutExtra(CardIOActivity.ExtraReturnCardImage, false);
             scanIntent.PutExtra("io.card.payment.hideLogo", true);
 
-            // OnActivityResult checks only that data is not null, not this request code or the
-            // result code.
+            // OnActivityResult fills the form only for this request code and only when the scan
+            // result is present, so a cancelled scan changes nothing.
             StartActivityForResult(scanIntent, 101);
         }
 
@@ -165,7 +165,7 @@ namespace SolraFen.Droid.Activities
         {
             base.OnActivityResult(requestCode, resultCode, data);
 
-            if (data != null)
+            if (requestCode == 101 && data != null && data.HasExtra(CardIOActivity.ExtraScanResult))
             {
                 // Fills the form from the scan. IndexOf returns -1 when the scanned year is not in
                 // the year list, so the year spinner is only moved when the year matches an entry.
@@ -177,7 +177,8 @@ namespace SolraFen.Droid.Activities
                 // Scanner months run 1 to 12 and spinner positions 0 to 11, so month 3 selects
                 // position 2.
                 ExpMonthSpinner.SetSelection(result.ExpiryMonth - 1);
-                ExpYearSpinner.SetSelection(expYearIndex);
+                if (expYearIndex > -1)
+                    ExpYearSpinner.SetSelection(expYearIndex);
             }
         }
 
@@ -283,8 +284,13 @@ namespace SolraFen.Droid.Activities
         {
             var request = new ApiRequest<CreateDDMopRequest_2>();
             request.input.AccountNumber = MainApplication.CurrentUserInfo?.AccountNumber ?? "";
-            // Only the first account and routing number fields are sent; the confirm fields are
-            // cleared in ClearDD but never compared here.
+            // Only the first account and routing number fields are sent, once each matches its
+            // confirm field.
+            if (AccountNumber.Text.Trim() != AccountNumberConfirm.Text.Trim() || RoutingNumber.Text.Trim() != RoutingNumberConfirm.Text.Trim())
+            {
+                MainApplication.DisplayOKDialog("Save Error", "Account or routing number entered does not match. Please re-type it.", this);
+                return;
+            }
             request.input.BankAccountNumber = AccountNumber.Text.Trim();
             request.input.BankAccountType = AccountType;
             request.input.BankRoutingNumber = RoutingNumber.Text.Trim();
