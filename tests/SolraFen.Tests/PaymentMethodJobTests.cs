@@ -94,6 +94,12 @@ namespace SolraFen.Tests
             var screen = phone.Run("tap rvEmail 1 PaperEmBtnRemove");
             Assert.Contains("rvEmail  RecyclerView  1 items", screen);
             Assert.DoesNotContain("mei.bills@example.com", screen);
+
+            // With the network down the loads say so and the screen still draws.
+            phone.Run("back");
+            System.Environment.SetEnvironmentVariable("SOLRAFEN_API_URL", "http://127.0.0.1:1");
+            Assert.Contains("dialog_message  TextView  \"", Open(phone, "Manage Paperless Billing"));
+            Assert.Contains("Questions? Call Northwind Cable", phone.Run("tap dialog_actions_confirm_button"));
             phone.Quit();
         }
     }

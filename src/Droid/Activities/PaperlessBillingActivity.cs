@@ -37,8 +37,8 @@ namespace SolraFen.Droid.Activities
         /// </summary>
         private GetAccountInfoResult_1 AccountInfo { get; set; } = new GetAccountInfoResult_1();
         /// <summary>
-        /// Filled from background threads by the load callbacks and read by UpdateUI on the UI
-        /// thread. Each one is cleared before its load starts.
+        /// Filled on the UI thread by the load callbacks and read by UpdateUI there too. Each one
+        /// is cleared before its load starts.
         /// </summary>
         private List<string> ApprovedEmails { get; set; } = new List<string>();
         private List<string> PendingEmails { get; set; } = new List<string>();
@@ -363,9 +363,9 @@ namespace SolraFen.Droid.Activities
 
                 request.input.AccountNumber = MainApplication.CurrentUserInfo.AccountNumber;
 
-                // Cleared on the background thread before the request goes out, so a repeat load
-                // replaces the list instead of adding to it.
-                PendingEmails.Clear();
+                // Cleared on the UI thread before the request goes out, so a repeat load replaces
+                // the list instead of adding to it.
+                RunOnUiThread(() => PendingEmails.Clear());
 
                 // Takes the account number directly, so the request object built above is not
                 // passed to this call.
@@ -379,17 +379,19 @@ namespace SolraFen.Droid.Activities
                             // Id is used as the address.
                             if (announcement.Type == "pendingPaperlessEmail")
                             {
-                                PendingEmails.Add(announcement.Id);
+                                RunOnUiThread(() => PendingEmails.Add(announcement.Id));
                             }
                         }
                     }
 
                     // Called even when the response is null, so the count still goes down and the
-                    // screen can still draw. The error callback does not call UpdateUI, which
-                    // keeps Threads above zero and the screen stays hidden.
+                    // screen can still draw. The error callback calls it too, after showing the
+                    // error.
                     UpdateUI();
                 }, error =>
                 {
+                    MainApplication.DisplayOKDialog("Error", error.ToString(), this);
+                    UpdateUI();
                 }).Wait();
             });
         }
@@ -402,7 +404,7 @@ namespace SolraFen.Droid.Activities
 
                 request.input.AccountNumber = MainApplication.CurrentUserInfo.AccountNumber;
 
-                ApprovedEmails.Clear();
+                RunOnUiThread(() => ApprovedEmails.Clear());
 
                 AccountService.Account_GetEBill_EMailAddress_1(request, response =>
                 {
@@ -413,13 +415,15 @@ namespace SolraFen.Droid.Activities
                     {
                         foreach (GetEBillEmailAddressResultRecord_1 approvedEmail in response.Output.Result.RecordIdSequence)
                         {
-                            ApprovedEmails.Add(approvedEmail.EmailAddress);
+                            RunOnUiThread(() => ApprovedEmails.Add(approvedEmail.EmailAddress));
                         }
                     }
 
                     UpdateUI();
                 }, error =>
                 {
+                    MainApplication.DisplayOKDialog("Error", error, this);
+                    UpdateUI();
                 }).Wait();
             });
         }
@@ -434,38 +438,43 @@ namespace SolraFen.Droid.Activities
 
                 AccountService.Account_GetAccountInfo_1(request, response =>
                 {
-                    if (response != null && response.Output.Result.ReturnStatus.Equals("false", StringComparison.OrdinalIgnoreCase) == false)
+                    RunOnUiThread(() =>
                     {
-                        AccountInfo = response.Output.Result;
-
-                        // The label is rebuilt from scratch each time. Only non-blank address
-                        // lines are added, each one on its own line.
-                        PaperTxtEnrollMsgAddy.Text = "Billing Address:";
-
-                        if (!string.IsNullOrWhiteSpace(AccountInfo.BillAddress1))
+                        if (response != null && response.Output.Result.ReturnStatus.Equals("false", StringComparison.OrdinalIgnoreCase) == false)
                         {
-                            PaperTxtEnrollMsgAddy.Text = PaperTxtEnrollMsgAddy.Text + "\n" + AccountInfo.BillAddress1;
+                            AccountInfo = response.Output.Result;
+
+                            // The label is rebuilt from scratch each time. Only non-blank address
+                            // lines are added, each one on its own line.
+                            PaperTxtEnrollMsgAddy.Text = "Billing Address:";
+
+                            if (!string.IsNullOrWhiteSpace(AccountInfo.BillAddress1))
+                            {
+                                PaperTxtEnrollMsgAddy.Text = PaperTxtEnrollMsgAddy.Text + "\n" + AccountInfo.BillAddress1;
+                            }
+
+                            if (!string.IsNullOrWhiteSpace(AccountInfo.BillAddress2))
+                            {
+                                PaperTxtEnrollMsgAddy.Text = PaperTxtEnrollMsgAddy.Text + "\n" + AccountInfo.BillAddress2;
+                            }
+
+                            if (!string.IsNullOrWhiteSpace(AccountInfo.BillAddress3))
+                            {
+                                PaperTxtEnrollMsgAddy.Text = PaperTxtEnrollMsgAddy.Text + "\n" + AccountInfo.BillAddress3;
+                            }
+
+                            if (!string.IsNullOrWhiteSpace(AccountInfo.BillAddress4))
+                            {
+                                PaperTxtEnrollMsgAddy.Text = PaperTxtEnrollMsgAddy.Text + "\n" + AccountInfo.BillAddress4;
+                            }
                         }
 
-                        if (!string.IsNullOrWhiteSpace(AccountInfo.BillAddress2))
-                        {
-                            PaperTxtEnrollMsgAddy.Text = PaperTxtEnrollMsgAddy.Text + "\n" + AccountInfo.BillAddress2;
-                        }
-
-                        if (!string.IsNullOrWhiteSpace(AccountInfo.BillAddress3))
-                        {
-                            PaperTxtEnrollMsgAddy.Text = PaperTxtEnrollMsgAddy.Text + "\n" + AccountInfo.BillAddress3;
-                        }
-
-                        if (!string.IsNullOrWhiteSpace(AccountInfo.BillAddress4))
-                        {
-                            PaperTxtEnrollMsgAddy.Text = PaperTxtEnrollMsgAddy.Text + "\n" + AccountInfo.BillAddress4;
-                        }
-                    }
-
-                    UpdateUI();
+                        UpdateUI();
+                    });
                 }, error =>
                 {
+                    MainApplication.DisplayOKDialog("Error", error, this);
+                    UpdateUI();
                 }).Wait();
             });
         }
@@ -545,6 +554,7 @@ namespace SolraFen.Droid.Activities
                         UpdateUI();
                     }, error =>
                     {
+                        MainApplication.DisplayOKDialog("Error", error.ToString(), this);
                     }).Wait();
                 });
             }
@@ -569,6 +579,7 @@ namespace SolraFen.Droid.Activities
                         UpdateUI();
                     }, error =>
                     {
+                        MainApplication.DisplayOKDialog("Error", error, this);
                     }).Wait();
                 });
             }
@@ -588,11 +599,12 @@ namespace SolraFen.Droid.Activities
 
                 AccountService.Account_SetEBill_EMailAddress_1(request, response =>
                 {
-                    ApprovedEmails.Remove(email);
+                    RunOnUiThread(() => ApprovedEmails.Remove(email));
 
                     UpdateUI();
                 }, error =>
                 {
+                    MainApplication.DisplayOKDialog("Error", error, this);
                 }).Wait();
             });
         }
