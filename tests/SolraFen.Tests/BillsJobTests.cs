@@ -61,7 +61,11 @@ namespace SolraFen.Tests
             var review = phone.Run("tap btnNext");
             Assert.Contains("review_amount  TextView  \"$20.50\"", review);
             Assert.Contains("payment_method_nickname  TextView  \"American Express ending in 0005\"", review);
-            var confirm = phone.Run("tap payment_review_submit_button");
+            // Two taps on Submit before the reply send one payment.
+            var submit = Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity.FindViewById<Android.Views.View>(Droid.Resource.Id.payment_review_submit_button);
+            submit.PerformClick();
+            submit.PerformClick();
+            var confirm = phone.Run("show");
             Assert.Contains("\"$20.50 will be charged to your American Express ending in 0005 on " + DateTime.Today.ToString("MM/dd/yyyy") + ".\"", confirm);
             Assert.Contains("Your reference code is AUTH", confirm);
             var bill = phone.Run("tap payment_confirm_dashboard_button");

@@ -146,6 +146,10 @@ namespace SolraFen.Droid.Activities
    */
         private void BtnSubmit_Click(object sender, EventArgs e)
         {
+            // The button stays off while the payment is sent and after it succeeds, so a second
+            // tap cannot send it again; a failed request turns it back on.
+            BtnSubmit.Enabled = false;
+
             // The service call and its Wait run on a worker thread so the UI thread is never
             // blocked.
             Task.Factory.StartNew(() =>
@@ -160,10 +164,9 @@ namespace SolraFen.Droid.Activities
                     request.input.AccountNumber = MainApplication.CurrentUserInfo.AccountNumber;
                     request.input.ID = MainApplication.Shared.Activity_PaymentEntry_SelectedMethod.ID;
                     request.input.MOPAccountNumber = MainApplication.Shared.Activity_PaymentEntry_SelectedMethod.MOPNUMBER;
-                    // The amount is sent as the C2 currency text with the dollar sign removed, for
-                    // example 1234.5 becomes "$1,234.50" and then "1,234.50". Group separators are
-                    // kept, and the result depends on the current culture's currency format.
-                    request.input.PaymentAmount = MainApplication.Shared.Activity_PaymentEntry_SelectedAmount.ToString("C2").Replace("$", "");
+                    // The amount is sent as plain two-decimal text in any culture, for example
+                    // 1234.5 becomes "1234.50".
+                    request.input.PaymentAmount = MainApplication.Shared.Activity_PaymentEntry_SelectedAmount.ToString("F2", System.Globalization.CultureInfo.InvariantCulture);
                     // The request always reports its source as "WEB".
                     request.input.From = "WEB";
                     // The date is sent as six digits: two for the month, two for the day and two
@@ -206,16 +209,19 @@ namespace SolraFen.Droid.Activities
                                 {
                                     // A rejected payment shows the service's own message.
                                     MainApplication.DisplayOKDialog("Payment Error", response.Output.Result.ReturnMessage, this);
+                                    BtnSubmit.Enabled = true;
                                 }
                             });
                         }
                         else
                         {
                             MainApplication.DisplayOKDialog("Payment Error", "Please try again later.", this);
+                            RunOnUiThread(() => BtnSubmit.Enabled = true);
                         }
                     }, error =>
                     {
                         MainApplication.DisplayOKDialog("Payment Error", "Please try again later.", this);
+                        RunOnUiThread(() => BtnSubmit.Enabled = true);
                     }).Wait();
                 }
             });
