@@ -201,6 +201,7 @@ namespace SolraFen.Droid.Activities
                     }
                 }, e =>
                 {
+                    MainApplication.DisplayOKDialog("Error", e, this);
                 }).Wait();
             });
         }
@@ -243,7 +244,7 @@ namespace SolraFen.Droid.Activities
                             }
                         }, error =>
                         {
-
+                            MainApplication.DisplayOKDialog("Enroll Error", "Please try again later.", this);
                         }).Wait();
                     });
                 });
@@ -273,7 +274,7 @@ namespace SolraFen.Droid.Activities
                     }
                 }, error =>
                 {
-
+                    MainApplication.DisplayOKDialog("Error", error, this);
                 }).Wait();
             });
         }
@@ -323,7 +324,7 @@ namespace SolraFen.Droid.Activities
                     }
                 }, error =>
                 {
-
+                    MainApplication.DisplayOKDialog("Error", error, this);
                 }).Wait();
             });
         }

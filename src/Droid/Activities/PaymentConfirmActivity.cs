@@ -68,7 +68,7 @@ namespace SolraFen.Droid.Activities
                         // authorization code.
                         RefCode.Visibility = ViewStates.Gone;
 
-                        if (MainApplication.Shared.Activity_PaymentReview_Result.AuthorizationCode != "")
+                        if (!string.IsNullOrEmpty(MainApplication.Shared.Activity_PaymentReview_Result.AuthorizationCode))
                         {
                             RefCode.Text = $"Your reference code is {MainApplication.Shared.Activity_PaymentReview_Result.AuthorizationCode}.";
                             RefCode.Visibility = ViewStates.Visible;

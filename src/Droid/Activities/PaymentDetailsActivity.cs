@@ -110,7 +110,7 @@ namespace SolraFen.Droid.Activities
 
         protected void DownloadBill(object sender, EventArgs e)
         {
-            if (SelectedBillIndex > -1 && SelectedBillIndex <= Bills.Count())
+            if (SelectedBillIndex > -1 && SelectedBillIndex < Bills.Count())
             {
                 // The download runs on a worker thread. Wait keeps that worker alive until the
                 // service call finishes, and UI work is sent back through RunOnUiThread.
@@ -183,6 +183,7 @@ namespace SolraFen.Droid.Activities
                         }
                     }, error =>
                     {
+                        MainApplication.DisplayOKDialog("File Error", error, this, null, null, false);
                     }).Wait();
                 });
             }

@@ -241,6 +241,7 @@ namespace SolraFen.Droid.Activities
                 },
                 (error) =>
                 {
+                    MainApplication.DisplayOKDialog("Payment Error", error, this);
                 }).Wait();
             });
         }
@@ -322,6 +323,7 @@ namespace SolraFen.Droid.Activities
                 }, 
                 (e) =>
                 {
+                    MainApplication.DisplayOKDialog("Payment Error", e, this);
                 }).Wait();
             });
         }
@@ -363,6 +365,7 @@ namespace SolraFen.Droid.Activities
                 },
                 (error) =>
                 {
+                    MainApplication.DisplayOKDialog("Payment Error", error, this);
                 }).Wait();
             });
         }

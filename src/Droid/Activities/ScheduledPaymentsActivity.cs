@@ -105,7 +105,7 @@ namespace SolraFen.Droid.Activities
                 },
                 error =>
                 {
-
+                    MainApplication.DisplayOKDialog("Payment Error", error, this);
                 }).Wait();
             });
         }
@@ -145,7 +145,7 @@ namespace SolraFen.Droid.Activities
                     },
                     error =>
                     {
-
+                        MainApplication.DisplayOKDialog("Payment Error", "Please try again later.", this);
                     }).Wait();
                 });
             });
