@@ -457,15 +457,15 @@ namespace Android.App
 
         bool RunFragments(FragmentActivity host, ActivityRecord record)
         {
-            var manager = host.SupportFragmentManager;
-            var gone = record.Fragments.Except(manager.Fragments).ToList();
+            var live = Live(host.SupportFragmentManager.Fragments).ToList();
+            var gone = record.Fragments.Except(live).ToList();
             foreach (var fragment in gone)
             {
                 record.Fragments.Remove(fragment);
                 record.Dialogs.Remove(fragment);
                 (fragment.View?.Parent as ViewGroup)?.RemoveView(fragment.View);
             }
-            var added = manager.Fragments.Except(record.Fragments).ToList();
+            var added = live.Except(record.Fragments).ToList();
             foreach (var fragment in added)
             {
                 record.Fragments.Add(fragment);
@@ -485,6 +485,10 @@ namespace Android.App
             }
             return gone.Count + added.Count > 0;
         }
+
+        // The activity's fragments and, after each, those nested in it.
+        static IEnumerable<Fragment> Live(IEnumerable<Fragment> fragments) =>
+            fragments.SelectMany(f => new[] { f }.Concat(f.ChildManager == null ? Enumerable.Empty<Fragment>() : Live(f.ChildManager.Fragments)));
 
         sealed class BindState
         {

@@ -41,6 +41,11 @@ namespace AndroidX.Fragment.App
 
         public FragmentManager FragmentManager { get; internal set; }
 
+        /// <summary>The fragments nested in this one (pager pages); they go when it goes.</summary>
+        public FragmentManager ChildFragmentManager => ChildManager ??= new FragmentManager(Activity);
+
+        internal FragmentManager ChildManager { get; private set; }
+
         public bool IsAdded => FragmentManager != null;
 
         public void StartActivity(Intent intent)

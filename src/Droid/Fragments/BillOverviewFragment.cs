@@ -28,7 +28,7 @@ namespace SolraFen.Droid.Fragments
         {
             View view = inflater.Inflate(Resource.Layout.bill_fragment_bill_overview, container, false);
 
-            Adapter = new BillTabsAdapter(view.Context, this.Activity.SupportFragmentManager);
+            Adapter = new BillTabsAdapter(view.Context, this.ChildFragmentManager);
 
             ViewPager = view.FindViewById<AndroidX.ViewPager.Widget.ViewPager>(Resource.Id.BillOverview_ViewPager);
             Tabs = view.FindViewById<TabLayout>(Resource.Id.dashboard_tabs);
