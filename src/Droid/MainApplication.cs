@@ -525,9 +525,10 @@ namespace SolraFen.Droid
         {
             // Deadline is absolute UTC, e.g. expiresIn 3600 gives now plus one hour. The timer
             // first fires after expiresIn seconds and then repeats at that period on a thread-pool
-            // thread.
+            // thread; it replaces the previous session's or refresh's timer.
             AuthenticationExpiration = DateTime.UtcNow.AddSeconds(expiresInSeconds);
 
+            AuthTimer?.Dispose();
             AuthTimer = new Timer((x) =>
             {
                 // do forced refresh for security purposes if timer expires and has no callback...typically would happen when device is in sleep mode for a while
@@ -547,6 +548,10 @@ namespace SolraFen.Droid
             // and restart, which catches up when the timer did not fire.
             if (MainApplication.CurrentUser != null && DateTime.UtcNow >= AuthenticationExpiration)
             {
+                // Pushed out until this refresh reschedules, so no second caller sends the same
+                // refresh token meanwhile.
+                AuthenticationExpiration = DateTime.MaxValue;
+
                 // Wait blocks this worker, not the caller, until RefreshAccess completes.
                 Task.Factory.StartNew(() => {
 

@@ -78,10 +78,13 @@ namespace SolraFen.Tests
         {
             var phone = DeviceSession.SignIn("mockuser01", "Northwind-01");
             var first = MainApplication.CurrentUser;
+            var timer = MainApplication.AuthTimer;
             MainApplication.AuthenticationExpiration = DateTime.MinValue;
             MainApplication.AuthTimer.Change(0, Timeout.Infinite);
             Assert.Contains("\"Acc# 1000001\"", phone.Run("menu action_home"));
             Assert.NotEqual(first.AccessToken, MainApplication.CurrentUser.AccessToken);
+            // The refresh's timer replaces the first one.
+            Assert.False(timer.Change(0, Timeout.Infinite));
 
             MainApplication.CurrentUser.RefreshToken = first.RefreshToken;
             MainApplication.AuthenticationExpiration = DateTime.MinValue;
