@@ -22,6 +22,8 @@ namespace SolraFen.Droid
     [Activity(Theme = "@style/SplashTheme", MainLauncher = true, Immersive = true, ScreenOrientation = ScreenOrientation.Portrait, Icon = "@mipmap/ic_launcher", RoundIcon = "@mipmap/ic_launcher_circle")]
     public class SplashActivity : AppCompatActivity
     {
+        Task startupWork;
+
         protected override void OnCreate(Bundle savedInstanceState)
         {
             // base
@@ -36,10 +38,13 @@ namespace SolraFen.Droid
         {
             base.OnResume();
 
-            // Start the app after splash displays
-            var startupWork = new Task(() => { SimulateStartup(); });
-            // Starts on a worker on each resume. Because startup ends by finishing this activity,
-            // it normally runs once.
+            // Start the app after splash displays; a resume while it is pending starts nothing
+            // more, so the targets are launched once.
+            if (startupWork != null)
+            {
+                return;
+            }
+            startupWork = new Task(() => { SimulateStartup(); });
             startupWork.Start();
         }
 
