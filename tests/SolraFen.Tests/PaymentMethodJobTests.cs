@@ -58,6 +58,10 @@ namespace SolraFen.Tests
 
             list = phone.Run("pick expYear 3");
             Assert.Contains("expYear  Spinner  \"" + (System.DateTime.Now.Year + 3) + "\"", list);
+            phone.Run("pick expMonth 0");
+            // January of this year has passed unless it is January: the refusal shows.
+            Assert.Equal(System.DateTime.Today.Month > 1, phone.Run("pick expYear 0").Contains("\"Please enter an expiration date that has not passed.\""));
+            phone.Run("tap dialog_actions_confirm_button");
             Assert.Contains("Are you sure you want to remove this payment method?", phone.Run("tap manage_mop_list_mop 2 constraintLayout11"));
             list = phone.Run("tap dialog_actions_confirm_button");
             Assert.Contains("manage_mop_list_mop  RecyclerView  2 items", list);

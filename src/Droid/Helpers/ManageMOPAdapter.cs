@@ -55,10 +55,13 @@ namespace SolraFen.Droid.Helpers
             vh.PaymentMethod.Text = vh.MOP.NICKNAME + " ending in " + vh.MOP.MOPNUMBER.ToUpper().Replace("X", "");
 
             // A record without a date that parses gets no spinners; the else branch hides the
-            // expiry block instead.
+            // expiry block instead, and a row reused for a dated record shows it again.
             var expDate = Date.GetDateTimeNullable(vh.MOP.EXPIREDATE);
             if(expDate.HasValue)
             {
+                vh.ExpDateView.Visibility = ViewStates.Visible;
+                vh.RemoveView.SetBackgroundResource(0);
+                ((RelativeLayout.LayoutParams)vh.RemoveView.LayoutParameters).AddRule(LayoutRules.Below, Resource.Id.rlExpDateView);
                 var adapter = ArrayAdapter.CreateFromResource(vh.ItemView.Context, Resource.Array.expMonths, Android.Resource.Layout.SimpleSpinnerItem);
                 adapter.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
                 vh.ExpMonthSpinner.Adapter = adapter;
@@ -216,7 +219,8 @@ namespace SolraFen.Droid.Helpers
 
             /// <summary>
             /// Sends the change in the background; on a reply that is not "false", the list reloads
-            /// only if ManageMOPActivity is still the current screen.
+            /// only if ManageMOPActivity is still the current screen. A refusal or failure is shown
+            /// in a dialog.
             /// </summary>
             private void UpdateMOP(string expDate)
             {
@@ -237,11 +241,16 @@ namespace SolraFen.Droid.Helpers
                             {
                                 ((ManageMOPActivity)MainApplication.CurrentActivity).LoadMOP();
                             }
+                            else if (response != null && response.Output.Result.ReturnStatus.Equals("false", StringComparison.CurrentCultureIgnoreCase))
+                            {
+                                MainApplication.DisplayOKDialog("Save Error", response.Output.Result.ReturnMessage, (Activity)ItemView.Context);
+                            }
                         });
                     }), new Action<string>((error) =>
                     {
                         ((Activity)ItemView.Context).RunOnUiThread(() =>
                         {
+                            MainApplication.DisplayOKDialog("Save Error", error, (Activity)ItemView.Context);
                         });
                     })).Wait();
                 });
@@ -249,7 +258,7 @@ namespace SolraFen.Droid.Helpers
 
             /// <summary>
             /// The status "I" is sent only after the user confirms in the dialog; the list then
-            /// reloads the same way it does after an update.
+            /// reloads, or the error shows, the same way it does after an update.
             /// </summary>
             private void RemoveMOP()
                         {
@@ -271,11 +280,16 @@ namespace SolraFen.Droid.Helpers
 							{
 								((ManageMOPActivity)MainApplication.CurrentActivity).LoadMOP();
 							}
+							else if (response != null && response.Output.Result.ReturnStatus.Equals("false", StringComparison.CurrentCultureIgnoreCase))
+							{
+								MainApplication.DisplayOKDialog("Save Error", response.Output.Result.ReturnMessage, MainApplication.CurrentActivity);
+							}
 						});
 					}), new Action<string>((error) =>
 					{
 						((Activity)ItemView.Context).RunOnUiThread(() =>
 						{
+							MainApplication.DisplayOKDialog("Save Error", error, MainApplication.CurrentActivity);
 						});
 					})).Wait();
 				});
