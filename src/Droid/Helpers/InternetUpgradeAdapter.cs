@@ -132,6 +132,7 @@ namespace SolraFen.Droid.Helpers
 
         public void ClearView(ViewHolder vh)
         {
+            vh.ItemView.Visibility = ViewStates.Visible;
             vh.DownloadSpeedValue.Text = "";
             vh.DownloadDescription.Text = "";
             vh.UploadDescription.Text = "";

@@ -38,6 +38,9 @@ namespace SolraFen.Droid.Helpers
         {
             var itemView = LayoutInflater.From(parent.Context).Inflate(Resource.Layout.profile_navigation_item, parent, false);
             var vh = new ViewHolder(itemView);
+            // One click handler per row, attached when the row is made; it passes the row's
+            // current position, so a reused row opens the item it now shows.
+            itemView.Click += delegate { ClickListener.OnClick(itemView, vh.AdapterPosition); };
             return vh;
         }
 
@@ -45,9 +48,6 @@ namespace SolraFen.Droid.Helpers
         {
             var vh = holder as ViewHolder;
             vh.NavigationItem = DataSet[position];
-            // This adds one more click handler on every bind, so a reused row keeps the handlers
-            // from earlier binds, each with its own position.
-            vh.ItemView.Click += delegate { ClickListener.OnClick(vh.ItemView, position); };
             SetView(vh);
         }
 
