@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Xunit;
 
 namespace SolraFen.Tests
@@ -24,6 +25,26 @@ namespace SolraFen.Tests
             phone = DeviceSession.SignIn("mockuser07", "Northwind-07");
             Assert.Contains("LblCurrentBalanceDue  AppCompatTextView  \"No current balance due.\"", phone.Run("menu action_overview"));
             Assert.Contains("dialog_message  TextView  \"You have no bills.\"", phone.Run("tap BtnDownloadBill"));
+        }
+
+        [Fact]
+        public void AmountsStayInDollarsOnAPhoneSetToAnotherLocale()
+        {
+            var phone = DeviceSession.SignIn("mockuser14", "Northwind-14");
+            // The phone's locale becomes the UK's, on its UI thread and the others.
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.GetCultureInfo("en-GB");
+            ((Android.App.ActivityThread)Android.App.Instrumentation.Current).Send(() => CultureInfo.CurrentCulture = CultureInfo.DefaultThreadCurrentCulture);
+            try
+            {
+                Assert.Contains("LblTotalBalance  TextView  \"$", phone.Run("menu action_overview"));
+                Assert.Contains("Home_LblHomeBalanceDue  TextView  \"$", phone.Run("menu action_home"));
+                phone.Run("menu home");
+                Assert.Contains("txtPaymentAmount  TextView  \"$", phone.Run("tap homefi_side_menu_items 5"));
+            }
+            finally
+            {
+                CultureInfo.DefaultThreadCurrentCulture = CultureInfo.GetCultureInfo("en-US");
+            }
         }
 
         [Fact]

@@ -58,9 +58,8 @@ namespace SolraFen.Droid.Helpers
             }
 
             holder.ScheduledDate.Text = item.SCHEDULEDDATE;
-            // The amount is formatted with "C2" under the current culture's currency symbol,
-            // always with two decimals.
-            holder.PaymentAmount.Text = Input.GetSafeUSCurrency(item.AMOUNT).ToString("C2");
+            // The amount is in US dollars whatever the device's locale, always with two decimals.
+            holder.PaymentAmount.Text = Input.GetSafeUSCurrency(item.AMOUNT).ToString("C2", System.Globalization.CultureInfo.GetCultureInfo("en-US"));
             holder.ReferenceNumber.Text = item.REFCODE;
             
         }
