@@ -126,6 +126,16 @@ namespace Android.Text.Style
     {
     }
 
+    public class TypefaceSpan : CharacterStyle
+    {
+        public TypefaceSpan(Typeface typeface)
+        {
+            Typeface = typeface;
+        }
+
+        public Typeface Typeface { get; }
+    }
+
     public class ForegroundColorSpan : CharacterStyle
     {
         public ForegroundColorSpan(Color color)

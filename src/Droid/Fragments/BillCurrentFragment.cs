@@ -201,21 +201,21 @@ namespace SolraFen.Droid.Fragments
                             // be changed on the UI thread. BillingInfo is also assigned inside
                             // this block, so the download button sees it only after this posted
                             // action has run.
-                            Activity.RunOnUiThread(() =>
+                            Activity?.RunOnUiThread(() =>
                             {
                                 //apply billing data across all the Result objects in the BillingInfo object
                                 BillingInfo = response.Output.Result;
 
 
                                 //current amount owed
-                                LblTotalBalance.Text = Input.GetSafeUSCurrency(response.Output.Result.Calculated_Balance).ToString("C2");
+                                LblTotalBalance.Text = Input.GetSafeUSCurrency(response.Output.Result.Calculated_Balance).ToString("C2", CultureInfo.GetCultureInfo("en-US"));
 
                                 /*
                                  * if the result returned a value for the following sets, then we update the content with the balance amount and due date
                                  * otherwise, we just say there is no current balance due
                                  */
                                 if (response.Output.Result.Balance_1to30_DueDate != "" && response.Output.Result.Balance_1to30_Amount != "")
-                                    LblCurrentBalanceDue.Text = $"{Input.GetSafeUSCurrency(response.Output.Result.Balance_1to30_Amount).ToString("C2")} due on {response.Output.Result.Balance_1to30_DueDate}";
+                                    LblCurrentBalanceDue.Text = $"{Input.GetSafeUSCurrency(response.Output.Result.Balance_1to30_Amount).ToString("C2", CultureInfo.GetCultureInfo("en-US"))} due on {response.Output.Result.Balance_1to30_DueDate}";
                                 else
                                     LblCurrentBalanceDue.Text = $"No current balance due.";
 
@@ -231,7 +231,7 @@ namespace SolraFen.Droid.Fragments
                                 //If past due balance is > $0, show this part of UI
                                 if (safePastDueAmount > 0)
                                 {
-                                    LblPastDueBalance.Text = $"{safePastDueAmount.ToString("C2")} due immediately";
+                                    LblPastDueBalance.Text = $"{safePastDueAmount.ToString("C2", CultureInfo.GetCultureInfo("en-US"))} due immediately";
                                     ToggleDelinquentBalanceUIHidden(ViewStates.Visible);
                                 }
                                 else
@@ -265,7 +265,7 @@ namespace SolraFen.Droid.Fragments
                     {
                         if (response != null)
                         {
-                            Activity.RunOnUiThread(() =>
+                            Activity?.RunOnUiThread(() =>
                             {
                                 // If the list is empty, the old rows are not cleared. The
                                 // container is hidden instead, so rows from an earlier load remain
@@ -283,7 +283,7 @@ namespace SolraFen.Droid.Fragments
                                         // Each row fills the adapter's three columns: the amount
                                         // and payment method, an empty middle column, and the
                                         // scheduled date.
-                                        ScheduledPayments.Add(new string[] { Input.GetSafeUSCurrency(ScheduledPayment.AMOUNT).ToString("C2") + " to " + ScheduledPayment.MOPNUMBER, "", ScheduledPayment.SCHEDULEDDATE });
+                                        ScheduledPayments.Add(new string[] { Input.GetSafeUSCurrency(ScheduledPayment.AMOUNT).ToString("C2", CultureInfo.GetCultureInfo("en-US")) + " to " + ScheduledPayment.MOPNUMBER, "", ScheduledPayment.SCHEDULEDDATE });
                                     });
 
                                     // The adapter holds this same list instance from OnCreate, so
@@ -323,7 +323,7 @@ namespace SolraFen.Droid.Fragments
                     {
                         if (response != null)
                         {
-                            Activity.RunOnUiThread(() =>
+                            Activity?.RunOnUiThread(() =>
                             {
                                 if (response.Output.Result.RecordIdSequence.Count > 0)
                                 {
@@ -334,7 +334,7 @@ namespace SolraFen.Droid.Fragments
                                     {
                                         // The columns are description, date, and amount. This
                                         // order differs from the scheduled-payment rows.
-                                        Transactions.Add(new string[] { Transaction.DESCRIPTION, Transaction.TRANSACTIONDATE, Input.GetSafeUSCurrency(Transaction.AMOUNT).ToString("C2") });
+                                        Transactions.Add(new string[] { Transaction.DESCRIPTION, Transaction.TRANSACTIONDATE, Input.GetSafeUSCurrency(Transaction.AMOUNT).ToString("C2", CultureInfo.GetCultureInfo("en-US")) });
                                     });
 
                                     RVTransAdapter.NotifyDataSetChanged();
@@ -373,7 +373,7 @@ namespace SolraFen.Droid.Fragments
                         if (response != null)
                         {
                             //Section: Payment Details
-                            Activity.RunOnUiThread(() =>
+                            Activity?.RunOnUiThread(() =>
                             {
                                 // The last-payment row depends only on the date. When a date is
                                 // present, the amount is shown even if it is empty.
@@ -383,7 +383,7 @@ namespace SolraFen.Droid.Fragments
                                 }
                                 else
                                 {
-                                    LblLastPaymentApplied.Text = $"{Input.GetSafeUSCurrency(response.Output.Result.LastPaymentAmount).ToString("C2")} applied on {response.Output.Result.LastPaymentDate}";
+                                    LblLastPaymentApplied.Text = $"{Input.GetSafeUSCurrency(response.Output.Result.LastPaymentAmount).ToString("C2", CultureInfo.GetCultureInfo("en-US"))} applied on {response.Output.Result.LastPaymentDate}";
                                     LastPaymentContainer.Visibility = ViewStates.Visible;
                                 }
 
@@ -398,7 +398,7 @@ namespace SolraFen.Droid.Fragments
                                         // In-progress rows use only the first column. The other
                                         // two stay empty so that the shared three-column adapter
                                         // can still be used.
-                                        InProgressTrans.Add(new string[] { Input.GetSafeUSCurrency(InProg.Amount).ToString("C2") + " to " + InProg.MOPDescription, "", "" });
+                                        InProgressTrans.Add(new string[] { Input.GetSafeUSCurrency(InProg.Amount).ToString("C2", CultureInfo.GetCultureInfo("en-US")) + " to " + InProg.MOPDescription, "", "" });
 
                                     });
 
@@ -455,7 +455,7 @@ namespace SolraFen.Droid.Fragments
 
                         callback: (response) =>
                         {
-                            Activity.RunOnUiThread(() =>
+                            Activity?.RunOnUiThread(() =>
                             {
                                 if (response != null)
                                 {
@@ -530,8 +530,8 @@ namespace SolraFen.Droid.Fragments
                         errors: (error) =>
                         {
                             // A failed request shows a toast. It is the only load in this file
-                            // whose failure callback reports anything to the user.
-                            Toast.MakeText(Android.App.Application.Context, "File failed to download.", ToastLength.Long).Show();
+                            // whose failure callback reports anything to the user, on the UI thread.
+                            Activity?.RunOnUiThread(() => Toast.MakeText(Android.App.Application.Context, "File failed to download.", ToastLength.Long).Show());
                         }).Wait();
                     }
                 });

@@ -68,10 +68,10 @@ namespace SolraFen.Droid.Fragments
 
         /// <summary>
         /// Counts background calls that have not finished yet. SetData offers the app review only
-        /// when it reaches 0. Only GetAccountInfo, GetAccountProfile, GetEquipment and GetMOP
-        /// increment it, while every callback decrements it, so the value can drop below zero.
+        /// when it reaches 0. Each call increments it before it starts and its callback decrements
+        /// it; callbacks run on pool threads, so it is changed atomically.
         /// </summary>
-        private int ThreadCount { get; set; }
+        private int ThreadCount;
 
         public override void OnCreate(Bundle savedInstanceState)
         {
@@ -132,13 +132,11 @@ namespace SolraFen.Droid.Fragments
 
         private void InitView()
         {
-            // This reset and the SetData call below run before any call is started, so the first
-            // SetData sees ThreadCount 0 and can reach the app review check straight away.
             ThreadCount = 0;
-            // SetData runs before GetData so the tiles and labels show the default objects' values
-            // until responses arrive.
-            SetData();
+            // GetData counts its calls before SetData runs, so the app review waits for them; the
+            // tiles and labels still show the default objects' values until responses arrive.
             GetData();
+            SetData();
 
             var task = Crypto.GetBiometry(biometrics =>
             {
@@ -207,7 +205,7 @@ namespace SolraFen.Droid.Fragments
             {
                 if (!string.IsNullOrEmpty(BillingInfo.Calculated_Balance))
                 {
-                    LblHomeBalanceDue.Text = Input.GetSafeUSCurrency(BillingInfo.Calculated_Balance).ToString("C2");
+                    LblHomeBalanceDue.Text = Input.GetSafeUSCurrency(BillingInfo.Calculated_Balance).ToString("C2", System.Globalization.CultureInfo.GetCultureInfo("en-US"));
                 }
 
                 // A missing or unparsable delinquent balance is expected to give 0 from
@@ -216,7 +214,7 @@ namespace SolraFen.Droid.Fragments
 
                 if (delinquentBalance > 0)
                 {
-                    LblPastDueBalance.Text = delinquentBalance.ToString("C2") + " due immediately";
+                    LblPastDueBalance.Text = delinquentBalance.ToString("C2", System.Globalization.CultureInfo.GetCultureInfo("en-US")) + " due immediately";
                     PastDueContainer.Visibility = ViewStates.Visible;
                 }
                 else
@@ -281,7 +279,7 @@ namespace SolraFen.Droid.Fragments
         {
             // Incremented on the calling thread before the task starts, so the count is already
             // non-zero when a fast callback runs.
-            ThreadCount++;
+            System.Threading.Interlocked.Increment(ref ThreadCount);
 
             System.Threading.Tasks.Task.Factory.StartNew(() =>
             {
@@ -303,20 +301,20 @@ namespace SolraFen.Droid.Fragments
                             }
                         }
 
-                        ThreadCount--;
+                        System.Threading.Interlocked.Decrement(ref ThreadCount);
 
-                        // Activity becomes null once the fragment is detached, and this callback
-                        // does not check for that.
-                        this.Activity.RunOnUiThread(() =>
+                        // Activity becomes null once the fragment is detached; the screen is
+                        // then left alone.
+                        this.Activity?.RunOnUiThread(() =>
                         {
                             SetData();
                         });
                     },
                     (error) =>
                     {
-                        ThreadCount--;
+                        System.Threading.Interlocked.Decrement(ref ThreadCount);
 
-                        this.Activity.RunOnUiThread(() =>
+                        this.Activity?.RunOnUiThread(() =>
                         {
                             SetData();
                         });
@@ -326,7 +324,7 @@ namespace SolraFen.Droid.Fragments
 
         protected void GetAccountProfile()
         {
-            ThreadCount++;
+            System.Threading.Interlocked.Increment(ref ThreadCount);
             System.Threading.Tasks.Task.Factory.StartNew(() =>
             {
                 IdentityService.Identity_GetUser_1(MainApplication.CurrentUserInfo.Username, "parentalControls",
@@ -337,18 +335,18 @@ namespace SolraFen.Droid.Fragments
                             this.AccountProfile = response.Data.Attributes;
                         }
 
-                        ThreadCount--;
+                        System.Threading.Interlocked.Decrement(ref ThreadCount);
 
-                        this.Activity.RunOnUiThread(() =>
+                        this.Activity?.RunOnUiThread(() =>
                         {
                             SetData();
                         });
                     },
                     (errors) =>
                     {
-                        ThreadCount--;
+                        System.Threading.Interlocked.Decrement(ref ThreadCount);
 
-                        this.Activity.RunOnUiThread(() =>
+                        this.Activity?.RunOnUiThread(() =>
                         {
                             SetData();
                         });
@@ -356,12 +354,9 @@ namespace SolraFen.Droid.Fragments
             });
         }
 
-        /// <summary>
-        /// This call does not increment ThreadCount but does decrement it, which lowers the counter
-        /// by one per completion.
-        /// </summary>
         protected void GetBillingInfo()
         {
+            System.Threading.Interlocked.Increment(ref ThreadCount);
             System.Threading.Tasks.Task.Factory.StartNew(() =>
             {
                 var request = new ApiRequest<BaseRequestViewModel>();
@@ -372,16 +367,19 @@ namespace SolraFen.Droid.Fragments
                    {
                        if (response != null)
                        {
-                           this.Activity.RunOnUiThread(() =>
+                           this.Activity?.RunOnUiThread(() =>
                            {
                                if (response != null)
                                {
-                                   // BillingInfo is replaced only on success, but the autopay
-                                   // button and due date below are updated from the result either
-                                   // way.
+                                   // Only a successful result replaces BillingInfo and updates
+                                   // the autopay button and due date below.
                                    if (!response.Output.Result.ReturnStatus.ToLower().Equals("false"))
                                    {
                                        BillingInfo = response.Output.Result;
+                                   }
+                                   else
+                                   {
+                                       return;
                                    }
                                    if (string.IsNullOrEmpty(response.Output.Result.AutoPay_MOP))
                                    {
@@ -417,18 +415,18 @@ namespace SolraFen.Droid.Fragments
                            });
                        }
 
-                       ThreadCount--;
+                       System.Threading.Interlocked.Decrement(ref ThreadCount);
 
-                       this.Activity.RunOnUiThread(() =>
+                       this.Activity?.RunOnUiThread(() =>
                        {
                            SetData();
                        });
                    },
                    (error) =>
                    {
-                       ThreadCount--;
+                       System.Threading.Interlocked.Decrement(ref ThreadCount);
 
-                       this.Activity.RunOnUiThread(() =>
+                       this.Activity?.RunOnUiThread(() =>
                        {
                            SetData();
                        });
@@ -436,11 +434,9 @@ namespace SolraFen.Droid.Fragments
             });
         }
 
-        /// <summary>
-        /// Like GetBillingInfo, this call decrements ThreadCount without incrementing it.
-        /// </summary>
         protected void GetInProgressPayments()
         {
+            System.Threading.Interlocked.Increment(ref ThreadCount);
             System.Threading.Tasks.Task.Factory.StartNew(() =>
             {
                 var request = new ApiRequest<BaseRequestViewModel>();
@@ -451,7 +447,7 @@ namespace SolraFen.Droid.Fragments
                    {
                        if (response != null)
                        {
-                           this.Activity.RunOnUiThread(() =>
+                           this.Activity?.RunOnUiThread(() =>
                            {
                                string inProgBalance = response.Output.Result.TotalPendingPayments;
 
@@ -464,23 +460,23 @@ namespace SolraFen.Droid.Fragments
                                else
                                {
                                    InProgContainer.Visibility = ViewStates.Visible;
-                                   LblInProgPayment.Text = Input.GetSafeUSCurrency(inProgBalance).ToString("C2");
+                                   LblInProgPayment.Text = Input.GetSafeUSCurrency(inProgBalance).ToString("C2", System.Globalization.CultureInfo.GetCultureInfo("en-US"));
                                }
                            });
                        }
                        
-                       ThreadCount--;
+                       System.Threading.Interlocked.Decrement(ref ThreadCount);
 
-                       this.Activity.RunOnUiThread(() =>
+                       this.Activity?.RunOnUiThread(() =>
                        {
                            SetData();
                        });
                    },
                    (error) =>
                    {
-                       ThreadCount--;
+                       System.Threading.Interlocked.Decrement(ref ThreadCount);
 
-                       this.Activity.RunOnUiThread(() =>
+                       this.Activity?.RunOnUiThread(() =>
                        {
                            SetData();
                        });
@@ -494,6 +490,7 @@ namespace SolraFen.Droid.Fragments
         /// </summary>
         protected void GetVoicemail()
         {
+            System.Threading.Interlocked.Increment(ref ThreadCount);
             System.Threading.Tasks.Task.Factory.StartNew(() =>
             {
                 VoicemailService.Voicemail_GetBoxes_1(MainApplication.CurrentUserInfo.AccountNumber,
@@ -528,18 +525,18 @@ namespace SolraFen.Droid.Fragments
                             }
                         }
 
-                        ThreadCount--;
+                        System.Threading.Interlocked.Decrement(ref ThreadCount);
 
-                        this.Activity.RunOnUiThread(() =>
+                        this.Activity?.RunOnUiThread(() =>
                         {
                             SetData();
                         });
                     },
                     (error) =>
                     {
-                        ThreadCount--;
+                        System.Threading.Interlocked.Decrement(ref ThreadCount);
 
-                        this.Activity.RunOnUiThread(() =>
+                        this.Activity?.RunOnUiThread(() =>
                         {
                             SetData();
                         });
@@ -549,7 +546,7 @@ namespace SolraFen.Droid.Fragments
 
         public void GetEquipment()
         {
-            ThreadCount++;
+            System.Threading.Interlocked.Increment(ref ThreadCount);
 
             System.Threading.Tasks.Task.Factory.StartNew(() =>
             {
@@ -567,18 +564,18 @@ namespace SolraFen.Droid.Fragments
                            }
                        }
 
-                       ThreadCount--;
+                       System.Threading.Interlocked.Decrement(ref ThreadCount);
 
-                       this.Activity.RunOnUiThread(() =>
+                       this.Activity?.RunOnUiThread(() =>
                        {
                            SetData();
                        });
                    },
                    (error) =>
                    {
-                       ThreadCount--;
+                       System.Threading.Interlocked.Decrement(ref ThreadCount);
 
-                       this.Activity.RunOnUiThread(() =>
+                       this.Activity?.RunOnUiThread(() =>
                        {
                            SetData();
                        });
@@ -590,7 +587,7 @@ namespace SolraFen.Droid.Fragments
 
         private void GetMOP()
         {
-            ThreadCount++;
+            System.Threading.Interlocked.Increment(ref ThreadCount);
 
             System.Threading.Tasks.Task.Factory.StartNew(() =>
             {
@@ -604,9 +601,9 @@ namespace SolraFen.Droid.Fragments
                         // Decremented before the UI work, unlike the other calls. This path never
                         // calls SetData, so finishing the card check alone does not trigger the
                         // review.
-                        ThreadCount--;
+                        System.Threading.Interlocked.Decrement(ref ThreadCount);
 
-                        this.Activity.RunOnUiThread(() =>
+                        this.Activity?.RunOnUiThread(() =>
                         {
                             if (response != null)
                             {
@@ -663,8 +660,8 @@ namespace SolraFen.Droid.Fragments
                                         // Span offsets split the text at the end of the message.
                                         // The rest is the bold, underlined, clickable link text,
                                         // and the white color covers the whole string.
-                                        ss.SetSpan(regTypeface, 0, expiringMethodsString.Length, SpanTypes.ExclusiveExclusive);
-                                        ss.SetSpan(boldTypeface, expiringMethodsString.Length, str.Length, SpanTypes.ExclusiveExclusive);
+                                        ss.SetSpan(new TypefaceSpan(regTypeface), 0, expiringMethodsString.Length, SpanTypes.ExclusiveExclusive);
+                                        ss.SetSpan(new TypefaceSpan(boldTypeface), expiringMethodsString.Length, str.Length, SpanTypes.ExclusiveExclusive);
                                         ss.SetSpan(new UnderlineSpan(), expiringMethodsString.Length, str.Length, SpanTypes.ExclusiveExclusive);
                                         ss.SetSpan(new ExpiringCardClick(), expiringMethodsString.Length, str.Length, SpanTypes.ExclusiveExclusive);
                                         ss.SetSpan(new ForegroundColorSpan(Color.White), 0, str.Length, SpanTypes.ExclusiveExclusive);
@@ -685,9 +682,9 @@ namespace SolraFen.Droid.Fragments
                     },
                     (error) =>
                     {
-                        ThreadCount--;
+                        System.Threading.Interlocked.Decrement(ref ThreadCount);
 
-                        this.Activity.RunOnUiThread(() =>
+                        this.Activity?.RunOnUiThread(() =>
                         {
                             ExpiringCardContainer.Visibility = ViewStates.Gone;
                         });

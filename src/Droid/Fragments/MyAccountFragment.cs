@@ -146,20 +146,20 @@ namespace SolraFen.Droid.Fragments
                         // never made.
                         GetParentAccountDetails();
 
-                        Activity.RunOnUiThread(() =>
+                        Activity?.RunOnUiThread(() =>
                         {
                             AccountName.Text = ParentAccount.FirstName + " " +  ParentAccount.LastName;
                         });
                     }
 
-                    Activity.RunOnUiThread(() =>
+                    Activity?.RunOnUiThread(() =>
                     {
                         ToggleView();
                     });
                 },
                 (errors) =>
                 {
-                    Activity.RunOnUiThread(() =>
+                    Activity?.RunOnUiThread(() =>
                     {
                         ToggleView();
                     });
@@ -182,14 +182,14 @@ namespace SolraFen.Droid.Fragments
                         MainApplication.Shared.Fragment_MyAccount_ParentAccountDetails = ParentAccountDetails;
                     }
 
-                    Activity.RunOnUiThread(() =>
+                    Activity?.RunOnUiThread(() =>
                     {
                         ToggleView();
                     });
                 },
                 (errors) =>
                 {
-                    Activity.RunOnUiThread(() =>
+                    Activity?.RunOnUiThread(() =>
                     {
                         ToggleView();
                     });
@@ -226,7 +226,7 @@ namespace SolraFen.Droid.Fragments
                             }
                             SubAccounts.Add(new KeyValuePair<Identity_GetUserChildren_Data_1, Identity_GetUserChildren_Included_1>(user, include));
                         }
-                        Activity.RunOnUiThread(() =>
+                        Activity?.RunOnUiThread(() =>
                         {
                             SubAccountsRecycler.DestroyDrawingCache();
                             SubAccountsRecycler.SetAdapter(new SubAccountAdapter(SubAccounts));
@@ -236,14 +236,14 @@ namespace SolraFen.Droid.Fragments
                         });
                     }
 
-                    Activity.RunOnUiThread(() =>
+                    Activity?.RunOnUiThread(() =>
                     {
                         ToggleView();
                     });
                 },
                 (errors) =>
                 {
-                    Activity.RunOnUiThread(() =>
+                    Activity?.RunOnUiThread(() =>
                     {
                         ToggleView();
                     });
