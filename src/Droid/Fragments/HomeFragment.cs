@@ -266,9 +266,6 @@ namespace SolraFen.Droid.Fragments
                             service.LaunchReview();
                         }
                     });
-
-                    // Blocks the UI thread until the eligibility check returns.
-                    canRequesetTask.Wait();
                 }
             }
         }
@@ -598,9 +595,9 @@ namespace SolraFen.Droid.Fragments
                 MOPService.Payment_GetMOP_1(request,
                     (response) =>
                     {
-                        // Decremented before the UI work, unlike the other calls. This path never
-                        // calls SetData, so finishing the card check alone does not trigger the
-                        // review.
+                        // Decremented before the UI work, unlike the other calls. SetData runs after
+                        // the card check as after the other calls, so whichever call finishes last
+                        // reaches the review.
                         System.Threading.Interlocked.Decrement(ref ThreadCount);
 
                         this.Activity?.RunOnUiThread(() =>
@@ -678,6 +675,8 @@ namespace SolraFen.Droid.Fragments
                                     }
                                 }
                             }
+
+                            SetData();
                         });
                     },
                     (error) =>
@@ -687,6 +686,7 @@ namespace SolraFen.Droid.Fragments
                         this.Activity?.RunOnUiThread(() =>
                         {
                             ExpiringCardContainer.Visibility = ViewStates.Gone;
+                            SetData();
                         });
                     }).Wait();
             });
