@@ -208,14 +208,14 @@ namespace SolraFen.Droid.Fragments
 
 
                                 //current amount owed
-                                LblTotalBalance.Text = Input.GetSafeUSCurrency(response.Output.Result.Calculated_Balance).ToString("C2", CultureInfo.GetCultureInfo("en-US"));
+                                LblTotalBalance.Text = Input.FormatUSCurrency(Input.GetSafeUSCurrency(response.Output.Result.Calculated_Balance));
 
                                 /*
                                  * if the result returned a value for the following sets, then we update the content with the balance amount and due date
                                  * otherwise, we just say there is no current balance due
                                  */
                                 if (response.Output.Result.Balance_1to30_DueDate != "" && response.Output.Result.Balance_1to30_Amount != "")
-                                    LblCurrentBalanceDue.Text = $"{Input.GetSafeUSCurrency(response.Output.Result.Balance_1to30_Amount).ToString("C2", CultureInfo.GetCultureInfo("en-US"))} due on {response.Output.Result.Balance_1to30_DueDate}";
+                                    LblCurrentBalanceDue.Text = $"{Input.FormatUSCurrency(Input.GetSafeUSCurrency(response.Output.Result.Balance_1to30_Amount))} due on {response.Output.Result.Balance_1to30_DueDate}";
                                 else
                                     LblCurrentBalanceDue.Text = $"No current balance due.";
 
@@ -231,7 +231,7 @@ namespace SolraFen.Droid.Fragments
                                 //If past due balance is > $0, show this part of UI
                                 if (safePastDueAmount > 0)
                                 {
-                                    LblPastDueBalance.Text = $"{safePastDueAmount.ToString("C2", CultureInfo.GetCultureInfo("en-US"))} due immediately";
+                                    LblPastDueBalance.Text = $"{Input.FormatUSCurrency(safePastDueAmount)} due immediately";
                                     ToggleDelinquentBalanceUIHidden(ViewStates.Visible);
                                 }
                                 else
@@ -283,7 +283,7 @@ namespace SolraFen.Droid.Fragments
                                         // Each row fills the adapter's three columns: the amount
                                         // and payment method, an empty middle column, and the
                                         // scheduled date.
-                                        ScheduledPayments.Add(new string[] { Input.GetSafeUSCurrency(ScheduledPayment.AMOUNT).ToString("C2", CultureInfo.GetCultureInfo("en-US")) + " to " + ScheduledPayment.MOPNUMBER, "", ScheduledPayment.SCHEDULEDDATE });
+                                        ScheduledPayments.Add(new string[] { Input.FormatUSCurrency(Input.GetSafeUSCurrency(ScheduledPayment.AMOUNT)) + " to " + ScheduledPayment.MOPNUMBER, "", ScheduledPayment.SCHEDULEDDATE });
                                     });
 
                                     // The adapter holds this same list instance from OnCreate, so
@@ -334,7 +334,7 @@ namespace SolraFen.Droid.Fragments
                                     {
                                         // The columns are description, date, and amount. This
                                         // order differs from the scheduled-payment rows.
-                                        Transactions.Add(new string[] { Transaction.DESCRIPTION, Transaction.TRANSACTIONDATE, Input.GetSafeUSCurrency(Transaction.AMOUNT).ToString("C2", CultureInfo.GetCultureInfo("en-US")) });
+                                        Transactions.Add(new string[] { Transaction.DESCRIPTION, Transaction.TRANSACTIONDATE, Input.FormatUSCurrency(Input.GetSafeUSCurrency(Transaction.AMOUNT)) });
                                     });
 
                                     RVTransAdapter.NotifyDataSetChanged();
@@ -383,7 +383,7 @@ namespace SolraFen.Droid.Fragments
                                 }
                                 else
                                 {
-                                    LblLastPaymentApplied.Text = $"{Input.GetSafeUSCurrency(response.Output.Result.LastPaymentAmount).ToString("C2", CultureInfo.GetCultureInfo("en-US"))} applied on {response.Output.Result.LastPaymentDate}";
+                                    LblLastPaymentApplied.Text = $"{Input.FormatUSCurrency(Input.GetSafeUSCurrency(response.Output.Result.LastPaymentAmount))} applied on {response.Output.Result.LastPaymentDate}";
                                     LastPaymentContainer.Visibility = ViewStates.Visible;
                                 }
 
@@ -398,7 +398,7 @@ namespace SolraFen.Droid.Fragments
                                         // In-progress rows use only the first column. The other
                                         // two stay empty so that the shared three-column adapter
                                         // can still be used.
-                                        InProgressTrans.Add(new string[] { Input.GetSafeUSCurrency(InProg.Amount).ToString("C2", CultureInfo.GetCultureInfo("en-US")) + " to " + InProg.MOPDescription, "", "" });
+                                        InProgressTrans.Add(new string[] { Input.FormatUSCurrency(Input.GetSafeUSCurrency(InProg.Amount)) + " to " + InProg.MOPDescription, "", "" });
 
                                     });
 

@@ -205,7 +205,7 @@ namespace SolraFen.Droid.Fragments
             {
                 if (!string.IsNullOrEmpty(BillingInfo.Calculated_Balance))
                 {
-                    LblHomeBalanceDue.Text = Input.GetSafeUSCurrency(BillingInfo.Calculated_Balance).ToString("C2", System.Globalization.CultureInfo.GetCultureInfo("en-US"));
+                    LblHomeBalanceDue.Text = Input.FormatUSCurrency(Input.GetSafeUSCurrency(BillingInfo.Calculated_Balance));
                 }
 
                 // A missing or unparsable delinquent balance is expected to give 0 from
@@ -214,7 +214,7 @@ namespace SolraFen.Droid.Fragments
 
                 if (delinquentBalance > 0)
                 {
-                    LblPastDueBalance.Text = delinquentBalance.ToString("C2", System.Globalization.CultureInfo.GetCultureInfo("en-US")) + " due immediately";
+                    LblPastDueBalance.Text = Input.FormatUSCurrency(delinquentBalance) + " due immediately";
                     PastDueContainer.Visibility = ViewStates.Visible;
                 }
                 else
@@ -457,7 +457,7 @@ namespace SolraFen.Droid.Fragments
                                else
                                {
                                    InProgContainer.Visibility = ViewStates.Visible;
-                                   LblInProgPayment.Text = Input.GetSafeUSCurrency(inProgBalance).ToString("C2", System.Globalization.CultureInfo.GetCultureInfo("en-US"));
+                                   LblInProgPayment.Text = Input.FormatUSCurrency(Input.GetSafeUSCurrency(inProgBalance));
                                }
                            });
                        }

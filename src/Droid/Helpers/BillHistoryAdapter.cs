@@ -35,7 +35,7 @@ namespace SolraFen.Droid.Helpers
             var holder = viewHolder as BillHistoryAdapterViewHolder;
 
             holder.Period.Text = $"{item.BILLFROM} - {item.BILLTO}";
-            holder.Amount.Text = Input.GetSafeUSCurrency(item.AMOUNTDUE).ToString("C2", System.Globalization.CultureInfo.GetCultureInfo("en-US"));
+            holder.Amount.Text = Input.FormatUSCurrency(Input.GetSafeUSCurrency(item.AMOUNTDUE));
         }
 
         public override int ItemCount => Items?.Count ?? 0;

@@ -70,9 +70,9 @@ namespace SolraFen.Droid.Helpers
 
                 vh.ServiceDescription.Text = desc;
                 // A zero price from parsing is shown as "N/A" and not as "$0.00/mo".
-                vh.WithBasicPlus.Text = bpRate == decimal.Zero ? "N/A" : $"{bpRate.ToString("C2", System.Globalization.CultureInfo.GetCultureInfo("en-US"))}/mo";
-                vh.WithBroadcastBasic.Text = bbRate == decimal.Zero ? "N/A" : $"{bbRate.ToString("C2", System.Globalization.CultureInfo.GetCultureInfo("en-US"))}/mo";
-                vh.StandAlone.Text = soloRate == decimal.Zero ? "N/A" : $"{soloRate.ToString("C2", System.Globalization.CultureInfo.GetCultureInfo("en-US"))}/mo";
+                vh.WithBasicPlus.Text = bpRate == decimal.Zero ? "N/A" : $"{Input.FormatUSCurrency(bpRate)}/mo";
+                vh.WithBroadcastBasic.Text = bbRate == decimal.Zero ? "N/A" : $"{Input.FormatUSCurrency(bbRate)}/mo";
+                vh.StandAlone.Text = soloRate == decimal.Zero ? "N/A" : $"{Input.FormatUSCurrency(soloRate)}/mo";
             }
         }
 

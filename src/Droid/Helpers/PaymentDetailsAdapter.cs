@@ -34,7 +34,7 @@ namespace SolraFen.Droid.Helpers
             var holder = viewHolder as PaymentDetailsAdapterViewHolder;
 
             holder.PaymentReceived.Text = item.TransactionDate;
-            holder.Amount.Text = Input.GetSafeUSCurrency(item.Amount).ToString("C2", System.Globalization.CultureInfo.GetCultureInfo("en-US"));
+            holder.Amount.Text = Input.FormatUSCurrency(Input.GetSafeUSCurrency(item.Amount));
             holder.PaymentMethod.Text = item.MOP;
             holder.AutoPay.Text = (item.Description ?? "").IndexOf("autopay", StringComparison.OrdinalIgnoreCase) >= 0 ? "Yes" : "No";
         }

@@ -59,7 +59,7 @@ namespace SolraFen.Droid.Helpers
 
             holder.ScheduledDate.Text = item.SCHEDULEDDATE;
             // The amount is in US dollars whatever the device's locale, always with two decimals.
-            holder.PaymentAmount.Text = Input.GetSafeUSCurrency(item.AMOUNT).ToString("C2", System.Globalization.CultureInfo.GetCultureInfo("en-US"));
+            holder.PaymentAmount.Text = Input.FormatUSCurrency(Input.GetSafeUSCurrency(item.AMOUNT));
             holder.ReferenceNumber.Text = item.REFCODE;
             
         }
