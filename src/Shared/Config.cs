@@ -73,9 +73,7 @@ Nulla id turpis mollis, commodo eros sed, pulvinar quam. Suspendisse convallis n
         {
             get
             {
-                var url = "";
-
-                url = Environment.GetEnvironmentVariable("SOLRAFEN_API_URL") is string api ? $"{api}/oauth2" : "https://api.provider.example:9444/oauth2";
+                var url = Environment.GetEnvironmentVariable("SOLRAFEN_API_URL") is string api ? $"{api}/oauth2" : "https://api.provider.example:9444/oauth2";
 
                 // Requests are routed to the test host while the signed-in user is the listed QA
                 // username, compared case-insensitively. CurrentUserInfo is null before sign-in,
@@ -94,9 +92,7 @@ Nulla id turpis mollis, commodo eros sed, pulvinar quam. Suspendisse convallis n
         {
             get
             {
-                var url = "";
-
-                url = Environment.GetEnvironmentVariable("SOLRAFEN_API_URL") ?? "https://api.provider.example:8343";
+                var url = Environment.GetEnvironmentVariable("SOLRAFEN_API_URL") ?? "https://api.provider.example:8343";
 
                 // Follows the same QA-user rule as OAuthURL, so both hosts switch together.
                 if (string.IsNullOrWhiteSpace(url) || (CurrentUserInfo != null && CurrentUserInfo.Username.Equals("qauser01", StringComparison.OrdinalIgnoreCase)))
