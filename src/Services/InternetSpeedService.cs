@@ -138,9 +138,9 @@ namespace SolraFen.Services
                 string url = $"{Config.ServiceAPIURL}/engage/v1/rateGroups/{rateGroup}/internetRates?serviceType={serviceType}";
 
                 // rateGroup and serviceType are inserted into the path and query without encoding.
-                RateGroups_GetInternetRates_1 userState = Json.DeserializeObject<RateGroups_GetInternetRates_1>(await Http.SendRequest(HttpMethod.GET, url, "", HttpHeaderAuthType.Bearer, Config.CurrentUser.AccessToken));
+                RateGroups_GetInternetRates_1 rates = Json.DeserializeObject<RateGroups_GetInternetRates_1>(await Http.SendRequest(HttpMethod.GET, url, "", HttpHeaderAuthType.Bearer, Config.CurrentUser.AccessToken));
 
-                callback(userState);
+                callback(rates);
 
             }
             catch (Exception e)

@@ -238,17 +238,17 @@ namespace SolraFen.Services
                 // Get URL
                 string url = $"{Config.ServiceAPIURL}/envoy/v1/ppv_orders/{showId}";
 
-                PPV_Show_1 account = Cache.Instance.Get<PPV_Show_1>(url);
+                PPV_Show_1 show = Cache.Instance.Get<PPV_Show_1>(url);
 
-                if (account != null)
+                if (show != null)
                 {
-                    callback(account);
+                    callback(show);
                 }
                 else
                 {
-                    account = Json.DeserializeObject<PPV_Show_1>(await Http.SendRequest(HttpMethod.GET, url, "", HttpHeaderAuthType.Bearer, Config.CurrentUser.AccessToken));
-                    Cache.Instance.Save(url, account, CacheCategoryType.PPV);
-                    callback(account);
+                    show = Json.DeserializeObject<PPV_Show_1>(await Http.SendRequest(HttpMethod.GET, url, "", HttpHeaderAuthType.Bearer, Config.CurrentUser.AccessToken));
+                    Cache.Instance.Save(url, show, CacheCategoryType.PPV);
+                    callback(show);
                 }
             }
             catch (Exception e)
