@@ -34,7 +34,7 @@ namespace SolraFen.Services
             	ApiResponse<GetBillingInfoResult_1> response = Cache.Instance.Get<ApiResponse<GetBillingInfoResult_1>>(endpoint);
             	string json = JsonConvert.SerializeObject(request);
             	if (response == null) {
-                    response = Json.DeserializeObject<ApiResponse<GetBillingInfoResult_1>>(await Http.SendRequest(SolraFen.Utilities.HttpMethod.POST, endpoint, json, HttpHeaderAuthType.Bearer, Config.CurrentUser.AccessToken));
+                    response = Json.DeserializeObject<ApiResponse<GetBillingInfoResult_1>>(await Http.SendRequest(HttpMethod.POST, endpoint, json, HttpHeaderAuthType.Bearer, Config.CurrentUser.AccessToken));
 					// The answer is stored under the Billing category, which keeps it apart from
 					// the cached equipment entries.
 					response.SaveCache(endpoint, CacheCategoryType.Billing, null);

@@ -39,7 +39,7 @@ namespace SolraFen.Services
             	if (response == null) {
             		// If the API returns a body that deserializes to null, the following SaveCache
             		// call throws, and the caller receives the errors message instead of the data.
-            		response = Json.DeserializeObject<ApiResponse<GetEquipmentResult_1>>(await Http.SendRequest(SolraFen.Utilities.HttpMethod.POST, endpoint, json, HttpHeaderAuthType.Bearer, Config.CurrentUser.AccessToken));
+            		response = Json.DeserializeObject<ApiResponse<GetEquipmentResult_1>>(await Http.SendRequest(HttpMethod.POST, endpoint, json, HttpHeaderAuthType.Bearer, Config.CurrentUser.AccessToken));
 					// The response is stored before the callback runs, so a later call that gets a
 					// cache hit is answered even when this callback throws.
 					response.SaveCache(endpoint, CacheCategoryType.Equipment, null);
@@ -72,7 +72,7 @@ namespace SolraFen.Services
             	ApiResponse<GetEquipmentResult_2> response = Cache.Instance.Get<ApiResponse<GetEquipmentResult_2>>(endpoint);
             	string json = JsonConvert.SerializeObject(request);
             	if (response == null) {
-            		response = Json.DeserializeObject<ApiResponse<GetEquipmentResult_2>>(await Http.SendRequest(SolraFen.Utilities.HttpMethod.POST, endpoint, json, HttpHeaderAuthType.Bearer, Config.CurrentUser.AccessToken));
+            		response = Json.DeserializeObject<ApiResponse<GetEquipmentResult_2>>(await Http.SendRequest(HttpMethod.POST, endpoint, json, HttpHeaderAuthType.Bearer, Config.CurrentUser.AccessToken));
 					response.SaveCache(endpoint, CacheCategoryType.Equipment, null);
 					callback(response);
 					return;
@@ -103,7 +103,7 @@ namespace SolraFen.Services
             	if (response == null) {
                     // The set-top response is saved under the Equipment category, the same
                     // category used for the other equipment endpoints in this class.
-                    response = Json.DeserializeObject<ApiResponse<GetSettopResult_1>>(await Http.SendRequest(SolraFen.Utilities.HttpMethod.POST, endpoint, json, HttpHeaderAuthType.Bearer, Config.CurrentUser.AccessToken));
+                    response = Json.DeserializeObject<ApiResponse<GetSettopResult_1>>(await Http.SendRequest(HttpMethod.POST, endpoint, json, HttpHeaderAuthType.Bearer, Config.CurrentUser.AccessToken));
 					response.SaveCache(endpoint, CacheCategoryType.Equipment, null);
 					callback(response);
 					return;
@@ -134,7 +134,7 @@ namespace SolraFen.Services
             	ApiResponse<HasEDTAResult_1> response = Cache.Instance.Get<ApiResponse<HasEDTAResult_1>>(endpoint);
             	string json = JsonConvert.SerializeObject(request);
             	if (response == null) {
-                    response = Json.DeserializeObject<ApiResponse<HasEDTAResult_1>>(await Http.SendRequest(SolraFen.Utilities.HttpMethod.POST, endpoint, json, HttpHeaderAuthType.Bearer, Config.CurrentUser.AccessToken));
+                    response = Json.DeserializeObject<ApiResponse<HasEDTAResult_1>>(await Http.SendRequest(HttpMethod.POST, endpoint, json, HttpHeaderAuthType.Bearer, Config.CurrentUser.AccessToken));
 					response.SaveCache(endpoint, CacheCategoryType.Equipment, null);
 					callback(response);
 					return;
@@ -164,7 +164,7 @@ namespace SolraFen.Services
                 string endpoint = Config.WebAPIURL + "/1/Account_SendHit_1";
                 ApiResponse<BaseResultViewModel> response = null;
                 string json = JsonConvert.SerializeObject(request);
-                response = Json.DeserializeObject<ApiResponse<BaseResultViewModel>>(await Http.SendRequest(SolraFen.Utilities.HttpMethod.POST, endpoint, json, HttpHeaderAuthType.Bearer, Config.CurrentUser.AccessToken));
+                response = Json.DeserializeObject<ApiResponse<BaseResultViewModel>>(await Http.SendRequest(HttpMethod.POST, endpoint, json, HttpHeaderAuthType.Bearer, Config.CurrentUser.AccessToken));
                 callback(response);
             }
             catch (Exception ex)
