@@ -46,7 +46,7 @@ namespace SolraFen.Services
                         // Stored in the Undefined category, so none of the category removals in
                         // these services clear it.
                         outCached.SaveCache(endpoint, CacheCategoryType.Undefined);
-                    };
+                    }
                 }
 
                 callback(outCached);
