@@ -11,7 +11,7 @@ namespace SolraFen.Utilities
     /// </summary>
     public class Cache
     {
-        const double DefaultHours = 1;
+        internal const double DefaultHours = 1;
 
         static readonly Lazy<Cache> instance = new Lazy<Cache>(() => new Cache());
 
@@ -65,7 +65,7 @@ namespace SolraFen.Utilities
 
     public static class CacheExtensions
     {
-        public static void SaveCache<T>(this ApiResponse<T> response, string key, CacheCategoryType category, DateTime? createdDate = null, double hours = 1)
+        public static void SaveCache<T>(this ApiResponse<T> response, string key, CacheCategoryType category, DateTime? createdDate = null, double hours = Cache.DefaultHours)
         {
             Cache.Instance.Save(key, response, category, createdDate, hours);
         }
