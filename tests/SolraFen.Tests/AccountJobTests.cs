@@ -3,7 +3,7 @@ using Xunit;
 
 namespace SolraFen.Tests
 {
-    /// <summary>Jobs 17-21: my account, password and fingerprint, sub-accounts, text alerts and equipment, on the device.</summary>
+    /// <summary>My account, password and fingerprint, sub-accounts, text alerts and equipment, on the device.</summary>
     [Collection("Device")]
     public class AccountJobTests
     {

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace SolraFen.Tests
 {
-    /// <summary>Jobs 5-9 (current bill, bill history, one-time payment, scheduled payments, AutoPay) on the device against the in-process API stand-in.</summary>
+    /// <summary>Current bill, bill history, one-time payment, scheduled payments and AutoPay on the device against the in-process API stand-in.</summary>
     [Collection("Device")]
     public class BillsJobTests
     {

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace SolraFen.Tests
 {
-    /// <summary>Jobs 2-4 (sign in, session, home) on the device against the in-process API stand-in.</summary>
+    /// <summary>Sign in, session and home on the device against the in-process API stand-in.</summary>
     [Collection("Device")]
     public class DashboardJobTests
     {

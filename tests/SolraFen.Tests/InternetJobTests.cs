@@ -6,7 +6,7 @@ using Xunit;
 
 namespace SolraFen.Tests
 {
-    /// <summary>Jobs 12-14 (internet service and speed upgrade, data usage, Secure Plus) on the device against the in-process API stand-in.</summary>
+    /// <summary>Internet service and speed upgrade, data usage and Secure Plus on the device against the in-process API stand-in.</summary>
     [Collection("Device")]
     public class InternetJobTests
     {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace SolraFen.Tests
 {
-    /// <summary>Jobs 10 and 11: payment methods (with the card-scan screen) and paperless billing, on the device against the API stand-in.</summary>
+    /// <summary>Payment methods (with the card-scan screen) and paperless billing, on the device against the API stand-in.</summary>
     [Collection("Device")]
     public class PaymentMethodJobTests
     {

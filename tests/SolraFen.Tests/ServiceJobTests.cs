@@ -9,7 +9,7 @@ using Xunit;
 
 namespace SolraFen.Tests
 {
-    /// <summary>Jobs 22-24: appointments, support and service locations, on the device.</summary>
+    /// <summary>Appointments, support and service locations, on the device.</summary>
     [Collection("Device")]
     public class ServiceJobTests
     {

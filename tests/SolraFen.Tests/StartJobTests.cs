@@ -10,7 +10,7 @@ namespace SolraFen.Tests
     {
     }
 
-    /// <summary>Job 1, start: the app booted on the device stand-in, driven through its text screen.</summary>
+    /// <summary>Start: the app booted on the device stand-in, driven through its text screen.</summary>
     [Collection("Device")]
     public class StartJobTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace SolraFen.Tests
 {
-    /// <summary>Jobs 15 and 16, voicemail and pay-per-view: signed in on the device against the API stand-in.</summary>
+    /// <summary>Voicemail and pay-per-view: signed in on the device against the API stand-in.</summary>
     [Collection("Device")]
     public class VoicemailPPVJobTests : IAsyncLifetime
     {
