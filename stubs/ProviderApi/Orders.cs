@@ -94,17 +94,17 @@ namespace SolraFen.ProviderApi
             app.On(store, "GET", scheduled, c =>
             {
                 var doc = new Appointments_GetScheduled_1();
-                foreach (var x in c.Account.Appointments)
+                foreach (var appointment in c.Account.Appointments)
                 {
                     doc.Data.Add(new Appointments_GetScheduled_Data_1
                     {
-                        Id = x.Id,
-                        Attributes = { ProblemCodeDescription = x.Problem, AppointmentDate = x.Date, CanCancel = x.CanCancel, CanReschedule = x.CanReschedule, qCode = x.QCode, Points = x.Points },
-                        Relationships = { Schedule = { Data = { Type = "schedule", Id = "S" + x.Id } } }
+                        Id = appointment.Id,
+                        Attributes = { ProblemCodeDescription = appointment.Problem, AppointmentDate = appointment.Date, CanCancel = appointment.CanCancel, CanReschedule = appointment.CanReschedule, qCode = appointment.QCode, Points = appointment.Points },
+                        Relationships = { Schedule = { Data = { Type = "schedule", Id = "S" + appointment.Id } } }
                     });
                     if (c["include"].Contains("schedule"))
                     {
-                        doc.Included.Add(new Appointments_GetScheduled_Included_1 { Id = "S" + x.Id, Attributes = { Date = x.Date, Window = x.Window } });
+                        doc.Included.Add(new Appointments_GetScheduled_Included_1 { Id = "S" + appointment.Id, Attributes = { Date = appointment.Date, Window = appointment.Window } });
                     }
                 }
                 return doc;
