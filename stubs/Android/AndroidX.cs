@@ -570,7 +570,7 @@ namespace AndroidX.ConstraintLayout.Widget
         }
     }
 
-    /// <summary>Constraint edits; they only move views on screen, so they are recorded and applied as no-ops.</summary>
+    /// <summary>Constraint edits; they only move views on screen, so the stand-in accepts them and does nothing.</summary>
     public class ConstraintSet : Java.Lang.Object
     {
         public const int ParentId = 0;
