@@ -258,7 +258,7 @@ namespace SolraFen.Droid.Fragments
                 {
                     Config.InitiatedAppReview = true;
 
-                    var canRequesetTask = Config.CanRequestAppReview(t =>
+                    Config.CanRequestAppReview(t =>
                     {
                         if (t)
                         {
