@@ -258,9 +258,9 @@ namespace SolraFen.Droid.Fragments
                 {
                     Config.InitiatedAppReview = true;
 
-                    Config.CanRequestAppReview(t =>
+                    Config.CanRequestAppReview(canRequest =>
                     {
-                        if (t)
+                        if (canRequest)
                         {
                             var service = new InAppReviewService();
                             service.LaunchReview();
