@@ -65,7 +65,7 @@ namespace SolraFen.Droid.Fragments
             EditAccountButton = view.FindViewById<ImageView>(Resource.Id.editAccount);
             if (EditAccountButton != null)
             {
-                EditAccountButton.Click += new EventHandler(EditAccountButton_Click);
+                EditAccountButton.Click += EditAccountButton_Click;
             }
             AccountEditContainer = view.FindViewById<ConstraintLayout>(Resource.Id.account_edit_container);
             SubaccountContainer = view.FindViewById<RelativeLayout>(Resource.Id.subaccount_container);
