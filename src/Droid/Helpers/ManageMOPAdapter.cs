@@ -233,7 +233,7 @@ namespace SolraFen.Droid.Helpers
 
                 Task.Factory.StartNew(() =>
                 {
-                    PaymentService.Payment_ChangeCC_2(request, new Action<ApiResponse<BaseResultViewModel>>((response) =>
+                    PaymentService.Payment_ChangeCC_2(request, (response) =>
                     {
                         ((Activity)ItemView.Context).RunOnUiThread(() =>
                         {
@@ -246,13 +246,13 @@ namespace SolraFen.Droid.Helpers
                                 MainApplication.DisplayOKDialog("Save Error", response.Output.Result.ReturnMessage, (Activity)ItemView.Context);
                             }
                         });
-                    }), new Action<string>((error) =>
+                    }, (error) =>
                     {
                         ((Activity)ItemView.Context).RunOnUiThread(() =>
                         {
                             MainApplication.DisplayOKDialog("Save Error", error, (Activity)ItemView.Context);
                         });
-                    })).Wait();
+                    }).Wait();
                 });
             }
 
@@ -272,7 +272,7 @@ namespace SolraFen.Droid.Helpers
                             {
 								System.Threading.Tasks.Task.Factory.StartNew(() =>
 				{
-					MOPService.Payment_SetMOPStatus_1(req, new Action<ApiResponse<BaseResultViewModel>>((response) =>
+					MOPService.Payment_SetMOPStatus_1(req, (response) =>
 					{
 						((Activity)ItemView.Context).RunOnUiThread(() =>
 						{
@@ -285,13 +285,13 @@ namespace SolraFen.Droid.Helpers
 								MainApplication.DisplayOKDialog("Save Error", response.Output.Result.ReturnMessage, MainApplication.CurrentActivity);
 							}
 						});
-					}), new Action<string>((error) =>
+					}, (error) =>
 					{
 						((Activity)ItemView.Context).RunOnUiThread(() =>
 						{
 							MainApplication.DisplayOKDialog("Save Error", error, MainApplication.CurrentActivity);
 						});
-					})).Wait();
+					}).Wait();
 				});
 			});
 		}
