@@ -61,15 +61,15 @@ namespace SolraFen.Droid.Helpers
             holder.LblMsgDate.Text = date.ToString(("M/d/yy\nh:mm tt"));
             holder.LblMsgNumber.Text = Input.FormatPhoneNumber(item.Attributes.FromNumber);
 
-            var t = TimeSpan.FromSeconds(item.Attributes.LengthInSeconds);
+            var length = TimeSpan.FromSeconds(item.Attributes.LengthInSeconds);
 
             // Hours are shown only from one hour upward. For example, 3725 seconds gives "1:02:05"
             // and 125 seconds gives "2:05". A length of 24 hours or more wraps, because "h" shows
             // only the hours part.
             if (item.Attributes.LengthInSeconds >= 3600)
-                holder.LblMsgLength.Text = t.ToString(@"h\:mm\:ss");
+                holder.LblMsgLength.Text = length.ToString(@"h\:mm\:ss");
             else
-                holder.LblMsgLength.Text = t.ToString(@"m\:ss");
+                holder.LblMsgLength.Text = length.ToString(@"m\:ss");
 
             if (position % 2 == 0)
                 holder.Container.SetBackgroundResource(Resource.Drawable.bureau_table_row_odd);
