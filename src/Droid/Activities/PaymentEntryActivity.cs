@@ -299,7 +299,7 @@ namespace SolraFen.Droid.Activities
                                 
                                 // The service records are appended after the placeholder, so they
                                 // take indexes 1 and up.
-                                methods.AddRange((List<GetMOPResultRecord_1>)PaymentMethods.RecordIdSequence);
+                                methods.AddRange(PaymentMethods.RecordIdSequence);
                                 PaymentMethods.RecordIdSequence = methods;
                                 // A count of one means only the placeholder is in the list, so its
                                 // text is changed to say nothing is on file.
@@ -499,8 +499,8 @@ namespace SolraFen.Droid.Activities
                 PaymentDate.Text = DateTime.Now.ToString("MM/dd/yyyy");
             }
 
-            ((View)PaymentDate).SetOnClickListener((View.IOnClickListener)new PaymentDateClickListener(defaultDate, MinPaymentDate, MaxPaymentDate, SupportFragmentManager, PaymentDate));
-            ((View)PaymentDate).OnFocusChangeListener = (View.IOnFocusChangeListener)new PaymentDateFocusChangeListener(defaultDate, MinPaymentDate, MaxPaymentDate, SupportFragmentManager, PaymentDate);
+            PaymentDate.SetOnClickListener(new PaymentDateClickListener(defaultDate, MinPaymentDate, MaxPaymentDate, SupportFragmentManager, PaymentDate));
+            PaymentDate.OnFocusChangeListener = new PaymentDateFocusChangeListener(defaultDate, MinPaymentDate, MaxPaymentDate, SupportFragmentManager, PaymentDate);
         }
 
         public class PaymentDateClickListener : Java.Lang.Object, View.IOnClickListener
