@@ -154,7 +154,7 @@ namespace SolraFen.Droid.Activities
                             BillingInfo = response.Output.Result;
 
                             // Setup payment milestone dates
-                            MinPaymentDate = new DateTime?(DateTime.Today.Date);
+                            MinPaymentDate = DateTime.Today.Date;
                             DateTime dateTime = DateTime.Today.Date;
                             // A failed TryParse resets its out value to DateTime.MinValue, so the
                             // fallback to today has to be assigned again here. Otherwise an
@@ -176,7 +176,7 @@ namespace SolraFen.Droid.Activities
                                 AutoPayCTA.Visibility = ViewStates.Visible;
                             }
 
-                            MaxPaymentDate = new DateTime?(dateTime);
+                            MaxPaymentDate = dateTime;
 
                             // The date listeners capture Min and Max when they are built, so they
                             // must be rebuilt after MinPaymentDate and MaxPaymentDate change. If
@@ -468,8 +468,8 @@ namespace SolraFen.Droid.Activities
         /// These start as the current moment and are replaced once billing info arrives. Until
         /// then, the picker limits both ends to now.
         /// </summary>
-        private DateTime? MinPaymentDate { get; set; } = new DateTime?(DateTime.Now);
-        private DateTime? MaxPaymentDate { get; set; } = new DateTime?(DateTime.Now);
+        private DateTime? MinPaymentDate { get; set; } = DateTime.Now;
+        private DateTime? MaxPaymentDate { get; set; } = DateTime.Now;
         private GetBillingInfoResult_1 BillingInfo { get; set; } = new GetBillingInfoResult_1();
         private GetMOPResult_1 PaymentMethods { get; set; } = new GetMOPResult_1();
 
@@ -526,12 +526,12 @@ namespace SolraFen.Droid.Activities
                     DefaultDate,
                     MinDate,
                     MaxDate,
-                    new Action<DateTime>(time =>
+                    time =>
                     {
                         // The picked date is written back in the format that SetPaymentDatePicker
                         // and BtnNext_Click read.
                         PaymentDate.Text = time.ToString("MM/dd/yyyy");
-                    })
+                    }
                 ).Show(Manager, DatePickerFragment.TAG);
             }
         }
@@ -561,10 +561,10 @@ namespace SolraFen.Droid.Activities
                         DefaultDate,
                         MinDate,
                         MaxDate,
-                        new Action<DateTime>(time =>
+                        time =>
                         {
                             PaymentDate.Text = time.ToString("MM/dd/yyyy");
-                        })
+                        }
                     ).Show(Manager, DatePickerFragment.TAG);
                 }
             }
