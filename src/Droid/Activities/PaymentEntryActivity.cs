@@ -388,8 +388,7 @@ namespace SolraFen.Droid.Activities
 
             if (errorMessage.Length == 0)
             {
-                var targetActivity = typeof(PaymentReviewActivity);
-                var intent = new Intent(this, targetActivity);
+                var intent = new Intent(this, typeof(PaymentReviewActivity));
                 // ClearTop reuses an existing instance of the target screen if one is already in
                 // the back stack, and closes the screens above it.
                 intent.AddFlags(ActivityFlags.ClearTop);
@@ -417,16 +416,14 @@ namespace SolraFen.Droid.Activities
         }
         private void BtnSetupAutoPay_Click(object sender, EventArgs e)
         {
-            var targetActivity = typeof(ManageAutoPayActivity);
-            var intent = new Intent(this, targetActivity);
+            var intent = new Intent(this, typeof(ManageAutoPayActivity));
             intent.AddFlags(ActivityFlags.ClearTop);
 
             StartActivity(intent);
         }
         private void BtnManageMOP_Click(object sender, EventArgs e)
         {
-            var targetActivity = typeof(ManageMOPActivity);
-            var intent = new Intent(this, targetActivity);
+            var intent = new Intent(this, typeof(ManageMOPActivity));
             intent.AddFlags(ActivityFlags.ClearTop);
 
             StartActivity(intent);
