@@ -449,8 +449,7 @@ namespace SolraFen.Droid.Activities
 			{
 				// Reflection on a private field; if the field is absent, the exception is caught
 				// and logged, and the view is left unchanged.
-				Java.Lang.Object obj = menuView.Class.GetDeclaredField("mShiftingMode");
-				Field shiftingMode = (Field)obj;
+				Field shiftingMode = menuView.Class.GetDeclaredField("mShiftingMode");
 				shiftingMode.Accessible = true;
 				shiftingMode.SetBoolean(menuView, false);
 				shiftingMode.Accessible = false;
