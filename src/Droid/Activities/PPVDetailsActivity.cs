@@ -57,7 +57,7 @@ namespace SolraFen.Droid.Activities
             LblEventDesc = FindViewById<TextView>(Resource.Id.LblEventDesc);
             LblChannelDetails = FindViewById<TextView>(Resource.Id.LblChannelDetails);
             PPVDetEventPicker = FindViewById<Spinner>(Resource.Id.PPVDetEventPicker);
-            PPVDetEventPicker.ItemSelected += new EventHandler<AdapterView.ItemSelectedEventArgs>(spinner_ItemSelected);
+            PPVDetEventPicker.ItemSelected += spinner_ItemSelected;
             BtnOrder = FindViewById<ConstraintLayout>(Resource.Id.BtnOrder);
             BtnOrder.Click += BtnOrder_Click;
             
@@ -86,7 +86,6 @@ namespace SolraFen.Droid.Activities
         /// </summary>
         void spinner_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
         {
-            Spinner spinner = (Spinner)sender;
             // Positions line up with the spinner only because UpdateUI builds the adapter items
             // from SpinnerShowtimes in the same order.
             SelectedShowtime = SpinnerShowtimes[e.Position].Key;
