@@ -246,7 +246,7 @@ namespace SolraFen.Droid.Activities
             }
         }
 
-        void BtnOrder_Click(System.Object args, EventArgs e)
+        void BtnOrder_Click(object sender, EventArgs e)
         {
             // The order is placed only when the user confirms the dialog.
             MainApplication.DisplayOKDialog("Confirm Order of:", SelectedPPVDetails.Title + "\n" + SelectedShowtimeLabel, this, () => { OrderPPV(null, null); }, null, true);
