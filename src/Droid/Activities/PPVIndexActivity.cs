@@ -74,8 +74,8 @@ namespace SolraFen.Droid.Activities
             // Grid column count is width / 1500 rounded up. For example, 1080 px gives 1 column
             // and 1600 px gives 2.
             float width = Resources.DisplayMetrics.WidthPixels;
-            var gcdValue = (int)Math.Ceiling(width / 1500);
-            this.RVAvailablePPVLayoutManager = new GridLayoutManager(Android.App.Application.Context, gcdValue);
+            var columnCount = (int)Math.Ceiling(width / 1500);
+            this.RVAvailablePPVLayoutManager = new GridLayoutManager(Android.App.Application.Context, columnCount);
             this.RVAvailablePPV.SetLayoutManager(RVAvailablePPVLayoutManager);
 
             this.RVUpcomingPPVAdapter.ItemClick += GoToUpcomingDetails;
