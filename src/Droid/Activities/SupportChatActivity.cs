@@ -55,7 +55,7 @@ namespace SolraFen.Droid.Activities
             if (requestCode == FILECHOOSER_RESULTCODE)
             {
                 // FileChooserParams.ParseResult exists only from API 21 on.
-                if ((int)Build.VERSION.SdkInt >= 21)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
                 {
                     try
                     {
