@@ -61,7 +61,7 @@ namespace SolraFen.Droid.Activities
             Payments = new GetScheduledPaymentResult_1();
             // The service call and its Wait run on a pool thread so the UI thread is never
             // blocked; all view changes are marshalled back with RunOnUiThread.
-            var t = System.Threading.Tasks.Task.Factory.StartNew(() =>
+            System.Threading.Tasks.Task.Factory.StartNew(() =>
             {
                 PaymentService.Payment_GetScheduledPayment_1(
                 new ApiRequest<BaseRequestViewModel>()
@@ -124,7 +124,7 @@ namespace SolraFen.Droid.Activities
                 request.input.ScheduledDate = PaymentToBeCancelled.SCHEDULEDDATE.Replace("/","");
                 request.input.RefCode = PaymentToBeCancelled.REFCODE;
 
-                var t = System.Threading.Tasks.Task.Factory.StartNew(() =>
+                System.Threading.Tasks.Task.Factory.StartNew(() =>
                 {
                     PaymentService.Payment_CancelScheduledPayment_1(request,
                     response =>

@@ -50,7 +50,7 @@ namespace SolraFen.Droid.Activities
             MainApplication.Shared.SelectedVoicemailBoxPhoneNumber = "";
 
             // The request and its Wait run on a pool thread to keep the UI thread free.
-            var t = System.Threading.Tasks.Task.Factory.StartNew(() =>
+            System.Threading.Tasks.Task.Factory.StartNew(() =>
             {
                 VoicemailService.Voicemail_GetBoxes_1(MainApplication.CurrentUserInfo.AccountNumber,
                 response =>

@@ -97,7 +97,7 @@ namespace SolraFen.Droid.Activities
 
         protected void LoadVoicemailData()
         {
-            var t = System.Threading.Tasks.Task.Factory.StartNew(() =>
+            System.Threading.Tasks.Task.Factory.StartNew(() =>
             {
                 VoicemailService.Voicemail_GetMessages_1(MainApplication.CurrentUserInfo.AccountNumber, MainApplication.Shared.SelectedVoicemailBoxId,
                 response =>
@@ -267,7 +267,7 @@ namespace SolraFen.Droid.Activities
             TogglePlayerAvailability(false);
             VmUri = null;
 
-            var t = System.Threading.Tasks.Task.Factory.StartNew(() =>
+            System.Threading.Tasks.Task.Factory.StartNew(() =>
             {
                 VoicemailService.Voicemail_GetMessageMp3_1(MainApplication.CurrentUserInfo.AccountNumber, MainApplication.Shared.SelectedVoicemailBoxId, VoicemailMessages[args.Position].Id,
                 mp3 =>
@@ -313,7 +313,7 @@ namespace SolraFen.Droid.Activities
         {
             MainApplication.DisplayOKDialog("Confirm", "Are you sure you want to delete this voicemail message?", this, () =>
             {
-                var t = System.Threading.Tasks.Task.Factory.StartNew(() =>
+                System.Threading.Tasks.Task.Factory.StartNew(() =>
                 {
                     // The message id is read by position when the request is made; the list must
                     // not have been reloaded since the tap.
