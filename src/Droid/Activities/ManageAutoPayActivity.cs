@@ -372,7 +372,7 @@ namespace SolraFen.Droid.Activities
         private void ToggleViews()
         {
             var delinquent = Input.GetSafeUSCurrency(BillingInfo.Delinquent_Balance);
-            var oneThrir = Input.GetSafeUSCurrency(BillingInfo.Balance_1to30_Amount);
+            var oneToThirty = Input.GetSafeUSCurrency(BillingInfo.Balance_1to30_Amount);
             var current = Input.GetSafeUSCurrency(BillingInfo.Calculated_Balance);
             var pending = Input.GetSafeUSCurrency(PaymentInfo.TotalPendingPayments);
 
