@@ -235,8 +235,7 @@ namespace SolraFen.Droid.Activities
                             }
                             else if (response != null)
                             {
-                                var bundle = new Bundle();
-                                MainApplication.mFirebaseAnaltics.LogEvent("autopay_enrollment", bundle);
+                                MainApplication.mFirebaseAnaltics.LogEvent("autopay_enrollment", new Bundle());
 
                                 // After success the whole chain reloads, so the screen switches to
                                 // the enrolled view.
