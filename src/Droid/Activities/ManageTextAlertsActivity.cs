@@ -208,11 +208,11 @@ namespace SolraFen.Droid.Activities
             }
         }
 
-        private void UpdateTextSettings(int num, string status)
+        private void UpdateTextSettings(int seqNumber, string status)
         {
             ApiRequest<SetTextSettingRequest_1> request = new ApiRequest<SetTextSettingRequest_1>();
             request.input.AccountNumber = MainApplication.CurrentUserInfo.AccountNumber;
-            request.input.SeqNumber = num;
+            request.input.SeqNumber = seqNumber;
             request.input.Status = status;
 
             SettingUpdateCount++;
