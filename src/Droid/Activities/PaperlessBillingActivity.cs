@@ -373,13 +373,13 @@ namespace SolraFen.Droid.Activities
                 {
                     if (response != null && response.Data != null)
                     {
-                        foreach (Paperless_GetPendingPaperlessEmail_Data_1 announcement in response.Data)
+                        foreach (Paperless_GetPendingPaperlessEmail_Data_1 pendingEmail in response.Data)
                         {
                             // Only items of this type are counted as pending emails, and the item
                             // Id is used as the address.
-                            if (announcement.Type == "pendingPaperlessEmail")
+                            if (pendingEmail.Type == "pendingPaperlessEmail")
                             {
-                                RunOnUiThread(() => PendingEmails.Add(announcement.Id));
+                                RunOnUiThread(() => PendingEmails.Add(pendingEmail.Id));
                             }
                         }
                     }
