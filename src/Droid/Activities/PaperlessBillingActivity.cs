@@ -29,7 +29,7 @@ namespace SolraFen.Droid.Activities
         /// one on every call and only redraws once the count reaches zero or below. For example, 3
         /// becomes 2, then 1, then 0, and only the third reply draws the screen.
         /// </summary>
-        private int Threads;
+        private int PendingLoads;
 
         /// <summary>
         /// Starts as an empty object so UpdateUI can read BillHandling before the account call
@@ -151,8 +151,8 @@ namespace SolraFen.Droid.Activities
         {
             MainApplication.Shared.PaperlessEnrolling = true;
 
-            // Also lowers Threads. Once all loads have finished the count is already at zero or
-            // below, so the screen redraws straight away.
+            // Also lowers PendingLoads. Once all loads have finished the count is already at zero
+            // or below, so the screen redraws straight away.
             UpdateUI();
         }
 
@@ -216,16 +216,16 @@ namespace SolraFen.Droid.Activities
         }
 
         /// <summary>
-        /// Every load callback and every action ends here. Only when Threads reaches zero or below
-        /// does it hide everything and then show the parts that fit the current state.
+        /// Every load callback and every action ends here. Only when PendingLoads reaches zero or
+        /// below does it hide everything and then show the parts that fit the current state.
         /// </summary>
         protected void UpdateUI()
         {
             RunOnUiThread(() =>
             {
-                Threads -= 1;
+                PendingLoads -= 1;
 
-                if (Threads <= 0)
+                if (PendingLoads <= 0)
                 {
                     // Starting from everything hidden means each branch below only needs to switch
                     // views on.
@@ -341,14 +341,14 @@ namespace SolraFen.Droid.Activities
         }
 
         /// <summary>
-        /// Order matters here. Threads must be set to 3 before the three loads start, because each
-        /// of their callbacks calls UpdateUI, and UpdateUI counts down from this value.
+        /// Order matters here. PendingLoads must be set to 3 before the three loads start, because
+        /// each of their callbacks calls UpdateUI, and UpdateUI counts down from this value.
         /// </summary>
         protected void GetData()
         {
             HideUI();
 
-            Threads = 3;
+            PendingLoads = 3;
 
             GetAccountInfo();
             GetPendingEmails();
