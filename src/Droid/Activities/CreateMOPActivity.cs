@@ -385,9 +385,7 @@ namespace SolraFen.Droid.Activities
 
         private void ExpMonthSpinner_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
         {
-            var lenSelectedMonth = ExpMonthOptions[e.Position];
-
-            ExpMonth = lenSelectedMonth;
+            ExpMonth = ExpMonthOptions[e.Position];
         }
 
         private void ExpYearSpinner_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
@@ -395,19 +393,19 @@ namespace SolraFen.Droid.Activities
             // Turns the listed year into a date only to format it as two digits, so a four-digit
             // year such as 2027 becomes "27". GetSafeInteger must return a value from 1 to 9999,
             // or the DateTime constructor throws.
-            var lenSelectedYear = new DateTime(Input.GetSafeInteger(ExpYearOptions[e.Position]), 1, 1);
+            var selectedYear = new DateTime(Input.GetSafeInteger(ExpYearOptions[e.Position]), 1, 1);
 
-            ExpYear = lenSelectedYear.ToString("yy");
+            ExpYear = selectedYear.ToString("yy");
         }
 
         private void AccountTypeSpinner_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
         {
-            var lenSelectedAccountType = AccountTypeOptions[e.Position].ToLower();
+            var selectedAccountType = AccountTypeOptions[e.Position].ToLower();
 
             // Matches the lower-cased list entries; any other entry leaves AccountType unchanged.
-            if (lenSelectedAccountType == "checking")
+            if (selectedAccountType == "checking")
                 AccountType = "C";
-            else if (lenSelectedAccountType == "saving")
+            else if (selectedAccountType == "saving")
                 AccountType = "S";
         }
 
