@@ -483,10 +483,10 @@ namespace SolraFen.Droid.Activities
         {
             Task.Factory.StartNew(() =>
             {
-                AddProductRequest begin = new AddProductRequest();
-                begin.data.Add(new AddProductRequest_Data() { id = "51" });
+                AddProductRequest request = new AddProductRequest();
+                request.data.Add(new AddProductRequest_Data() { id = "51" });
 
-                OrderService.Order_AddProduct_1(MainApplication.ActiveOrderId, "data", "default", begin,
+                OrderService.Order_AddProduct_1(MainApplication.ActiveOrderId, "data", "default", request,
                     response => {
                         if (response != null)
                         {
