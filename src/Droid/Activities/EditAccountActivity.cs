@@ -316,6 +316,14 @@ namespace SolraFen.Droid.Activities
             });
         }
 
+        /// <summary>
+        /// A failed or refused update: the error is shown and Done is not called.
+        /// </summary>
+        private void SaveFailed()
+        {
+            MainApplication.DisplayOKDialog("Save Error", "Unable to save your account changes. Please try again later.", this);
+        }
+
         public void ToggleView()
         {
             
@@ -420,11 +428,11 @@ namespace SolraFen.Droid.Activities
                     if (response != null && !response.Output.Result.ReturnStatus.Equals("false", StringComparison.OrdinalIgnoreCase))
                         Done();
                     else
-                        MainApplication.DisplayOKDialog("Save Error", "Unable to save your account changes. Please try again later.", this);
+                        SaveFailed();
                 },
                 error =>
                 {
-                    MainApplication.DisplayOKDialog("Save Error", "Unable to save your account changes. Please try again later.", this);
+                    SaveFailed();
                 }).Wait();
             });
         }
@@ -450,7 +458,7 @@ namespace SolraFen.Droid.Activities
                     },
                     error =>
                     {
-                        MainApplication.DisplayOKDialog("Save Error", "Unable to save your account changes. Please try again later.", this);
+                        SaveFailed();
                     }).Wait();
             });
         }
@@ -469,11 +477,11 @@ namespace SolraFen.Droid.Activities
                     if (response != null && !response.Output.Result.ReturnStatus.Equals("false", StringComparison.OrdinalIgnoreCase))
                         Done();
                     else
-                        MainApplication.DisplayOKDialog("Save Error", "Unable to save your account changes. Please try again later.", this);
+                        SaveFailed();
                 },
                 errors =>
                 {
-                    MainApplication.DisplayOKDialog("Save Error", "Unable to save your account changes. Please try again later.", this);
+                    SaveFailed();
                 }).Wait();
             });
         }
@@ -491,11 +499,11 @@ namespace SolraFen.Droid.Activities
                     if (response != null && !response.Output.Result.ReturnStatus.Equals("false", StringComparison.OrdinalIgnoreCase))
                         Done();
                     else
-                        MainApplication.DisplayOKDialog("Save Error", "Unable to save your account changes. Please try again later.", this);
+                        SaveFailed();
                 },
                 errors =>
                 {
-                    MainApplication.DisplayOKDialog("Save Error", "Unable to save your account changes. Please try again later.", this);
+                    SaveFailed();
                 }).Wait();
             });
         }
@@ -524,7 +532,7 @@ namespace SolraFen.Droid.Activities
                     },
                     error =>
                     {
-                        MainApplication.DisplayOKDialog("Save Error", "Unable to save your account changes. Please try again later.", this);
+                        SaveFailed();
                     }).Wait();
             });
         }
