@@ -527,6 +527,7 @@ namespace SolraFen.Droid
             // first fires after expiresIn seconds and then repeats at that period on a thread-pool
             // thread; it replaces the previous session's or refresh's timer.
             AuthenticationExpiration = DateTime.UtcNow.AddSeconds(expiresInSeconds);
+            var deadline = AuthenticationExpiration;
 
             AuthTimer?.Dispose();
             AuthTimer = new Timer((x) =>
@@ -534,6 +535,9 @@ namespace SolraFen.Droid
                 // do forced refresh for security purposes if timer expires and has no callback...typically would happen when device is in sleep mode for a while
                 if (MainApplication.CurrentUser != null)
                 {
+                    // The tick means this deadline has come, even when the timer's coarser clock brings it a few
+                    // milliseconds early; a refresh in flight (MaxValue) or a newer deadline is left alone.
+                    if (AuthenticationExpiration == deadline) AuthenticationExpiration = DateTime.UtcNow;
                     // refresh
                     MainApplication.DoAuthenticationRefresh();
                 }

@@ -85,6 +85,12 @@ namespace SolraFen.Tests
             Assert.NotEqual(first.AccessToken, MainApplication.CurrentUser.AccessToken);
             // The refresh's timer replaces the first one.
             Assert.False(timer.Change(0, Timeout.Infinite));
+            // The timer's tick refreshes even when it comes a moment before AuthenticationExpiration.
+            var second = MainApplication.CurrentUser;
+            MainApplication.ScheduleAuthenticationRefresh(1);
+            MainApplication.AuthTimer.Change(0, Timeout.Infinite);
+            phone.Run("menu action_home");
+            Assert.NotEqual(second.AccessToken, MainApplication.CurrentUser.AccessToken);
 
             MainApplication.CurrentUser.RefreshToken = first.RefreshToken;
             MainApplication.AuthenticationExpiration = DateTime.MinValue;
